@@ -1,0 +1,41 @@
+using System;
+using System.Windows.Forms;
+using System.Text;
+using System.Runtime.InteropServices;
+using System.Drawing.Imaging;
+
+namespace XRGUI
+{
+	public class XRGLibScene : XRJpgScene
+	{
+		#region withUI
+		public XRGLibScene() : base()
+		{
+			InitializeComponent();
+		}
+		#endregion
+
+		#region helper-function section
+		/// <summary>
+		/// The tab state picks the electric or the vendor library tree. Whatever the native call
+		/// writes into the 512-char buffer is appended to str before the buffer is freed.
+		/// </summary>
+		protected override void ExtractJpg(int ID, StringBuilder str)
+		{
+			EXD_UnicodeString LibCmp = new EXD_UnicodeString();
+			IntPtr mLibCmp = Marshal.AllocHGlobal(Marshal.SizeOf(LibCmp));
+			if (Tab.CurrentState == EXRG_TabState.EXR_ElectricLib)
+			{
+				XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_LibElectric, ID, mLibCmp);
+			}
+			else
+			{
+				XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_LibVendor, ID, mLibCmp);
+			}
+			LibCmp = (EXD_UnicodeString)Marshal.PtrToStructure(mLibCmp, typeof(EXD_UnicodeString));
+			str.Append(LibCmp.mData);
+			Marshal.FreeHGlobal(mLibCmp);
+		}
+		#endregion
+	}
+}
