@@ -139,7 +139,6 @@ namespace XRGUI
                         Application.Exit();
                         retVal = false;
                     }
-                    retVal = true;
                 }                
             }
             return retVal;

@@ -6,7 +6,6 @@ using System.Data;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using XRHelper;
 
 namespace XRGUI
 {
@@ -418,7 +417,7 @@ namespace XRGUI
         /// tNode must already be in mTreeList. If it is not, found is null and AddAfter throws
         /// ArgumentNullException.
         /// </summary>
-        protected void InsertAfter(XRHelper.XRGTreeNode tNode, XRGTreeNode aNode)
+        protected void InsertAfter(XRGTreeNode tNode, XRGTreeNode aNode)
         {
             if (tNode == null || aNode == null)
             {

@@ -167,10 +167,10 @@ namespace XRGUI
 
                 // In mapping state, the text box gets the selected manufacturer part number and
                 // the list gets the names of its children in the mapping tree.
-                if (mFather.DTabs.FactoryTab.mCurrentState == EXRTab_State.EXRSMI_sMapping)
+                if (mFather.DTabs.FactoryTab.mCurrentState == EXRTab_State.EXRSMI_sTreeView)
                 {
-                    if ((nodeType == (Int32)EXD_GUI_NodeType.EXD_GUI_DB_MFR_PN) ||
-                        (nodeType == (Int32)EXD_GUI_NodeType.EXD_GUI_DB_MFR_PN_IN_MAPPING_DB))
+                    if ((nodeType == XRBaseTab.XRDB_CLS_MapFPart) ||
+                        (nodeType == XRBaseTab.XRDB_CLS_FactoryPartialMap))
                     {
                         IntPtr pSon = new IntPtr();
                         EXD_DB_GuiNode son = new EXD_DB_GuiNode();
@@ -196,7 +196,7 @@ namespace XRGUI
                 if (mFather.DTabs.FactoryTab.mCurrentState == EXRTab_State.EXRSMI_sNoMapping)
                 {
                     fAddMapping.LibraryListBox.Clear();
-                    if (nodeType == (Int32)EXD_GUI_NodeType.EXD_GUI_DB_CUST_PN)
+                    if (nodeType == XRBaseTab.XRDB_CLS_FactoryNoMap)
                     {
                         fAddMapping.FactorytextBox.Text = ((XRGTreeNode)mFather.DTabs.FactoryTab.TreeView.SelectedNode).Name;
                     }

@@ -97,7 +97,7 @@ namespace XRGUI
 	public enum EXR_ApplicationFlow
 	{
 		EXRG_XRobust, EXRG_PE, EXRG_EE,
-		EXRG_Both
+		EXRG_Both, EXRG_Application, EXRG_Simulator
 	}
 	public enum EXRDB_Import
 	{

@@ -30,7 +30,7 @@ namespace XRGUI
             {
                 XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_MappingPartial, ID, ptrJpgPath);
             }
-            else if (Tab.CurrentState == EXRTab_State.EXRSMI_sFullMap)
+            else if (Tab.CurrentState == EXRTab_State.EXRSMI_sTreeView)
             {
                 XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_Mapping, ID, ptrJpgPath);
             }

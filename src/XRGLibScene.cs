@@ -24,7 +24,7 @@ namespace XRGUI
 		{
 			EXD_UnicodeString LibCmp = new EXD_UnicodeString();
 			IntPtr mLibCmp = Marshal.AllocHGlobal(Marshal.SizeOf(LibCmp));
-			if (Tab.CurrentState == EXRG_TabState.EXR_ElectricLib)
+			if (Tab.CurrentState == EXRTab_State.EXRSMI_sTreeView)
 			{
 				XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_LibElectric, ID, mLibCmp);
 			}

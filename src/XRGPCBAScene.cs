@@ -37,7 +37,7 @@ namespace XRGUI {
 			if (Tab.CurrentState == EXRTab_State.EXRSMI_sPartialMap) {
 				XRM_GetJpg(EXRDB_TreeView.EXRDB_TV_MappingPartial, ID, ptr);
 			}
-			if (Tab.CurrentState == EXRTab_State.EXRSMI_sCreating) {
+			if (Tab.CurrentState == EXRTab_State.EXRSMI_sTreeView) {
 				XRM_GetJpg(EXRDB_TreeView.EXRDB_TV_PCBA, ID, ptr);
 			}
 			if (Tab.CurrentState == EXRTab_State.EXRSMI_sListView) {

@@ -392,7 +392,7 @@ namespace XRGUI
             iSFromCode = false;
         }
 
-        public void SetModelState(XRHPanel.EXRP_State aState)
+        public void SetModelState(EXRP_State aState)
         {
             // Any state change of the model also flushes pending mapping edits, whatever aState
             // holds.

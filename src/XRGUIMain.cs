@@ -105,7 +105,7 @@ namespace XRGUI
             _mInfoForm = new XRG_InfoForm(this);
             _mInfoForm.Hide();
             ImportMapForm = new XRGImportMappingForm(this);
-            ImportLibrary = new XrgImportLibrary(this);
+            ImportLibrary = new XRGForms.ImportPartForm(this);
             ImportMapForm.Hide();
             Acg = new XRGACG(this);
             XDL_Init();
@@ -547,7 +547,7 @@ namespace XRGUI
             }
         }
 
-        public XrgImportLibrary ImportLibrary
+        public XRGForms.ImportPartForm ImportLibrary
         {
             get;
             set;

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using XRGMessages;
 
 namespace XRGUI
 {
@@ -261,7 +260,7 @@ namespace XRGUI
             
         }
 
-        private void fA2AddUserPart()
+        internal void fA2AddUserPart()
         {
             // The add-user-part form is only built and messaged when it does not exist yet, so a
             // repeated trigger does nothing here but still moves to EXRSM_sA2LibAddUserPart.

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using XRG_Messages;
 
 namespace XRGUI {
 	/// <summary>
@@ -357,7 +356,7 @@ namespace XRGUI {
 			if (state == EXRP_State.EXRM_MakeModel || state == EXRP_State.EXRM_Simulate) {
 				mXRGUI.DMenuIcon.DeactivateMenus(XRGMenuIcon.EXRSM_Dimmed.EXRSM_Dimmed16);
 			}
-			int num;
+			EXRTab num;
 			num = mXRGUI.DTabs.CurrACGTab;
 			num = mXRGUI.DTabs.CurrACGTab;
 		}

@@ -390,7 +390,7 @@ namespace XRGUI
 
             // Menus, tabs and the message only change when the parent reports that the project was
             // created.
-            if (((XRSM_Main)mFather).NewProject_helper()== EXR_Retval.EXR_Ok)
+            if (((XRSM_Main)mFather).NewProject_helper()== EXRG_RetVal.EXRG_Ok)
             {
                 mXRGUI.DMenuIcon.DeactivateMenus(XRGMenuIcon.EXRSM_Dimmed.EXRSM_Dimmed2);
                 // Only the file name is shown. With no backslash, LastIndexOf returns -1, so the
@@ -444,7 +444,7 @@ namespace XRGUI
 
             // The native creation step runs only for PCB input. The reference-designator count is
             // reported for every input type.
-            if (mXRGUI.InputType == XRP_InputType.EXRM_PCB)
+            if (mXRGUI.InputType == EXRG_InputType.EXRG_ExpeditionPCB)
                 XRM_InitXRACreate(ptmp);
 
             numOfRefdeses = XRM_GetNumberOfRefdeses();

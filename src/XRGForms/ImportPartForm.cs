@@ -159,7 +159,7 @@ namespace XRGUI.XRGForms
                     }
                 }
 
-                if (_ImportRetVal == EXRDB_Import_RetVal.EXRDBI_Success)
+                if (_ImportRetVal == EXRDB_Import_RetVal.EXRDBI_OK)
                 {
                     // Library views refresh and the dialog closes only on success. Other results
                     // keep the dialog open.

@@ -13,7 +13,7 @@ namespace XRGUI.XRGMaterial
     /// </summary>
     public class MaterialManager
     {
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        [StructLayout(LayoutKind.Sequential)]
         public struct EXD_UnicodeString
         {
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = XR_PathLen)]
