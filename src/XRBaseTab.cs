@@ -398,7 +398,7 @@ namespace XRGUI
                     {
                         mFather.Father.DoTransition(EXRG_Trigger.EXRG_t1ACGTab);
                         mFather.Father.DoTransition(EXRG_Trigger.EXRG_tAxAddMapping);
-                        if (mFather.Father.Acg.AddFactoryExists)
+                        if (mFather.Father.Acg.AddMappingExists)
                             mFather.Father.Acg.fAddMapping.FactorytextBox.Text = fNode.Name;
                     }
                     break;
@@ -544,13 +544,13 @@ namespace XRGUI
             bool flag = false;
 
 
-            // Children are checked only up to the first one with empty text, and only visible ones
-            // count. Any visible child outside these grouping types (gen, pkg, helper, file part)
-            // forces a rebuild.
+            // Children are checked only up to the first one with empty text, and only while the
+            // expanded node is in view (the new rows are laid out only after this event). Any
+            // child outside these grouping types (gen, pkg, helper, file part) forces a rebuild.
             foreach (XRGTreeNode xrnode in e.Node.Nodes
                 .Cast<TreeNode>()
                 .TakeWhile(node => node.Text != "")
-                .Where(node => node.IsVisible)
+                .Where(node => e.Node.IsVisible)
                 .Select(node => (XRGTreeNode)node)
                 .Where(xrnode => !(xrnode.Type == XRBaseTab.XRDB_CLS_GenNode ||
                         xrnode.Type == XRBaseTab.XRDB_CLS_PkgNode ||

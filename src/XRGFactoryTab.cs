@@ -771,9 +771,9 @@ namespace XRGUI
         public void DisplayTree(Object sender, EventArgs e)
         {
             // Once an unmapped or partial tree has been created, pressing the main tree button
-            // while already in tree view does nothing. On the first call from InitTab both flags
-            // are false, so the handlers get attached.
-            if (mCurrentState == EXRTab_State.EXRSMI_sTreeView)
+            // while already in tree view does nothing. Calls from code (no sender), as from
+            // InitTab and CreateMappingTree, always go on, so the handlers get attached.
+            if (mCurrentState == EXRTab_State.EXRSMI_sTreeView && sender != null)
             {
                 if (mNoMapTreeCreated || mPartialMapTreeCreated)
                 {
@@ -1022,6 +1022,8 @@ namespace XRGUI
             XRDB_GetFactPath(ptr1,ptr3);
             io3 = (EXD_UnicodeString)Marshal.PtrToStructure(ptr3, typeof(EXD_UnicodeString));
             details.Append("The electrical path is :" + io3.mData + "\n");
+            Father.Father.InfoForm.SetHsfAndJpg(null);
+            Father.Father.InfoForm.ShowText(details, clickedNode.Name, selectedNodeType);
 
             Marshal.FreeHGlobal(ptr1);
             Marshal.FreeHGlobal(ptr2);
@@ -1061,6 +1063,8 @@ namespace XRGUI
             io5             = (EXD_UnicodeString)Marshal.PtrToStructure(ptr5, typeof(EXD_UnicodeString));
 
             details.Append(io4.mData);
+            Father.Father.InfoForm.SetHsfAndJpg(io5.mData.Length > 0 ? io5.mData.Substring(0, io5.mData.LastIndexOf(".")) : null);
+            Father.Father.InfoForm.ShowText(details, clickedNode.Name, selectedNodeType);
 
             // Get Dimensions
             GetDimensionsDetails(clickedNode);
