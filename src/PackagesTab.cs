@@ -204,9 +204,9 @@ namespace XRGUI
         /// </summary>
         public void CreateGeometricTree()
         {
+            mGeometricFirstTime = true;
             CreateGeometricalTree();
 
-            mGeometricFirstTime = true;
             this.Refresh();
             mGeometricTreeCreated = true;
         }
@@ -354,7 +354,7 @@ namespace XRGUI
         private string GetGeometricLeafName(DirectoryInfo item)
         {
             string LeafName = string.Empty;
-            string strSeparator = "\\";
+            string strSeparator = Path.DirectorySeparatorChar.ToString();
             string jpgFileExtension = ".jpg";
             string jpgFiletobesearched = item.Name + jpgFileExtension;
             string[] jpgStrs = Directory.GetFiles(item.FullName, "*.jpg");
@@ -855,6 +855,7 @@ namespace XRGUI
                     foreach (XRGTreeNode lwSon in dTView.Nodes)
                         RemoveGeometricNode(lwSon);
                     mGeometricFirstTime = true;
+                    mGeometricTreeCreated = false;
                     dTView.Nodes.Clear();
                     CreateGeometricTree() ;
                     this.Refresh();

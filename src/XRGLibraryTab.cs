@@ -86,6 +86,8 @@ namespace XRGUI
                 CreateElectricLibTree();
             }
             DisplayElectricTree(null, null);
+            // The trees were built before the loaders below were attached: no expand to skip.
+            mElectricFirstTime = mVendorFirstTime = false;
             dTView.BeforeExpand += LibTree_BeforeExpand;
             dTView.BeforeCollapse += LibTree_BeforeCollapse;
         }
@@ -850,7 +852,7 @@ namespace XRGUI
             grebStr.Append(Details.mData);
             Father.Father.InfoForm.ShowText(grebStr, inNode.Name, inNode.Type);
             Father.Father.InfoForm.DimmedDimensions(true);
-            ClearDimensionsDetails();
+            GetDimensionsDetails(inNode);
             Marshal.FreeHGlobal(PDetails);
             Marshal.FreeHGlobal(PNameJpg);
         }
@@ -945,6 +947,7 @@ namespace XRGUI
                             RemoveLibNode(child);
                         }
                         mVendorFirstTime = true;
+                        mVendorTreeCreated = false;
                         dTView.Nodes.Clear();
                         CreateVendorLibTree();
                         return;

@@ -664,10 +664,12 @@ namespace XRGUI
         {
             dimensionB.Checked = false;
             mConstRotate.Checked = false;
-            // Requires the scene panel, so the form is expected to have loaded a model before it
-            // is closed.
-            mInfoPanel.isSpining = true;
-            mInfoPanel.SwitchViewMode();
+            // The scene panel is gone once the window has been closed (see Dispose).
+            if (null != mInfoPanel)
+            {
+                mInfoPanel.isSpining = true;
+                mInfoPanel.SwitchViewMode();
+            }
         }
 
         private void dTextBox_LinkClicked(object sender, LinkClickedEventArgs e)

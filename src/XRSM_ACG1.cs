@@ -252,7 +252,7 @@ namespace XRGUI
 
         private void fA2ShowFactoryParts()
         {
-            
+            mXRGUI.DTabs.Show(EXRTab.EXRTab_Factory);
         }
 
         private void fA2AddFPart()
@@ -303,7 +303,7 @@ namespace XRGUI
 
         private void fA2ShowLibrary()
         {
-            
+            mXRGUI.DTabs.Show(EXRTab.EXRTab_Library);
         }
         
 

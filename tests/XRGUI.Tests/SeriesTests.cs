@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace XRGUI.Tests
+{
+    public class SeriesTests
+    {
+        static XRGLibraryTab Tab(Gui aGui)
+        {
+            ((TabControl)aGui.Main.DTabs.LibTab.Parent.Parent).SelectedIndex = 1;
+            Gui.Pump();
+            return aGui.Main.DTabs.LibTab;
+        }
+
+        static string[] Gallery(XRBaseTab aTab)
+        {
+            return ((XRJpgScene)aTab.Scene).FlowPanel.Controls.Cast<Control>()
+                .Select(p => Gui.Find<TextBox>(p).Text).ToArray();
+        }
+
+        [Fact]
+        public void EachSeriesTreeListsThePartsUnderTheirGroupOrVendor()
+        {
+            using (Gui gui = new Gui())
+            {
+                XRGLibraryTab tab = Tab(gui);
+                TreeView tree = tab.TreeView;
+                Assert.Same(tab.Scene, gui.Main.TabPanel.Controls[0]);
+                Assert.Equal(new[] { "CRCW060310K0FKEA", "CRCW06031K00FKEA" }, Gui.Texts(Gui.Node(tree, "3D Library", "Resistors", "Vishay").Nodes));
+
+                Gui.Click(Gui.Item(tab, "Manufacturer’s Tree"));
+                Assert.Equal(new[] { "Murata", "TI", "User", "Vishay" }, Gui.Texts(Gui.Node(tree, "Manufacturers").Nodes));
+                Assert.Equal(new[] { "LM1117MPX-3.3", "LM358DR", "UA7805CKCS" }, Gui.Texts(Gui.Node(tree, "Manufacturers", "TI").Nodes));
+                Assert.Contains("LM358DR", Gallery(tab));
+                // collapsing and expanding the root reads the vendors again
+                tree.Nodes[0].Collapse();
+                tree.Nodes[0].Expand();
+                Gui.Pump();
+                Assert.Equal(new[] { "Murata", "TI", "User", "Vishay" }, Gui.Texts(tree.Nodes[0].Nodes));
+
+                Gui.Click(Gui.Item(tab, "User Tree"));
+                Assert.Equal(new[] { "HDR-2X4" }, Gui.Texts(Gui.Node(tree, "User Parts").Nodes));
+
+                Gui.Click(Gui.Item(tab, "Electrical Tree"));
+                Assert.NotNull(Gui.Node(tree, "3D Library", "Amplifiers", "TI", "LM358DR"));
+            }
+        }
+
+        [Fact]
+        public void ShowDetailsFillsTheWindowsTextAndParameters()
+        {
+            using (Gui gui = new Gui())
+            {
+                XRGLibraryTab tab = Tab(gui);
+                XRG_InfoForm info = gui.Main.InfoForm;
+                tab.TreeView.SelectedNode = Gui.Node(tab.TreeView, "3D Library", "Regulators", "TI", "UA7805CKCS");
+                Gui.Click(Gui.Item(tab, "Show Details"));
+                Assert.True(info.Visible);
+                Assert.Contains("Package: TO220", Gui.Find<RichTextBox>(info, r => r.Name == "dTextBox").Text);
+                Assert.Equal("UA7805CKCS.hsf", Gui.Find<Label>(info, l => l.Name == "InfoPanel").Text);
+
+                ToolStripButton dimensions = (ToolStripButton)Gui.Item(info, "Dimensions");
+                dimensions.PerformClick();
+                DataGridView grid = Gui.Find<DataGridView>(info);
+                Assert.Equal(new[] { "LENGTH", "WIDTH", "HEIGHT", "PIN_NUMBER" },
+                             grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).Where(v => v != "").ToArray());
+                Assert.Equal("10.20", grid.Rows[0].Cells[2].Value);
+                Assert.Equal("qty", grid.Rows[3].Cells[1].Value);
+
+                tab.TreeView.SelectedNode = Gui.Node(tab.TreeView, "3D Library", "Regulators");
+                Gui.Click(Gui.Item(tab, "Show Details"));
+                Assert.Contains("Details option for this type is not supported", gui.Messages);
+
+                var seen = Gui.Answer(() => Gui.Click(Gui.Item(tab, "Show Part Numbers")), "OK");
+                Assert.Equal(new[] { "The part numbers option is not supported yet" }, seen);
+            }
+        }
+
+        [Fact]
+        public void PackageTypesListThePackagesAndTheGeometricFolders()
+        {
+            using (Gui gui = new Gui())
+            {
+                gui.Main.DTabs.CreatePackages();
+                Gui.Pump();
+                XRGPackageTab tab = gui.Main.DTabs.PackageTab;
+                TreeView tree = tab.TreeView;
+                Assert.Equal(new[] { "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
+                Assert.Equal(new[] { "C0603", "R0603", "SOIC8", "SOT223" }, Gui.Texts(Gui.Node(tree, "Package Types", "SMD").Nodes));
+                Assert.Contains("SOT223", Gallery(tab));
+
+                Gui.Click(Gui.Item(tab, "Display Geometric Tree"));
+                Assert.Equal(new[] { "R0603" }, Gui.Texts(Gui.Node(tree, "Geometric", "SMD", "R0603").Nodes));
+                // a package folder without a picture has no leaf
+                Assert.Empty(Gui.Texts(Gui.Node(tree, "Geometric", "THT", "DIP8").Nodes));
+                tree.Nodes[0].Collapse();
+                tree.Nodes[0].Expand();
+                Gui.Pump();
+                Assert.Equal(new[] { "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
+            }
+        }
+    }
+}
