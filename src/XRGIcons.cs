@@ -693,6 +693,8 @@ namespace XRGUI
             mAddFactoryPartB.Enabled = true;//status change due to GCS
             mAddMappingB.Enabled = true;    //status change due to GCS
             mAddUserPartB.Enabled = true;   //status change due to GCS
+            mImportLibraryB.Enabled = true;
+            mImportMappingB.Enabled = true;
         }
 
         /// <summary>

@@ -97,7 +97,7 @@ namespace XRGUI.Tests
         /// <summary>The toolbar button or menu item of aOwner's strips with this text or tool tip.</summary>
         public static ToolStripItem Item(Control aOwner, string aText)
         {
-            foreach (ToolStrip strip in All<ToolStrip>(aOwner))
+            foreach (ToolStrip strip in new[] { aOwner as ToolStrip }.Where(s => s != null).Concat(All<ToolStrip>(aOwner)))
                 foreach (ToolStripItem item in Items(strip.Items))
                     if (item.Text == aText || item.ToolTipText == aText)
                         return item;
