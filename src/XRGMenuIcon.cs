@@ -566,8 +566,15 @@ namespace XRGUI
 
 		public void AddUserPart ()
 		{
-			mFather.DoTransition(EXRG_Trigger.EXRG_tAxAddUserPart);
-
+			// A refused m3dmodelgen licence stops the transition; the user is told why.
+			try
+			{
+				mFather.DoTransition(EXRG_Trigger.EXRG_tAxAddUserPart);
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		public void ImportMapping () 
