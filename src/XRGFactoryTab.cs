@@ -346,8 +346,10 @@ namespace XRGUI
         /// </summary>
         public void CreateMappingTree()
         {
-            // Reset to the main view before reloading, so the new tree lands in dTView.
+            // Reset to the main view before reloading, so the new tree lands in dTView. The other
+            // views are read again too when next shown.
             ClearTree();
+            mNoMapTreeCreated = mPartialMapTreeCreated = false;
 
             mPNodeData              = XRDB_GetRoot(EXRDB_TreeView.EXRDB_TV_Mapping);
             mNodeData               = (EXD_DB_GuiNode)Marshal.PtrToStructure(mPNodeData, typeof(EXD_DB_GuiNode));

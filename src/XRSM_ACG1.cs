@@ -62,7 +62,7 @@ namespace XRGUI
             XRSM_A2GlobalTran[8] = new XRSM_Transition(EXRG_Trigger.EXRG_t1Exit, new XRSM_Operation(fAG2SaveProject_E),
                 EXRSM_State.EXRSM_s1Final);
             
-            XRSM_A2LibraryTran = new XRSM_Transition[4];
+            XRSM_A2LibraryTran = new XRSM_Transition[6];
             XRSM_A2LibraryTran[0] = new XRSM_Transition(EXRG_Trigger.EXRG_tA2FactoryPartsTab,
                 new XRSM_Operation(fA2ShowFactoryParts), EXRSM_State.EXRSM_sA2FactoryParts);
             XRSM_A2LibraryTran[1] = new XRSM_Transition(EXRG_Trigger.EXRG_tAxAddUserPart,
@@ -71,6 +71,10 @@ namespace XRGUI
                 new XRSM_Operation(fA2AddFPart), EXRSM_State.EXRSM_sA2FactoryParts);
             XRSM_A2LibraryTran[3] = new XRSM_Transition(EXRG_Trigger.EXRG_tAxAddMapping,
                 new XRSM_Operation(fA2AddMapping), EXRSM_State.EXRSM_sA2FactoryParts);
+            XRSM_A2LibraryTran[4] = new XRSM_Transition(EXRG_Trigger.EXRG_tA3ImportPartMapping,
+                new XRSM_Operation(fA2Import), EXRSM_State.EXRSM_sA2FactoryParts);
+            XRSM_A2LibraryTran[5] = new XRSM_Transition(EXRG_Trigger.EXRG_tA3ImportLibrary,
+                new XRSM_Operation(fA2Import), EXRSM_State.EXRSM_sA2FactoryParts);
 
             XRSM_A2LibAddUserPartTran = new XRSM_Transition[2];
             XRSM_A2LibAddUserPartTran[0] = new XRSM_Transition(EXRG_Trigger.EXRG_tA3UserPartAdded,
@@ -289,6 +293,10 @@ namespace XRGUI
         private void fA2AddMapping()
         {
             
+        }
+
+        private void fA2Import()
+        {
         }
 
         private void fA2AUPAdded()

@@ -88,6 +88,7 @@ namespace XRGUI.XRGMaterial
                 string info = "Failed to read PCBMaterial.dat, create default Materials properties";
                 // The OK/Cancel choice is not read, and loading continues either way.
                 MessageBox.Show(info, "Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+                this.CreateDefaultMaterialStructs();
             }
         }
 

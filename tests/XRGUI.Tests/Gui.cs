@@ -138,24 +138,24 @@ namespace XRGUI.Tests
         }
 
         /// <summary>
-        /// Runs aAction and answers each modal window it opens, in turn: a string clicks the button
-        /// with that text (a file dialog takes a path, then Open or Save), an Action&lt;Form&gt;
-        /// works the window itself. A window with no answer left is closed. Returns the texts of
-        /// the message boxes (the titles of other windows).
+        /// Runs aAction and answers the modal window on top each time another one comes on top, in
+        /// turn: a string clicks the button with that text (a file dialog takes a path, then Open
+        /// or Save), an Action&lt;Form&gt; works the window itself. A window with no answer left
+        /// is closed. Returns the texts of the message boxes (the titles of other windows).
         /// </summary>
         public static List<string> Answer(Action aAction, params object[] aAnswers)
         {
             List<string> seen = new List<string>();
-            HashSet<Form> done = new HashSet<Form>();
+            Form last = null;
             Queue<object> answers = new Queue<object>(aAnswers);
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += delegate
             {
                 Form top = new ArrayList(Application.OpenForms).Cast<Form>()
-                    .LastOrDefault(f => f.Modal && f.Visible && !done.Contains(f));
-                if (top == null)
+                    .LastOrDefault(f => f.Modal && f.Visible);
+                if (top == null || top == last)
                     return;
-                done.Add(top);
+                last = top;
                 bool isMessage = top.GetType().Name == "MessageBoxForm";
                 seen.Add(isMessage ? (string)Field(top, "msgbox_text") : top.Text);
                 object answer = answers.Count > 0 ? answers.Dequeue() : null;

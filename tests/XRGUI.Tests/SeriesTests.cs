@@ -41,7 +41,7 @@ namespace XRGUI.Tests
                 Assert.Equal(new[] { "Murata", "TI", "User", "Vishay" }, Gui.Texts(tree.Nodes[0].Nodes));
 
                 Gui.Click(Gui.Item(tab, "User Tree"));
-                Assert.Equal(new[] { "HDR-2X4" }, Gui.Texts(Gui.Node(tree, "User Parts").Nodes));
+                Assert.Equal(new[] { "HDR-2X4", "SENSOR-1" }, Gui.Texts(Gui.Node(tree, "User Parts").Nodes));
 
                 Gui.Click(Gui.Item(tab, "Electrical Tree"));
                 Assert.NotNull(Gui.Node(tree, "3D Library", "Amplifiers", "TI", "LM358DR"));
@@ -87,7 +87,7 @@ namespace XRGUI.Tests
                 Gui.Pump();
                 XRGPackageTab tab = gui.Main.DTabs.PackageTab;
                 TreeView tree = tab.TreeView;
-                Assert.Equal(new[] { "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
+                Assert.Equal(new[] { "Imported", "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
                 Assert.Equal(new[] { "C0603", "R0603", "SOIC8", "SOT223" }, Gui.Texts(Gui.Node(tree, "Package Types", "SMD").Nodes));
                 Assert.Contains("SOT223", Gallery(tab));
 
@@ -98,7 +98,7 @@ namespace XRGUI.Tests
                 tree.Nodes[0].Collapse();
                 tree.Nodes[0].Expand();
                 Gui.Pump();
-                Assert.Equal(new[] { "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
+                Assert.Equal(new[] { "Imported", "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
             }
         }
     }

@@ -22,10 +22,10 @@ namespace XRGUI.Tests
 
                 TreeView parts = gui.Main.DTabs.FactoryTab.TreeView;
                 Assert.Equal(new[] { "CP-R-10K", "CP-R-1K" }, Gui.Texts(Gui.Node(parts, "Customer Parts", "Resistors").Nodes));
-                Assert.Equal(new[] { "Amplifiers", "Capacitors", "Regulators", "Resistors", "User Parts" },
+                Assert.Equal(new[] { "Amplifiers", "Capacitors", "Imported", "Regulators", "Resistors", "User Parts" },
                              Gui.Texts(gui.Main.DTabs.LibTab.TreeView.Nodes[0].Nodes));
                 Assert.Contains("Welcome to 3D Library Tools", gui.Messages);
-                Assert.Contains("3D Library loaded\n1 User Parts in Database\nCustomer Mapping loaded", gui.Messages);
+                Assert.Contains("3D Library loaded\n2 User Parts in Database\nCustomer Mapping loaded", gui.Messages);
             }
         }
 

@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace XRGUI.Tests
+{
+    public class ImportTests
+    {
+        static object ActiveState(Gui aGui)
+        {
+            return Gui.Field(Gui.Field(aGui.Main, "_mActiveSm"), "mCurrState");
+        }
+
+        [Fact]
+        public void AMappingFileIsImportedAndTheMappingCleared()
+        {
+            using (Gui gui = new Gui())
+            {
+                XRGFactoryTab tab = gui.Main.DTabs.FactoryTab;
+                Gui.Click(Gui.Item(tab, "No Mapping"));
+                // from the Series tab: the mapping is shown on the Part Numbers tab
+                ((TabControl)tab.Parent.Parent).SelectedIndex = 1;
+                Gui.Click(Gui.Item(gui.Main.DMenuIcon.dMenu, "Import Mapping"));
+                Assert.Equal(EXRTab.EXRTab_Factory, gui.Main.DTabs.CurrACGTab);
+                XRGImportMappingForm form = gui.Main.ImportMapForm;
+                Assert.True(form.Visible);
+
+                var seen = Gui.Answer(() => Gui.Find<Button>(form, b => b.Text == "Import Mapping").PerformClick(),
+                                      gui.Root + "/WorkArea/Mapping.xdm", "OK", "OK");
+                Assert.Equal("Mapping file " + gui.Root + "/WorkArea/Mapping.xdm has been imported", seen[2]);
+                Assert.False(form.Visible);
+                Assert.Equal(EXRSM_State.EXRSM_sA3FP, ActiveState(gui));
+                Assert.Equal(new[] { "UA7805CKCS" }, Gui.Texts(Gui.Node(tab.TreeView, "Customer Parts", "Regulators", "CP-U-5V").Nodes));
+                Assert.Equal(new[] { "CRCW060310K0FKEA" }, Gui.Texts(Gui.Node(tab.TreeView, "Customer Parts", "Resistors", "CP-R-10K").Nodes));
+                Gui.Click(Gui.Item(tab, "No Mapping"));
+                Assert.Equal(new[] { "CP-NEW-1", "CP-NEW-2", "CP-NEW-3" }, Gui.Texts(Gui.Node(tab.TreeView, "No Mapping").Nodes));
+
+                Gui.Click(Gui.Item(gui.Main.DMenuIcon.dIcons, "Import Mapping"));
+                seen = Gui.Answer(() => Gui.Find<Button>(form, b => b.Text == "Clear Mapping").PerformClick(), "OK", "OK");
+                Assert.Equal(new[] { "Are you sure you want to clear mapping ?", "Mapping File was cleared" }, seen);
+                Assert.Equal(EXRSM_State.EXRSM_sA3Empty, ActiveState(gui));
+                Assert.Empty(Gui.Texts(tab.TreeView.Nodes[0].Nodes));
+                Assert.Contains("No mapping found", gui.Messages);
+                Assert.Equal("", File.ReadAllText(gui.Root + "/PartDB/Mapping/Mapping.dat").Split('\n')[1]);
+            }
+        }
+
+        /// <summary>The Import Library dialog as the user fills it: a model, then a mass, then Import.</summary>
+        static Action<Form> Browse() { return f => f.BeginInvoke((Action)Gui.Find<Button>(f, b => b.Name == "buttonImportModel").PerformClick); }
+
+        static Action<Form> Import(decimal aMass)
+        {
+            return f =>
+            {
+                Gui.Find<NumericUpDown>(f, n => n.Name == "totalMassNumericUpDown").Value = aMass;
+                f.BeginInvoke((Action)Gui.Find<Button>(f, b => b.Name == "Import").PerformClick);
+            };
+        }
+
+        [Fact]
+        public void AStepModelIsImportedIntoTheLibrary()
+        {
+            using (Gui gui = new Gui())
+            {
+                string model = Path.Combine(gui.Root, "WorkArea", "DIODE-7.stp");
+                File.Copy(gui.Root + "/PartDB/Packages/Imported/SENSOR-1/SENSOR-1.stp", model);
+                File.Copy(model, Path.Combine(gui.Root, "WorkArea", "DIODE-7_NTBR.stp"));
+
+                var seen = Gui.Answer(() => Gui.Click(Gui.Item(gui.Main.DMenuIcon.dMenu, "Import Library")),
+                                      Browse(), model, Import(2), "OK");
+                Assert.Equal("Import part finished successfully!", seen.Last());
+                Assert.True(File.Exists(gui.Root + "/PartDB/Packages/Imported/DIODE-7/DIODE-7_NTBR.stp"));
+                Assert.Contains("DIODE-7\t0\t", File.ReadAllText(gui.Root + "/PartDB/Material/PackageMaterial.dat"));
+
+                XRGLibraryTab lib = gui.Main.DTabs.LibTab;
+                Assert.Equal(new[] { "DIODE-7", "SENSOR-1" }, Gui.Texts(Gui.Node(lib.TreeView, "3D Library", "Imported", "User").Nodes));
+                Assert.Contains("DIODE-7", Gui.Texts(Gui.Node(gui.Main.DTabs.PackageTab.TreeView, "Package Types", "Imported").Nodes));
+            }
+        }
+
+        [Fact]
+        public void NoModelZeroMassAndAnExistingPartAreRefused()
+        {
+            using (Gui gui = new Gui())
+            {
+                string model = gui.Root + "/PartDB/Packages/Imported/SENSOR-1/SENSOR-1.stp";
+                Action<Form> cancel = f => f.BeginInvoke((Action)Gui.Find<Button>(f, b => b.Name == "buttonCancel").PerformClick);
+                var seen = Gui.Answer(() => Gui.Click(Gui.Item(gui.Main.DMenuIcon.dMenu, "Import Library")),
+                                      Import(2), "OK", Browse(), model, Import(0), "OK", Import(2), "Cancel", cancel);
+                Assert.Equal(new[] { "No file was selected to import!", "Mass can not be Zero!", "This part already exist, Do you want to override it?" },
+                             seen.Where(s => s.Contains("!") || s.Contains("?")).ToArray());
+                Assert.True(File.Exists(model));
+                Assert.Contains("SENSOR-1\tUser\tImported", File.ReadAllText(gui.Root + "/PartDB/Library.dat"));
+            }
+        }
+    }
+}
