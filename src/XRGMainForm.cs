@@ -21,7 +21,13 @@ namespace XRGUI
             ClientSize = GUI.Size;
             Controls.Add(GUI);
             Text = GUI.AppTitle;
-            FormClosing += new FormClosingEventHandler(GUI.CloseGUI);
+            // XRSM_Main.f1Exit ends with Application.Exit, which closes this window once more; that
+            // close belongs to the exit already under way (Mono does not ignore it as Windows does).
+            FormClosing += delegate(object aSender, FormClosingEventArgs e)
+            {
+                if (e.CloseReason != CloseReason.ApplicationExitCall)
+                    GUI.CloseGUI(aSender, e);
+            };
             // The trees are built once the window has its handles.
             Load += delegate
             {

@@ -238,7 +238,7 @@ namespace XRGUI
 			Bitmap ScreenMap;
 			Rectangle LocationOnScreen = mFather.Father.Bounds;
 			
-			ScreenMap = new Bitmap (Width, Height, System.Drawing.Imaging.PixelFormat.Format64bppArgb);
+			ScreenMap = new Bitmap (Width, Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			Graphics g = Graphics.FromImage(ScreenMap);
 			g.CopyFromScreen(LocationOnScreen.Left, LocationOnScreen.Top,0, 0, LocationOnScreen.Size);
 				
@@ -333,7 +333,7 @@ namespace XRGUI
 			Bitmap ScreenMap;
 			Rectangle LocationOnScreen = mFather.Father.Bounds;
 			
-			ScreenMap = new Bitmap (Width, Height, System.Drawing.Imaging.PixelFormat.Format64bppArgb);
+			ScreenMap = new Bitmap (Width, Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			Graphics g = Graphics.FromImage(ScreenMap);
 			g.CopyFromScreen(LocationOnScreen.Left, LocationOnScreen.Top,0, 0, LocationOnScreen.Size);
 			

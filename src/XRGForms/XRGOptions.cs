@@ -625,7 +625,7 @@ namespace XRGUI.XRGForms
             int value;
             if (!int.TryParse(tb.Text, out value))
             {
-                errorMessage = Resources.String_Type_double_value;
+                errorMessage = Resources.String_Type_integer_value;
                 return false;
             }
             return IsValidRange(tb, value, ref errorMessage);

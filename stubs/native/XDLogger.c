@@ -36,7 +36,7 @@ void XDL_Init(void)
     snprintf(path, sizeof(path), "%s/%s", dir, name[0] ? name : "XRGUI.log");
     UnixPath(path);
     gLevel = XRG_GetLogLevel();
-    gLog = fopen(path, "a");
+    gLog = gLevel ? fopen(path, "a") : NULL;
 }
 
 void XDL_SetLevel(int aLevel)

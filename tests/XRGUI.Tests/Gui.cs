@@ -198,7 +198,6 @@ namespace XRGUI.Tests
 
         public void Dispose()
         {
-            Form.FormClosing -= Main.CloseGUI;
             foreach (Form f in new ArrayList(Application.OpenForms))
                 f.Dispose();
             Pump();
