@@ -61,6 +61,23 @@ namespace XRGUI.Tests
                 Application.DoEvents();
         }
 
+        public ToolStripItem Menu(string aText) { return Item(Main.DMenuIcon.dMenu, aText); }
+
+        /// <summary>Selects the Series tab as a click does.</summary>
+        public XRGLibraryTab Series()
+        {
+            ((TabControl)Main.DTabs.LibTab.Parent.Parent).SelectedIndex = 1;
+            Pump();
+            return Main.DTabs.LibTab;
+        }
+
+        /// <summary>The captions of the gallery's pictures.</summary>
+        public static string[] Gallery(XRBaseTab aTab)
+        {
+            return ((XRJpgScene)aTab.Scene).FlowPanel.Controls.Cast<Control>()
+                .Select(p => Find<TextBox>(p).Text).ToArray();
+        }
+
         public static T Find<T>(Control aRoot, Func<T, bool> aTest = null) where T : Control
         {
             return All<T>(aRoot).First(c => aTest == null || aTest(c));

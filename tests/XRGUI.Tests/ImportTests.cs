@@ -21,8 +21,8 @@ namespace XRGUI.Tests
                 XRGFactoryTab tab = gui.Main.DTabs.FactoryTab;
                 Gui.Click(Gui.Item(tab, "No Mapping"));
                 // from the Series tab: the mapping is shown on the Part Numbers tab
-                ((TabControl)tab.Parent.Parent).SelectedIndex = 1;
-                Gui.Click(Gui.Item(gui.Main.DMenuIcon.dMenu, "Import Mapping"));
+                gui.Series();
+                Gui.Click(gui.Menu("Import Mapping"));
                 Assert.Equal(EXRTab.EXRTab_Factory, gui.Main.DTabs.CurrACGTab);
                 XRGImportMappingForm form = gui.Main.ImportMapForm;
                 Assert.True(form.Visible);
@@ -68,7 +68,7 @@ namespace XRGUI.Tests
                 File.Copy(gui.Root + "/PartDB/Packages/Imported/SENSOR-1/SENSOR-1.stp", model);
                 File.Copy(model, Path.Combine(gui.Root, "WorkArea", "DIODE-7_NTBR.stp"));
 
-                var seen = Gui.Answer(() => Gui.Click(Gui.Item(gui.Main.DMenuIcon.dMenu, "Import Library")),
+                var seen = Gui.Answer(() => Gui.Click(gui.Menu("Import Library")),
                                       Browse(), model, Import(2), "OK");
                 Assert.Equal("Import part finished successfully!", seen.Last());
                 Assert.True(File.Exists(gui.Root + "/PartDB/Packages/Imported/DIODE-7/DIODE-7_NTBR.stp"));
@@ -87,7 +87,7 @@ namespace XRGUI.Tests
             {
                 string model = gui.Root + "/PartDB/Packages/Imported/SENSOR-1/SENSOR-1.stp";
                 Action<Form> cancel = f => f.BeginInvoke((Action)Gui.Find<Button>(f, b => b.Name == "buttonCancel").PerformClick);
-                var seen = Gui.Answer(() => Gui.Click(Gui.Item(gui.Main.DMenuIcon.dMenu, "Import Library")),
+                var seen = Gui.Answer(() => Gui.Click(gui.Menu("Import Library")),
                                       Import(2), "OK", Browse(), model, Import(0), "OK", Import(2), "Cancel", cancel);
                 Assert.Equal(new[] { "No file was selected to import!", "Mass can not be Zero!", "This part already exist, Do you want to override it?" },
                              seen.Where(s => s.Contains("!") || s.Contains("?")).ToArray());

@@ -31,11 +31,11 @@ namespace XRGUI.Tests
         {
             using (Gui gui = new Gui())
             {
-                var seen = Gui.Answer(() => Gui.Click(Gui.Item(gui.Main.DMenuIcon.dMenu, "Make Part")), "OK");
+                var seen = Gui.Answer(() => Gui.Click(gui.Menu("Make Part")), "OK");
                 Assert.Equal(new[] { "m3dmodelgen license not found" }, seen);
                 Assert.False(gui.Main.Acg.AddUserExists);
                 Assert.Equal(EXRTab.EXRTab_Packages, gui.Main.DTabs.CurrACGTab);
-                Assert.True(Gui.Item(gui.Main.DMenuIcon.dMenu, "Make Part").Enabled);
+                Assert.True(gui.Menu("Make Part").Enabled);
                 Assert.False(LicenseManager.checkValidACGLicense());
             }
         }
@@ -73,8 +73,7 @@ namespace XRGUI.Tests
             }
             using (Gui again = new Gui(Gui.CopyData(first.Root)))
             {
-                XRGLibraryTab tab = again.Main.DTabs.LibTab;
-                ((TabControl)tab.Parent.Parent).SelectedIndex = 1;
+                XRGLibraryTab tab = again.Series();
                 Gui.Click(Gui.Item(tab, "User Tree"));
                 tab.TreeView.SelectedNode = Gui.Node(tab.TreeView, "User Parts", "MY-PART-1");
                 Gui.Click(Gui.Item(tab, "Show Details"));
@@ -116,7 +115,7 @@ namespace XRGUI.Tests
             using (Gui gui = new Gui())
             {
                 XRGACG acg = gui.Main.Acg;
-                Gui.Click(Gui.Item(gui.Main.DMenuIcon.dMenu, "Add Mapping"));
+                Gui.Click(gui.Menu("Add Mapping"));
                 XRGAddMapping map = acg.fAddMapping;
                 map.FactorytextBox.Text = "CP-NEW-1";
                 map.NewLibTexBox.Text = "NEW-PART-7";

@@ -7,8 +7,6 @@ namespace XRGUI.Tests
 {
     public class MappingTests
     {
-        static ToolStripItem Menu(Gui aGui, string aText) { return Gui.Item(aGui.Main.DMenuIcon.dMenu, aText); }
-
         [Fact]
         public void ANewCustomerPartIsAddedThenMapped()
         {
@@ -16,7 +14,7 @@ namespace XRGUI.Tests
             {
                 XRGFactoryTab tab = gui.Main.DTabs.FactoryTab;
                 Gui.Click(Gui.Item(tab, "No Mapping"));
-                Gui.Click(Menu(gui, "Handle Customer Part"));
+                Gui.Click(gui.Menu("Handle Customer Part"));
                 XRGAddFactory add = gui.Main.Acg.fAddFactory;
                 Assert.Equal("Handle Customer Part", add.Text);
                 add.FactorytextBox.Text = "CP-X-1";
@@ -45,7 +43,7 @@ namespace XRGUI.Tests
                 Gui.Pump();
                 Assert.False(gui.Main.Acg.AddMappingExists);
                 Assert.Equal(new[] { "LM358DR" }, Gui.Texts(Gui.Node(tab.TreeView, "Customer Parts", "Amplifiers", "CP-X-1").Nodes));
-                Assert.True(Menu(gui, "Handle Customer Part").Enabled);
+                Assert.True(gui.Menu("Handle Customer Part").Enabled);
             }
         }
 
@@ -56,7 +54,7 @@ namespace XRGUI.Tests
             {
                 TreeView tree = gui.Main.DTabs.FactoryTab.TreeView;
                 tree.SelectedNode = Gui.Node(tree, "Customer Parts", "Amplifiers", "CP-U-OPAMP");
-                Gui.Click(Menu(gui, "Add Mapping"));
+                Gui.Click(gui.Menu("Add Mapping"));
                 XRGAddMapping map = gui.Main.Acg.fAddMapping;
                 Assert.Equal("LM358DR", map.LibraryListBox.Text.Trim());
                 map.NewLibTexBox.Text = "LM358DR";
@@ -81,11 +79,11 @@ namespace XRGUI.Tests
             using (Gui gui = new Gui())
             {
                 // from the Series tab
-                ((TabControl)gui.Main.DTabs.LibTab.Parent.Parent).SelectedIndex = 1;
+                gui.Series();
                 Gui.Click(Gui.Item(gui.Main.DMenuIcon.dIcons, "Handle Customer Part"));
                 XRGAddFactory add = gui.Main.Acg.fAddFactory;
-                Assert.False(Menu(gui, "Handle Customer Part").Enabled);
-                Assert.False(Menu(gui, "Import Mapping").Enabled);
+                Assert.False(gui.Menu("Handle Customer Part").Enabled);
+                Assert.False(gui.Menu("Import Mapping").Enabled);
                 add.SearchB.PerformClick();
                 Assert.Contains("Error! Select Customer Part", gui.Messages);
                 add.FactorytextBox.Text = "CP-R-10K";
@@ -96,10 +94,10 @@ namespace XRGUI.Tests
                 Gui.Find<Button>(add, b => b.Text == "Cancel").PerformClick();
                 Gui.Pump();
                 Assert.False(gui.Main.Acg.AddFactoryExists);
-                Assert.True(Menu(gui, "Handle Customer Part").Enabled);
+                Assert.True(gui.Menu("Handle Customer Part").Enabled);
                 Assert.True(Gui.Item(gui.Main.DMenuIcon.dIcons, "Import Mapping").Enabled);
                 // the dialogs open again
-                Gui.Click(Menu(gui, "Add Mapping"));
+                Gui.Click(gui.Menu("Add Mapping"));
                 Assert.True(gui.Main.Acg.AddMappingExists);
             }
         }

@@ -9,12 +9,6 @@ namespace XRGUI.Tests
     {
         static XRGFactoryTab Tab(Gui aGui) { return aGui.Main.DTabs.FactoryTab; }
 
-        static string[] Gallery(XRBaseTab aTab)
-        {
-            return ((XRJpgScene)aTab.Scene).FlowPanel.Controls.Cast<Control>()
-                .Select(p => Gui.Find<TextBox>(p).Text).ToArray();
-        }
-
         [Fact]
         public void TheThreeViewsShowTheirCustomerParts()
         {
@@ -33,7 +27,7 @@ namespace XRGUI.Tests
                 Assert.Equal(new[] { "CP-U-LDO" }, Gui.Texts(Gui.Node(tree, "Customer Parts", "Regulators").Nodes));
                 Assert.Equal(new[] { "CRCW06031K00FKEA" }, Gui.Texts(Gui.Node(tree, "Customer Parts", "Resistors", "CP-R-1K").Nodes));
                 // the gallery follows the rows in view: the expanded part's manufacturer part
-                Assert.Contains("CRCW06031K00FKEA", Gallery(Tab(gui)));
+                Assert.Contains("CRCW06031K00FKEA", Gui.Gallery(Tab(gui)));
             }
         }
 
@@ -49,8 +43,7 @@ namespace XRGUI.Tests
                 Assert.Equal(XRBaseTab.XRDB_CLS_MapSelectedLibPart, Gui.Node(tree, "Customer Parts", "Capacitors", "CP-C-100N", "GRM188R71H103KA01D").Type);
                 Assert.Equal(XRBaseTab.XRDB_CLS_MapLibPart, Gui.Node(tree, "Customer Parts", "Capacitors", "CP-C-100N", "GRM188R71H104KA93D").Type);
                 Assert.Contains("Customer part: CP-C-100N Selection changed to: GRM188R71H103KA01D", first.Messages);
-                ((TabControl)Tab(first).Parent.Parent).SelectedIndex = 1;
-                Gui.Pump();
+                first.Series();
             }
             using (Gui again = new Gui(Gui.CopyData(first.Root)))
             {

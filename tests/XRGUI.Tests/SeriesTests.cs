@@ -7,25 +7,12 @@ namespace XRGUI.Tests
 {
     public class SeriesTests
     {
-        static XRGLibraryTab Tab(Gui aGui)
-        {
-            ((TabControl)aGui.Main.DTabs.LibTab.Parent.Parent).SelectedIndex = 1;
-            Gui.Pump();
-            return aGui.Main.DTabs.LibTab;
-        }
-
-        static string[] Gallery(XRBaseTab aTab)
-        {
-            return ((XRJpgScene)aTab.Scene).FlowPanel.Controls.Cast<Control>()
-                .Select(p => Gui.Find<TextBox>(p).Text).ToArray();
-        }
-
         [Fact]
         public void EachSeriesTreeListsThePartsUnderTheirGroupOrVendor()
         {
             using (Gui gui = new Gui())
             {
-                XRGLibraryTab tab = Tab(gui);
+                XRGLibraryTab tab = gui.Series();
                 TreeView tree = tab.TreeView;
                 Assert.Same(tab.Scene, gui.Main.TabPanel.Controls[0]);
                 Assert.Equal(new[] { "CRCW060310K0FKEA", "CRCW06031K00FKEA" }, Gui.Texts(Gui.Node(tree, "3D Library", "Resistors", "Vishay").Nodes));
@@ -33,7 +20,7 @@ namespace XRGUI.Tests
                 Gui.Click(Gui.Item(tab, "Manufacturer’s Tree"));
                 Assert.Equal(new[] { "Murata", "TI", "User", "Vishay" }, Gui.Texts(Gui.Node(tree, "Manufacturers").Nodes));
                 Assert.Equal(new[] { "LM1117MPX-3.3", "LM358DR", "UA7805CKCS" }, Gui.Texts(Gui.Node(tree, "Manufacturers", "TI").Nodes));
-                Assert.Contains("LM358DR", Gallery(tab));
+                Assert.Contains("LM358DR", Gui.Gallery(tab));
                 // collapsing and expanding the root reads the vendors again
                 tree.Nodes[0].Collapse();
                 tree.Nodes[0].Expand();
@@ -53,7 +40,7 @@ namespace XRGUI.Tests
         {
             using (Gui gui = new Gui())
             {
-                XRGLibraryTab tab = Tab(gui);
+                XRGLibraryTab tab = gui.Series();
                 XRG_InfoForm info = gui.Main.InfoForm;
                 tab.TreeView.SelectedNode = Gui.Node(tab.TreeView, "3D Library", "Regulators", "TI", "UA7805CKCS");
                 Gui.Click(Gui.Item(tab, "Show Details"));
@@ -89,7 +76,7 @@ namespace XRGUI.Tests
                 TreeView tree = tab.TreeView;
                 Assert.Equal(new[] { "Imported", "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
                 Assert.Equal(new[] { "C0603", "R0603", "SOIC8", "SOT223" }, Gui.Texts(Gui.Node(tree, "Package Types", "SMD").Nodes));
-                Assert.Contains("SOT223", Gallery(tab));
+                Assert.Contains("SOT223", Gui.Gallery(tab));
 
                 Gui.Click(Gui.Item(tab, "Display Geometric Tree"));
                 Assert.Equal(new[] { "R0603" }, Gui.Texts(Gui.Node(tree, "Geometric", "SMD", "R0603").Nodes));

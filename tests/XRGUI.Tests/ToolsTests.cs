@@ -8,8 +8,6 @@ namespace XRGUI.Tests
 {
     public class ToolsTests
     {
-        static ToolStripItem Menu(Gui aGui, string aText) { return Gui.Item(aGui.Main.DMenuIcon.dMenu, aText); }
-
         [Fact]
         public void AChangedOptionIsSavedAndReadAfterANewStart()
         {
@@ -17,7 +15,7 @@ namespace XRGUI.Tests
             string[] pages = null;
             using (first)
             {
-                Gui.Answer(() => Gui.Click(Menu(first, "Options")), (Action<Form>)(f =>
+                Gui.Answer(() => Gui.Click(first.Menu("Options")), (Action<Form>)(f =>
                 {
                     pages = Gui.Find<ListBox>(f).Items.Cast<string>().ToArray();
                     Assert.Equal(new[] { "None", "All", "Middle", "System", "GUI" },
@@ -45,7 +43,7 @@ namespace XRGUI.Tests
             using (Gui gui = new Gui())
             {
                 string error = null, type = null;
-                Gui.Answer(() => Gui.Click(Menu(gui, "Options")), (Action<Form>)(f =>
+                Gui.Answer(() => Gui.Click(gui.Menu("Options")), (Action<Form>)(f =>
                 {
                     TextBox width = Gui.Find<TextBox>(f, t => t.Name == "textBox_IconWidth");
                     width.Text = "100";
@@ -67,7 +65,7 @@ namespace XRGUI.Tests
         {
             using (Gui gui = new Gui())
             {
-                Gui.Click(Menu(gui, "About 3D Library Tools"));
+                Gui.Click(gui.Menu("About 3D Library Tools"));
                 XrgAboutForm about = gui.Main.DMenuIcon.mAboutForm;
                 Assert.True(about.Visible);
                 Assert.Equal("About 3D Library Tools", about.Text);
@@ -84,7 +82,7 @@ namespace XRGUI.Tests
             {
                 string picture = Path.Combine(gui.Root, "WorkArea", "capture.jpg");
                 gui.Form.Location = new System.Drawing.Point(0, 0);
-                Gui.Answer(() => Gui.Click(Menu(gui, "Save Picture")), "Cancel");
+                Gui.Answer(() => Gui.Click(gui.Menu("Save Picture")), "Cancel");
                 Assert.False(File.Exists(picture));
                 Gui.Answer(() => Gui.Click(Gui.Item(gui.Main.DMenuIcon.dIcons, "Save Picture")), picture);
                 byte[] jpg = File.ReadAllBytes(picture);
@@ -98,15 +96,15 @@ namespace XRGUI.Tests
             Gui.OnOwnThread(() =>
             {
                 Gui gui = new Gui();
-                var seen = Gui.Answer(() => Gui.Click(Menu(gui, "Exit")), "Cancel");
+                var seen = Gui.Answer(() => Gui.Click(gui.Menu("Exit")), "Cancel");
                 Assert.Equal(new[] { "Are you sure you want to exit XRobust?" }, seen);
                 Assert.True(gui.Form.Visible);
 
                 gui.Main.BlockExit = true;
-                Assert.Empty(Gui.Answer(() => Gui.Click(Menu(gui, "Exit"))));
+                Assert.Empty(Gui.Answer(() => Gui.Click(gui.Menu("Exit"))));
                 gui.Main.BlockExit = false;
 
-                Gui.Answer(() => Gui.Click(Menu(gui, "Exit")), "OK");
+                Gui.Answer(() => Gui.Click(gui.Menu("Exit")), "OK");
                 Assert.False(gui.Form.Visible);
                 string log = File.ReadAllText(gui.Root + "/WorkArea/XRGUI.log");
                 Assert.True(log.IndexOf("Main : f1Exit() was called") < log.IndexOf("Closing application"));
