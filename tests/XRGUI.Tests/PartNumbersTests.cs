@@ -28,6 +28,11 @@ namespace XRGUI.Tests
                 Assert.Equal(new[] { "CRCW06031K00FKEA" }, Gui.Texts(Gui.Node(tree, "Customer Parts", "Resistors", "CP-R-1K").Nodes));
                 // the gallery follows the rows in view: the expanded part's manufacturer part
                 Assert.Contains("CRCW06031K00FKEA", Gui.Gallery(Tab(gui)));
+
+                tree.SelectedNode = Gui.Node(tree, "Customer Parts", "Capacitors");
+                Gui.Click(Gui.Item(Tab(gui), "Expand Sub Tree"));
+                Assert.True(Gui.Node(tree, "Customer Parts", "Capacitors", "CP-C-100N").IsExpanded);
+                Assert.Contains("GRM188R71H103KA01D", Gui.Gallery(Tab(gui)));
             }
         }
 
