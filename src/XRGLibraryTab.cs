@@ -863,12 +863,12 @@ namespace XRGUI
         /// </summary>
         private void LibTree_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
         {
-            ToExpend = false;
             XRGTreeNode tmpNode = (XRGTreeNode)e.Node;
             if (gFromCopy)
             {
                 return;
             }
+            ToExpend = false;
             // Helper nodes keep their children; only the children are collapsed.
             if (tmpNode.Type == XRDB_CLS_Helper)
             {
@@ -1063,6 +1063,8 @@ namespace XRGUI
         protected override void BuildRest(XRGTreeNode aNode)
         {
             ResetIter(aNode);
+            // aNode itself is the last visible row, already in TreeList.
+            GetNode();
             XRGTreeNode tempNode = GetNode();
             while (tempNode != null)
             {

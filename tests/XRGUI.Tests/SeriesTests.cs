@@ -36,6 +36,26 @@ namespace XRGUI.Tests
         }
 
         [Fact]
+        public void TheGalleryShowsEachExpandedPartOnceAfterATreeSwitch()
+        {
+            using (Gui gui = new Gui())
+            {
+                XRGLibraryTab tab = gui.Series();
+                TreeView tree = tab.TreeView;
+                tree.SelectedNode = tree.Nodes[0];
+                Gui.Node(tree, "3D Library", "Capacitors");
+                Gui.Click(Gui.Item(tab, "Manufacturer’s Tree"));
+                // the first expand after the switch fills the gallery, and the last row only once
+                Gui.Node(tree, "Manufacturers", "Vishay");
+                Assert.Equal(new[] { "CRCW060310K0FKEA", "CRCW06031K00FKEA" }, Gui.Gallery(tab));
+                Gui.Node(tree, "Manufacturers", "TI");
+                string[] gallery = Gui.Gallery(tab);
+                Assert.Contains("LM358DR", gallery);
+                Assert.Equal(gallery.Distinct().ToArray(), gallery);
+            }
+        }
+
+        [Fact]
         public void ShowDetailsFillsTheWindowsTextAndParameters()
         {
             using (Gui gui = new Gui())
