@@ -905,12 +905,12 @@ namespace XRGUI
 				// as the current node.
 				for (int i =0; i < aTView.Size.Height; i += current.Bounds.Height)
 				{
-					old = current;
 					lwPoint.X = 0;
 					lwPoint.Y = i;
 					current = (XRGTreeNode) aTView.GetNodeAt(lwPoint);
 					if (current == null)						
 						break;
+					old = current;
 
 					if (current.Type == ClassPackageLeaf)
                         Insert(current, TreeList);

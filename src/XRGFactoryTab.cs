@@ -1404,8 +1404,6 @@ namespace XRGUI
             // last row found.
             while (line < aTView.Size.Height)
             {
-                lTemp                   = lOldNode;
-
                 lFirst.X                = 0;
                 lFirst.Y                = line;
                 lOldNode                = aTView.GetNodeAt(lFirst);
@@ -1413,6 +1411,7 @@ namespace XRGUI
                 {
                     break;
                 }
+                lTemp                   = lOldNode;
 
                 if (lOldNode.Text != "")
                 {

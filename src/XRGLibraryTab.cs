@@ -1024,14 +1024,14 @@ namespace XRGUI
                 {
                     iterPoint.X = 0;
                     iterPoint.Y = i;
-                    // iterNode trails currNode by one pass, so after the loop it holds the last
-                    // visible node reached, where BuildRest starts.
-                    iterNode = (XRGTreeNode)currNode;
                     currNode = aTView.GetNodeAt(iterPoint);
                     if (currNode == null)
                     {
                         break;
                     }
+                    // iterNode is set only to a node found, so after the loop it holds the last
+                    // visible node reached, where BuildRest starts.
+                    iterNode = (XRGTreeNode)currNode;
                     // Nodes with empty text, such as the "Dummy" placeholders, are skipped.
                     if (currNode.Text == "")
                     {

@@ -37,6 +37,22 @@ namespace XRGUI.Tests
         }
 
         [Fact]
+        public void TheGalleryShowsEachPartOnceWhenTheTreeHasMoreRowsThanItShows()
+        {
+            using (Gui gui = new Gui())
+            {
+                TreeView tree = Tab(gui).TreeView;
+                gui.Form.Height = 420;
+                Gui.Pump();
+                tree.SelectedNode = Gui.Node(tree, "Customer Parts");
+                Gui.Click(Gui.Item(Tab(gui), "Expand Sub Tree"));
+                string[] gallery = Gui.Gallery(Tab(gui));
+                Assert.Contains("CRCW06031K00FKEA", gallery);
+                Assert.Equal(gallery.Distinct().ToArray(), gallery);
+            }
+        }
+
+        [Fact]
         public void ChangeSelectionIsSavedWhenTheTabChanges()
         {
             Gui first = new Gui();
