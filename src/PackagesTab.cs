@@ -368,8 +368,7 @@ namespace XRGUI
 
                     if (string.Equals(LeafName, jpgFiletobesearched, StringComparison.OrdinalIgnoreCase))
                     {
-                        // The search is case-sensitive, so ".JPG" is kept in the name.
-                        int extIndex = LeafName.IndexOf(jpgFileExtension);
+                        int extIndex = LeafName.IndexOf(jpgFileExtension, StringComparison.OrdinalIgnoreCase);
                         if (extIndex != -1)
                             LeafName = LeafName.Substring(0, extIndex);
                         return LeafName;
@@ -403,6 +402,8 @@ namespace XRGUI
             packageLibPathLength = packageLibPath.Length;
             
             DirectoryInfo lwDir = new DirectoryInfo(packageLibPath);
+            // Filled again from the folders as they now stand.
+            mPackageHashTable.Clear();
             createPackageTable(lwDir) ;
         }
 
@@ -458,12 +459,18 @@ namespace XRGUI
 
         public void UpdateUserPackage()
         {
-            // Both created flags are cleared so that each tree is rebuilt from its source.
+            // Both created flags are cleared so that each tree is rebuilt from its source. Each
+            // tree is built under its own state, so the expand handler takes the build's root
+            // expand as that tree's own; the package tree is built last, and the view shown before
+            // is then displayed again.
+            EXRTab_State lwShown = mCurrentState;
             mGeometricTreeCreated = false;
+            mCurrentState = EXRTab_State.EXRSMI_sGeometricView;
             CreateGeometricTree();
             mPackagesTreeCreated = false;
+            mCurrentState = EXRTab_State.EXRSMI_sTreeView;
             CreatePackageTree();
-            if (mCurrentState == EXRTab_State.EXRSMI_sTreeView)
+            if (lwShown == EXRTab_State.EXRSMI_sTreeView)
                 DisplayTree(null, null);
             else 
                 DisplayGeometricTree(null, null);
@@ -653,6 +660,7 @@ namespace XRGUI
             {
                 return;
             }
+            SaveTreeViews();
             this.mCurrentState = EXRTab_State.EXRSMI_sTreeView;
             if (mPackagesTreeCreated == false)
             { CreatePackageTree() ; }
@@ -677,6 +685,7 @@ namespace XRGUI
             {
                 return;
             }
+            SaveTreeViews();
             this.mCurrentState = EXRTab_State.EXRSMI_sGeometricView;
             if (mGeometricTreeCreated == false)
             { CreateGeometricTree(); }

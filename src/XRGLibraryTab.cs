@@ -61,7 +61,8 @@ namespace XRGUI
 
         public void InitTab(XRGTabs aFather)
         {
-            mCurrentState = EXRTab_State.EXRSMI_sTreeView;
+            // No view is shown yet, so DisplayElectricTree below shows the electric one.
+            mCurrentState = EXRTab_State.EXRSMI_sUnknown;
             Father = aFather;
 
             mLastShownElectricTree = new TreeView();
@@ -368,12 +369,12 @@ namespace XRGUI
         /// </summary>
         protected void UpdateUserInVendorTree()
         {
-            // Keeps the expand and collapse handlers from loading or dropping nodes while nodes
-            // are cloned and expanded here.
-            gFromCopy = true;
             XRGTreeNode UserPartsNode = (XRGTreeNode)mLastShownUserTree.Nodes[0];
             XRGTreeNode VendorUserNodePlace = null;
             CopyTreeView(mLastShownVendorTree, dTView);
+            // Keeps the expand and collapse handlers from loading or dropping nodes while nodes
+            // are cloned and expanded here; set after the copy, which clears it at its end.
+            gFromCopy = true;
             XRGTreeNode s1 = (XRGTreeNode)dTView.Nodes[0];
 
             foreach (XRGTreeNode child in s1.Nodes)
@@ -588,9 +589,9 @@ namespace XRGUI
                 {
                     return;
                 }
+                found = false;
                 foreach (XRGTreeNode child in s1.Nodes)
                 {
-                    found = false;
                     if (child.Name == strPath[i])
                     {
                         found = true;
@@ -709,15 +710,17 @@ namespace XRGUI
         {
             CreateUserTree();
             UpdateUserInVendorTree();
-            UpdateElectricTree(ElectricalPath);
             // The state is set without copying into dTView, so dTView keeps what
-            // UpdateElectricTree left there.
+            // UpdateElectricTree left there; it is set first, so that the node is reloaded from
+            // the electric view.
             mCurrentState = EXRTab_State.EXRSMI_sTreeView;
+            UpdateElectricTree(ElectricalPath);
         }
 
         /// <summary>
-        /// Switching to the view already shown does nothing; otherwise the cached tree is copied in
-        /// and the picture scene is rebuilt from its visible nodes.
+        /// Switching to the view already shown does nothing; otherwise the view shown is saved to
+        /// its cache, the cached tree is copied in and the picture scene is rebuilt from its
+        /// visible nodes.
         /// </summary>
         protected void DisplayElectricTree(object sender, EventArgs e)
         {
@@ -725,6 +728,7 @@ namespace XRGUI
             {
                 return;
             }
+            SaveTreeViews();
             mCurrentState = EXRTab_State.EXRSMI_sTreeView;
             CopyTreeView(mLastShownElectricTree, dTView);
             Build(true, dTView);
@@ -739,6 +743,7 @@ namespace XRGUI
             {
                 return;
             }
+            SaveTreeViews();
             mCurrentState = EXRTab_State.EXRSMI_sVendorView;
             CopyTreeView(mLastShownVendorTree, dTView);
             ClearChecked();
@@ -752,6 +757,7 @@ namespace XRGUI
             {
                 return;
             }
+            SaveTreeViews();
             mCurrentState = EXRTab_State.EXRSMI_sUserView;
             CopyTreeView(mLastShownUserTree, dTView);
             ClearChecked();
@@ -853,6 +859,7 @@ namespace XRGUI
             Father.Father.InfoForm.ShowText(grebStr, inNode.Name, inNode.Type);
             Father.Father.InfoForm.DimmedDimensions(true);
             GetDimensionsDetails(inNode);
+            JPGimage.Dispose();
             Marshal.FreeHGlobal(PDetails);
             Marshal.FreeHGlobal(PNameJpg);
         }

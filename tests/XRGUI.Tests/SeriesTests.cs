@@ -36,6 +36,29 @@ namespace XRGUI.Tests
         }
 
         [Fact]
+        public void EachTreeKeepsItsLoadedNodesAcrossSwitchesAndUpdates()
+        {
+            using (Gui gui = new Gui())
+            {
+                XRGLibraryTab tab = gui.Series();
+                TreeView tree = tab.TreeView;
+                Assert.True(((ToolStripButton)Gui.Item(tab, "Electrical Tree")).Checked);
+                // the electric root collapsed and expanded again reads its groups again
+                tree.Nodes[0].Collapse();
+                tree.Nodes[0].Expand();
+                Gui.Pump();
+                Assert.Contains("Resistors", Gui.Texts(tree.Nodes[0].Nodes));
+
+                Gui.Node(tree, "3D Library", "Resistors", "Vishay");
+                Gui.Click(Gui.Item(tab, "Manufacturer’s Tree"));
+
+                // an update from another view reloads the group from the electric tree
+                tab.UpdateNode("Resistors", "CRCW060310K0FKEA");
+                Assert.Equal(new[] { "Vishay" }, Gui.Texts(Gui.Node(tree, "3D Library", "Resistors").Nodes));
+            }
+        }
+
+        [Fact]
         public void TheGalleryShowsEachExpandedPartOnceAfterATreeSwitch()
         {
             using (Gui gui = new Gui())
@@ -102,6 +125,19 @@ namespace XRGUI.Tests
                 Assert.Equal(new[] { "R0603" }, Gui.Texts(Gui.Node(tree, "Geometric", "SMD", "R0603").Nodes));
                 // a package folder without a picture has no leaf
                 Assert.Empty(Gui.Texts(Gui.Node(tree, "Geometric", "THT", "DIP8").Nodes));
+                tree.Nodes[0].Collapse();
+                tree.Nodes[0].Expand();
+                Gui.Pump();
+                Assert.Equal(new[] { "Imported", "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
+
+                // an update, as an import makes it, keeps the view shown and each tree its own
+                tab.UpdateUserPackage();
+                Assert.Equal("Geometric", tree.Nodes[0].Text);
+                Gui.Click(Gui.Item(tab, "Display Package Tree"));
+                tab.UpdateUserPackage();
+                Assert.Equal("Package Types", tree.Nodes[0].Text);
+                Gui.Click(Gui.Item(tab, "Display Geometric Tree"));
+                Assert.Equal(new[] { "Imported", "SMD", "THT" }, Gui.Texts(tree.Nodes[0].Nodes));
                 tree.Nodes[0].Collapse();
                 tree.Nodes[0].Expand();
                 Gui.Pump();
