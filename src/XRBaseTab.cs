@@ -304,6 +304,10 @@ namespace XRGUI
                     {
                         node = new XRGTreeNode(NodeData.mName, NodeData.mType, NodeData.mID, NodeData.mNumOfSons);
                         tmpNode.Nodes.Add(node);
+                        if (NameForHelper == "User")
+                        {
+                            node.SelectedImageKey = node.ImageKey = "User.bmp";
+                        }
                         Marshal.FreeHGlobal(intptr);
                         return node;
                     }
@@ -315,8 +319,7 @@ namespace XRGUI
                 helper.Expand();
                 helper.Nodes.Add(node);
 
-                // The user icon is set only here, when the helper is newly created. Leaves added
-                // to an existing helper above keep their default image.
+                // Leaves of the "User" helper get the user icon, here as above.
                 if (NameForHelper == "User")
                 {
                     node.SelectedImageKey = node.ImageKey = "User.bmp";
@@ -712,7 +715,8 @@ namespace XRGUI
             }
             else
             {
-                return null;
+                // The last top-level row is returned too; the next call returns null.
+                mIter = null;
             }
             return toReturn;
         }

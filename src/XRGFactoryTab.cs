@@ -354,8 +354,9 @@ namespace XRGUI
             mPNodeData              = XRDB_GetRoot(EXRDB_TreeView.EXRDB_TV_Mapping);
             mNodeData               = (EXD_DB_GuiNode)Marshal.PtrToStructure(mPNodeData, typeof(EXD_DB_GuiNode));
             XRGTreeNode lNode       = AddNode(ref mNodeData, dTView.Nodes, false);
-            // Set again here so that the root expand just below does not reload the sons.
-            mMappingFirstTime       = true;
+            // ClearTree has detached the loaders, so the root expand just below loads nothing and
+            // leaves no expand to skip.
+            mMappingFirstTime       = false;
             lNode.Expand();
 
             mPNodeData              = IntPtr.Zero;
@@ -616,11 +617,6 @@ namespace XRGUI
         /// <param name="FPartName"></param>
         public void UpdateNode(string ElectricalPath,string FPartName)
         {
-            // These handlers are detached while the target node is collapsed and expanded below.
-            // They are attached again at the end of the method.
-            dTView.AfterCollapse    -= new TreeViewEventHandler(Tree_AfterColapse);
-            dTView.AfterExpand      -= new TreeViewEventHandler(Tree_AfterExpand);
-
             //removing the factory part from the unmapped tree
             if (mNoMapTreeCreated && mLastShownNoMap.Nodes.Count > 0)
             {
@@ -688,6 +684,11 @@ namespace XRGUI
                      }
                 }
             }
+            // These handlers are detached while the target node is collapsed and expanded below.
+            // They are attached again at the end of the method.
+            dTView.AfterCollapse    -= new TreeViewEventHandler(Tree_AfterColapse);
+            dTView.AfterExpand      -= new TreeViewEventHandler(Tree_AfterExpand);
+
             //expanding and unexpanding the node to refresh the tree
             this.dTView.SelectedNode = null;
             // Collapse runs FactoryTree_BeforeCollapse, which drops the children and puts back the
@@ -1132,6 +1133,12 @@ namespace XRGUI
                        
                         //write the list of the parents
                         mPNodeData              = XRDB_GetFirstSon(EXRDB_TreeView.EXRDB_TV_Mapping, nodeData.ID, IntPtr.Zero);
+                        // A customer part with no manufacturer parts lists none.
+                        if (mPNodeData == IntPtr.Zero)
+                        {
+                            mFather.Father.Acg.fAddMapping.LibraryListBox.Clear();
+                            return;
+                        }
                         mNodeData               = (EXD_DB_GuiNode)Marshal.PtrToStructure(mPNodeData, typeof(EXD_DB_GuiNode));
 
                         mFather.Father.Acg.fAddMapping.LibraryListBox.Text      = mNodeData.mName + "\n";
@@ -1140,7 +1147,7 @@ namespace XRGUI
                         {
                             mPNodeData              = XRDB_GetNextSon(EXRDB_TreeView.EXRDB_TV_Mapping, nodeData.ID, IntPtr.Zero);
                         }
-                        catch{MessageBox.Show("XRDB_GetNextSon - failure");}
+                        catch { mPNodeData = IntPtr.Zero; MessageBox.Show("XRDB_GetNextSon - failure"); }
                         
                         while (mPNodeData != IntPtr.Zero)
                         {
@@ -1150,7 +1157,7 @@ namespace XRGUI
                             {
                                 mPNodeData      = XRDB_GetNextSon(EXRDB_TreeView.EXRDB_TV_Mapping, nodeData.ID, IntPtr.Zero);
                             }
-                            catch { MessageBox.Show("XRDB_GetNextSon - failure"); }
+                            catch { mPNodeData = IntPtr.Zero; MessageBox.Show("XRDB_GetNextSon - failure"); }
 
                             mFather.Father.Acg.fAddMapping.LibraryListBox.AppendText(mNodeData.mName + "\n");                            
                         }
@@ -1260,6 +1267,10 @@ namespace XRGUI
                 }
 
                 mPNodeData = XRDB_GetFirstSon(EXRDB_TreeView.EXRDB_TV_Mapping, lEventNode.ID, IntPtr.Zero);
+                if (mPNodeData == IntPtr.Zero)
+                {
+                    return;
+                }
                 mNodeData = (EXD_DB_GuiNode)Marshal.PtrToStructure(mPNodeData, typeof(EXD_DB_GuiNode));
 
                 AddNode(ref mNodeData, lEventNode.Nodes, false);
@@ -1270,6 +1281,7 @@ namespace XRGUI
                 }
                 catch
                 {
+                    mPNodeData = IntPtr.Zero;
                     mFather.Father.DMsgArea.PutMessage(XRGUI_MsgType.Report, "XRDB_GetNextSon - failure");
                 }
                 
@@ -1285,6 +1297,7 @@ namespace XRGUI
 					}
 					catch
 					{
+					    mPNodeData = IntPtr.Zero;
 					    mFather.Father.DMsgArea.PutMessage(XRGUI_MsgType.Report, "XRDB_GetNextSon - failure");
 					}
                 }
@@ -1300,8 +1313,8 @@ namespace XRGUI
                 }
 
                 mPNodeData = XRDB_GetFirstSon(EXRDB_TreeView.EXRDB_TV_MappingPartial, lEventNode.ID, IntPtr.Zero);
-                // In the partial tree a node with no sons gets no children. The mapping branch
-                // above reads the first son without this check.
+                // In the partial tree, as in the mapping tree above, a node with no sons gets no
+                // children.
                 if (mPNodeData == IntPtr.Zero)
                 {
                     return;
@@ -1317,6 +1330,7 @@ namespace XRGUI
                 }
                 catch
                 {
+                    mPNodeData = IntPtr.Zero;
                     mFather.Father.DMsgArea.PutMessage(XRGUI_MsgType.Report, "XRDB_GetNextSon - failure");
                 }
                 
@@ -1332,6 +1346,7 @@ namespace XRGUI
 					}
 					catch
 					{
+					    mPNodeData = IntPtr.Zero;
 					    mFather.Father.DMsgArea.PutMessage(XRGUI_MsgType.Report, "XRDB_GetNextSon - failure");
 					}
                 }

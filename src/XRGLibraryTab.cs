@@ -218,14 +218,14 @@ namespace XRGUI
             mPNodeData = XRDB_GetFirstSon(EXRDB_TreeView.EXRDB_TV_LibElectric, root.ID, IntPtr.Zero);
             mNodeData = (EXD_DB_GuiNode)Marshal.PtrToStructure(mPNodeData, typeof(EXD_DB_GuiNode));
             AddNode(ref mNodeData, root.Nodes, false);
-            // Only the GetNextSon calls are guarded; if one throws, mPNodeData keeps its previous
-            // value.
+            // Only the GetNextSon calls are guarded; if one throws, the walk of the sons ends.
             try
             {
                 mPNodeData = XRDB_GetNextSon(EXRDB_TreeView.EXRDB_TV_LibElectric, root.ID, IntPtr.Zero);
             }
             catch
             {
+                mPNodeData = IntPtr.Zero;
                 MessageBox.Show("XRDB_GetNextSon - failure");
             }
             while (mPNodeData != IntPtr.Zero)
@@ -238,6 +238,7 @@ namespace XRGUI
                 }
                 catch
                 {
+                    mPNodeData = IntPtr.Zero;
                     MessageBox.Show("XRDB_GetNextSon - failure");
                 }
             }

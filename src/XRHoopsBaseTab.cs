@@ -261,10 +261,10 @@ namespace XRGUI {
         return;
       }
 
-      EXRH_FeatureOption option = EXRH_FeatureOption.EXRH_Feature_Off;
+      EXRH_FeatureOption option = EXRH_FeatureOption.EXRH_Feature_On;
 
       if (!mShowUnknown.Checked) {
-        option = EXRH_FeatureOption.EXRH_Feature_On;
+        option = EXRH_FeatureOption.EXRH_Feature_Off;
       }
 
       ((XRHoopsSceneGUI)mScene).SetUnknownVisibility(option, true);

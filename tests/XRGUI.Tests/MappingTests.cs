@@ -48,6 +48,25 @@ namespace XRGUI.Tests
         }
 
         [Fact]
+        public void AMappingOnAPathNewToTheTreeLeavesTheGalleryFollowingIt()
+        {
+            using (Gui gui = new Gui())
+            {
+                XRGFactoryTab tab = gui.Main.DTabs.FactoryTab;
+                Gui.Click(gui.Menu("Add Mapping"));
+                XRGAddMapping map = gui.Main.Acg.fAddMapping;
+                map.FactorytextBox.Text = "CP-NEW-1";
+                map.NewLibTexBox.Text = "HDR-2X4";
+                map.SearchB.PerformClick();
+                map.OkB.PerformClick();
+                Gui.Pump();
+                Assert.False(gui.Main.Acg.AddMappingExists);
+                Gui.Node(tab.TreeView, "Customer Parts", "User Parts", "CP-NEW-1");
+                Assert.Contains("HDR-2X4", Gui.Gallery(tab));
+            }
+        }
+
+        [Fact]
         public void AnExistingMappingOrCustomerPartIsReported()
         {
             using (Gui gui = new Gui())

@@ -33,6 +33,12 @@ namespace XRGUI.Tests
                 Gui.Click(Gui.Item(Tab(gui), "Expand Sub Tree"));
                 Assert.True(Gui.Node(tree, "Customer Parts", "Capacitors", "CP-C-100N").IsExpanded);
                 Assert.Contains("GRM188R71H103KA01D", Gui.Gallery(Tab(gui)));
+
+                // the root collapsed and expanded again reads its groups again
+                tree.Nodes[0].Collapse();
+                tree.Nodes[0].Expand();
+                Gui.Pump();
+                Assert.Contains("Resistors", Gui.Texts(tree.Nodes[0].Nodes));
             }
         }
 
