@@ -145,6 +145,7 @@ namespace XRGUI
             Marshal.StructureToPtr(importData, ptrImporData, true);
 
             EXRDB_Import_RetVal retVal = XRDB_ImportPart(ptrImporData, overridePart);
+            Marshal.FreeHGlobal(ptrImporData);
             // Any non-OK result, EXRDBI_Part_Exist included, removes the part's directories before
             // the code is returned.
             if (retVal != EXRDB_Import_RetVal.EXRDBI_OK)
@@ -171,6 +172,7 @@ namespace XRGUI
             Marshal.StructureToPtr(aPackMaterial, ptrAttrib, true);
 
             bool retResult = XRM_WritePackageMaterial(ptrAttrib);
+            Marshal.FreeHGlobal(ptrAttrib);
             if (!retResult)
             {
                 CleanDirectories(aModelName);
@@ -194,6 +196,7 @@ namespace XRGUI
             Marshal.StructureToPtr(modelName, ptrModelName, true);
 
             XRDB_CleanImportPartProc(ptrModelName);
+            Marshal.FreeHGlobal(ptrModelName);
         }
 
         /// <summary>
@@ -212,6 +215,8 @@ namespace XRGUI
             Marshal.StructureToPtr(pModelName, ptrModelName, true);
 
             EXRDB_Import_RetVal retVal = XRDB_ImportNTBR(ptrModelFullPath, ptrModelName);            
+            Marshal.FreeHGlobal(ptrModelFullPath);
+            Marshal.FreeHGlobal(ptrModelName);
             return retVal;
         }
 

@@ -404,8 +404,7 @@ namespace XRGUI
 
 				mJigsSimple = new ToolStripMenuItem();
 				// With CheckOnClick the check mark toggles before Click runs. The handler then
-				// clears the other two, so at most one of the three is checked. Clicking the item
-				// that is already checked unchecks it, which leaves none checked.
+				// checks the item clicked and clears the other two, so one of the three is checked.
 				mJigsSimple.CheckOnClick = true;
 				mJigsSimple.Name = "mJigsSimple";
 				mJigsSimple.Size = new System.Drawing.Size(152, 22);
@@ -1134,6 +1133,7 @@ namespace XRGUI
 
 		private void JigSimple_Click(object sender, System.EventArgs e)
 		{
+			mJigsSimple.Checked = true;
 			mJigsComplex.Checked = false;
 			mJigsOff.Checked = false;
 			mFather.JigState(XRHPanel.EXRH_JigOption.EXRH_JO_Simple);
@@ -1141,6 +1141,7 @@ namespace XRGUI
 
 		private void JigComplex_Click(object sender, System.EventArgs e)
 		{
+			mJigsComplex.Checked = true;
 			mJigsSimple.Checked = false;
 			mJigsOff.Checked = false;
 			mFather.JigState(XRHPanel.EXRH_JigOption.EXRH_JO_Complex);
@@ -1148,6 +1149,7 @@ namespace XRGUI
 
 		private void JigOff_Click(object sender, System.EventArgs e)
 		{
+			mJigsOff.Checked = true;
 			mJigsComplex.Checked = false;
 			mJigsSimple.Checked = false;
 			mFather.JigState(XRHPanel.EXRH_JigOption.EXRH_JO_Off);

@@ -241,6 +241,7 @@ namespace XRGUI
 			ScreenMap = new Bitmap (Width, Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			Graphics g = Graphics.FromImage(ScreenMap);
 			g.CopyFromScreen(LocationOnScreen.Left, LocationOnScreen.Top,0, 0, LocationOnScreen.Size);
+			g.Dispose();
 				
 			mFather.saveFileDialog.InitialDirectory = Environment.GetFolderPath( Environment.SpecialFolder.Desktop);
 			mFather.saveFileDialog.Title	= "ScreenCapture";
@@ -254,6 +255,7 @@ namespace XRGUI
 				ScreenMap.Save (ScreenName, System.Drawing.Imaging.ImageFormat.Jpeg);
 
 			}
+			ScreenMap.Dispose();
 		}
 
 		public void ViewImportedFile ()
@@ -270,10 +272,12 @@ namespace XRGUI
 			if (!mFather.IsExitFromGUI)
 			{
 				// The topmost owner form keeps the prompt above other windows.
-				if (MessageBox.Show(new Form { TopMost = true },"Are you sure you want to exit XRobust?", "Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning)== DialogResult.OK)
+				Form lwOwner = new Form { TopMost = true };
+				if (MessageBox.Show(lwOwner,"Are you sure you want to exit XRobust?", "Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning)== DialogResult.OK)
 				{
 					mFather.DoTransition(EXRG_Trigger.EXRG_t1Exit);
 				}
+				lwOwner.Dispose();
 			}
 		}
 
@@ -336,6 +340,7 @@ namespace XRGUI
 			ScreenMap = new Bitmap (Width, Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			Graphics g = Graphics.FromImage(ScreenMap);
 			g.CopyFromScreen(LocationOnScreen.Left, LocationOnScreen.Top,0, 0, LocationOnScreen.Size);
+			g.Dispose();
 			
 			mFather.saveFileDialog.InitialDirectory = saveToPath;	
 			mFather.saveFileDialog.Title	= "ScreenCapture";
@@ -343,6 +348,7 @@ namespace XRGUI
 			mFather.saveFileDialog.Filter = "Jpeg files (*.jpg)|*.jpg";
 			String ScreenName = mFather.saveFileDialog.FileName; 
 			ScreenMap.Save (screenShotPath, System.Drawing.Imaging.ImageFormat.Jpeg);
+			ScreenMap.Dispose();
 		}
 		
 		private void SetJpg(string path)
@@ -399,6 +405,7 @@ namespace XRGUI
 			IntPtr p1 = Marshal.AllocHGlobal(Marshal.SizeOf(x));
 			XRM_GetInputFile(p1);
 		    x =(EXD_UnicodeString)Marshal.PtrToStructure(p1, typeof(EXD_UnicodeString));
+			Marshal.FreeHGlobal(p1);
 			
 			string fileName				= x.mData.ToString();
 		    // Opens board.dat beside the input file with its associated program, so
@@ -544,10 +551,9 @@ namespace XRGUI
 		
 		private string Get_RevDesUtil(string aName)
 		{
-			// TrimEnd strips any trailing characters found in the last "_" suffix, not the suffix
-			// as a string. "BOARD_U12_3" trims to "BOARD_U12" and returns "U12", but "A_R1_1"
-			// trims to "A_R" and returns "R". A name without "_" makes Substring(-1) throw.
-			string ret = aName.TrimEnd(aName.Substring(aName.LastIndexOf('_')).ToCharArray());
+			// The last "_" suffix is cut off: "BOARD_U12_3" gives "BOARD_U12" and returns "U12",
+			// "A_R1_1" returns "R1". A name without "_" makes Substring throw.
+			string ret = aName.Substring(0, aName.LastIndexOf('_'));
 			string revdes = ret.Substring(ret.LastIndexOf('_') + 1);
 			return revdes;
 		}
@@ -604,6 +610,7 @@ namespace XRGUI
             XRGUI.XRGForms.XRGOptions Options = new XRGForms.XRGOptions();
             // Modal, so the menu waits until the options dialog closes.
             Options.ShowDialog();
+            Options.Dispose();
       	}
 
         public void FullScreen()
@@ -687,6 +694,7 @@ namespace XRGUI
 			IntPtr p1 = Marshal.AllocHGlobal(Marshal.SizeOf(x));
 			XRM_GetProjectFullPath(p1);
 			x = (EXD_UnicodeString)Marshal.PtrToStructure(p1, typeof(EXD_UnicodeString));
+			Marshal.FreeHGlobal(p1);
 
 			string path = x.mData + "\\Results";
 			if (!Directory.Exists(path))

@@ -340,6 +340,9 @@ namespace XRGUI
                     break;
 
                 case EXRTab.EXRTab_Model:
+                    // The Model page is selected only once it is one of the pages.
+                    if (!TabPages.Contains(mModelT))
+                        break;
                     this.SelectTab(mModelT);
 
                     CurrentHighTab = EXRTab.EXRTab_Model;

@@ -32,10 +32,6 @@ namespace XRGUI
 		EXRM_Choose_Format_Export, EXRM_SimplifyAssempbly, EXRM_MergedSurfaces, EXRM_MergedSolids, EXRM_Export, EXRM_UnknownPartsExists, EXRM_NoMappingPartsExists, EXRM_Virtual_prototype_created,
 		EXRM_Simulation_process_completed, EXRM_Enclouser_assembled, EXRM_Assembly_Exported, EXRM_Finish, EXRM_FactoryPart, EXRM_LibPart, EXRM_Series, EXRM_RefDes,
         EXRM_Detailsof, EXRM_IdentificationError, EXRM_InterfFailed, EXRM_InterfParts, EXRM_InterfStart, EXRM_InterfNoParts,
-        /// <summary>
-        /// _msg1 stops at "Number of Reference Designators: ", so EXRM_RefDesNumber is the last
-        /// member it covers; EXRM_ModelMass and everything after it index past the end of _msg1.
-        /// </summary>
         EXRM_PostSimulation,EXRM_RefDesNumber,EXRM_ModelMass, EXRM_MassUnits,
         EXPF_StartAnimation, EXHS_AnimationPrep,  EXHS_AnimationPrepEnd, EXPF_QuitAnimation
 	    };
@@ -277,8 +273,7 @@ namespace XRGUI
 
 
 	/// <summary>
-	/// Wording for the other editions; it has fewer entries than _msg, so only members up to
-	/// EXRM_RefDesNumber can be looked up here.
+	/// Wording for the other editions, one entry for each member, as in _msg.
 	/// </summary>
 	private readonly string[] _msg1 =
 	{
@@ -325,7 +320,13 @@ namespace XRGUI
         "Starting interference check...",
         "There are no interfering parts",
         "Starting post simulation process",
-        "Number of Reference Designators: "
+        "Number of Reference Designators: ",
+        "Total model mass: ",
+        "[kgf*sec^2/mm]",
+        "Would you like to enter animation mode?",
+        "Preparing Animation Frames...",
+        "Animation mode started.",
+        "Are you sure you want to exit animation mode?"
 	};
 
 	    /// <summary>
@@ -377,8 +378,7 @@ namespace XRGUI
 	    public string MsgGet(EXRM_Message msg)
 	//**********************************************
 	    {
-		    // XRobust and Both share _msg; PE and EE fall through to _msg1, whose shorter table
-		    // throws for the model-mass and animation messages.
+		    // XRobust and Both share _msg; PE and EE fall through to _msg1.
 		    if ((int)_mFather.AppType == (int)EXR_ApplicationFlow.EXRG_XRobust || _mFather.AppType == EXR_ApplicationFlow.EXRG_Both)
 			    return _msg[(int)msg];
 		    else

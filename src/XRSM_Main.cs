@@ -308,11 +308,13 @@ namespace XRGUI {
 				// Unknown and unmapped counts come back through the refs and are copied to the
 				// model child.
 				XRM_OpenProject(ptr, HelpShowMessage, ref numofUnknown, ref numofNoMapping);
+				Marshal.FreeHGlobal(ptr);
 				mModel.NumOfUnknown = numofUnknown;
 				mModel.NumOfNoMapping = numofNoMapping;
 				//Set Message
 				mXRGUI.Father.Text = mXRGUI.NameProject.Substring(mXRGUI.NameProject.LastIndexOf('\\') + 1) + " - " + mMessage.GetTitle();
 				EXR_Retval isIDF = XRM_IsIDFSource();
+				_selectForm.Dispose();
 				return EXRG_RetVal.EXRG_Ok;
 			} else {
 				_selectForm.Dispose();
@@ -333,6 +335,7 @@ namespace XRGUI {
 			MessageFunction HelpShowMessage = new MessageFunction(this.ShowMessage);
 			int numofUnknown = 0, numofNoMapping = 0;
 			XRM_OpenProject(ptr, HelpShowMessage , ref numofUnknown, ref numofNoMapping);
+			Marshal.FreeHGlobal(ptr);
 			mModel.NumOfUnknown = numofUnknown;
 			mModel.NumOfNoMapping = numofNoMapping;
 		}

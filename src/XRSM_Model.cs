@@ -494,6 +494,7 @@ namespace XRGUI
                     tmpRI.mData = mXRGUI.NameProject;
                     Marshal.StructureToPtr(tmpRI, ptmpRI, true);
                     XRM_InitXRACreate(ptmpRI);
+                    Marshal.FreeHGlobal(ptmpRI);
                     break;
 
                 case EXRP_State.EXRM_MakeModel:
@@ -508,6 +509,7 @@ namespace XRGUI
                     tmpMM.mData = mXRGUI.NameProject;
                     Marshal.StructureToPtr(tmpMM, ptmpMM, true);
                     XRM_InitXRACreate(ptmpMM);
+                    Marshal.FreeHGlobal(ptmpMM);
                     break;
 
                 default:

@@ -26,6 +26,12 @@ namespace XRGUI.Tests
                              Gui.Texts(gui.Main.DTabs.LibTab.TreeView.Nodes[0].Nodes));
                 Assert.Contains("Welcome to 3D Library Tools", gui.Messages);
                 Assert.Contains("3D Library loaded\n2 User Parts in Database\nCustomer Mapping loaded", gui.Messages);
+                Assert.Equal("Total model mass: ", gui.Main.GetMessage.MsgGet(XRG_Messages.EXRM_Message.EXRM_ModelMass));
+
+                // the Model view, whose page is not among the tabs, leaves the user's tab switches working
+                gui.Main.DTabs.Show(EXRTab.EXRTab_Model);
+                gui.Series();
+                Assert.Equal(EXRTab.EXRTab_Library, gui.Main.DTabs.CurrACGTab);
             }
         }
 
