@@ -107,6 +107,7 @@ namespace XRGUI
 			// The adapter fills the unmanaged buffer. It is then copied back into a managed
 			// string.
 			mProjectPath = (EXD_UnicodeString)Marshal.PtrToStructure(mProjectFolderFull, typeof(EXD_UnicodeString));
+			Marshal.FreeHGlobal(mProjectFolderFull);
 
 			//create a folder called "Results"
 			string				  ResultsFolder = mProjectPath.mData + @"\" + "Results";

@@ -427,6 +427,9 @@ namespace XRGUI
 
         protected void DisplayBox(int index, LinkedListNode<NodeItem> node, Func<string, string> getPackageJpgPath)
         {
+            // The picture this slot showed before is released; the slot gets a new one below.
+            if (dJpgPanel[index].BackgroundImage != null)
+                dJpgPanel[index].BackgroundImage.Dispose();
             StringBuilder str = new StringBuilder(XRDB_PathLen);
             string tempstring = node.Value.GetNode().Text;
             int ID = node.Value.GetNode().ID;
@@ -537,6 +540,8 @@ namespace XRGUI
         /// </summary>
         protected void DisplayRestBox(int index, LinkedListNode<NodeItem> node)
         {
+            if (dJpgPanel[index].BackgroundImage != null)
+                dJpgPanel[index].BackgroundImage.Dispose();
             StringBuilder str = new StringBuilder(XRDB_PathLen);
             string tempstring = node.Value.GetNode().Text;
             int ID = node.Value.GetNode().ID;

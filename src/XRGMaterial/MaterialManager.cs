@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Windows.Forms;
@@ -43,7 +44,7 @@ namespace XRGUI.XRGMaterial
         /// Young's modulus, yield factor.
         /// </summary>
         public const int NUM_OF_ARGS = 5;
-        public const int ARR_INT_SIZE = 10;
+        public const int ARR_INT_SIZE = 11;
         public const double MASS_COEFFIENT = 0.0000001;
         public const double MASS_DENS_COEFFIENT = 0.000000000102;
         private static MaterialManager instance;
@@ -149,12 +150,12 @@ namespace XRGUI.XRGMaterial
                         throw new Exception("The PCBMaterial.dat has invalid content");
                     }
                     string name = proparr[0];
-                    // Int32.Parse and Double.Parse use the current culture and throw on malformed
-                    // text, which the constructor catches.
+                    // Numbers are read with the invariant culture, as the file writes them, and
+                    // malformed text throws, which the constructor catches.
                     int index = Int32.Parse(proparr[1]);
-                    double density = Double.Parse(proparr[2]);
-                    double youngs = Double.Parse(proparr[3]);
-                    double yield = Double.Parse(proparr[4]);
+                    double density = Double.Parse(proparr[2], CultureInfo.InvariantCulture);
+                    double youngs = Double.Parse(proparr[3], CultureInfo.InvariantCulture);
+                    double yield = Double.Parse(proparr[4], CultureInfo.InvariantCulture);
 
                     EXD_MaterialStruct matObj = new EXD_MaterialStruct();
                     matObj.index = index;
@@ -211,6 +212,7 @@ namespace XRGUI.XRGMaterial
                             break;
                     }
                 }                
+                s.Close();
                 XRM_SetMaterialArr(conductiveMatArr, dielectricMatArr, packageMatArr, conductiveMatArr.Length, dielectricMatArr.Length, packageMatArr.Length);
             }            
             else
@@ -231,86 +233,85 @@ namespace XRGUI.XRGMaterial
         {
             packageMatArr = new EXD_MaterialStruct[3];
             packageMatArr[0].index = 0;
-            packageMatArr[0].massDensity = Double.Parse("1.85E-10");
+            packageMatArr[0].massDensity = Double.Parse("1.85E-10", CultureInfo.InvariantCulture);
             packageMatArr[0].youngs = 2000;
             packageMatArr[0].yieldFactor = 14;
             packageMatArr[0].materialName = "Plastic";
             packageMatArr[1].index = 1;
-            packageMatArr[1].massDensity = Double.Parse("8.92E-10");
+            packageMatArr[1].massDensity = Double.Parse("8.92E-10", CultureInfo.InvariantCulture);
             packageMatArr[1].yieldFactor = 7;
             packageMatArr[1].youngs = 12000;
             packageMatArr[1].materialName = "Metal";
             packageMatArr[2].index = 2;
-            packageMatArr[2].massDensity = Double.Parse("8.92E-10");
+            packageMatArr[2].massDensity = Double.Parse("8.92E-10", CultureInfo.InvariantCulture);
             packageMatArr[2].yieldFactor = 7;
             packageMatArr[2].youngs = 12000;
             packageMatArr[2].materialName = "Ceramic";
 
             conductiveMatArr = new EXD_MaterialStruct[1];
             conductiveMatArr[0].index = 3;
-            conductiveMatArr[0].massDensity = Double.Parse("8.92E-10");
+            conductiveMatArr[0].massDensity = Double.Parse("8.92E-10", CultureInfo.InvariantCulture);
             conductiveMatArr[0].yieldFactor = 7;
             conductiveMatArr[0].youngs = 12000;
             conductiveMatArr[0].materialName = "Copper";
 
-            // Sized by ARR_INT_SIZE (10), so the default dielectric list can fill at most slots 0
-            // to 9.
+            // Sized by ARR_INT_SIZE (11), one slot for each default dielectric, 0 to 10.
             dielectricMatArr = new EXD_MaterialStruct[ARR_INT_SIZE];
             dielectricMatArr[0].index = 4;
-            dielectricMatArr[0].massDensity = Double.Parse("1.85E-10");
+            dielectricMatArr[0].massDensity = Double.Parse("1.85E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[0].yieldFactor = 14;
             dielectricMatArr[0].youngs = 2000;
             dielectricMatArr[0].materialName = "FR-4";
             dielectricMatArr[1].index = 5;
-            dielectricMatArr[1].massDensity = Double.Parse("1.39E-10");
+            dielectricMatArr[1].massDensity = Double.Parse("1.39E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[1].yieldFactor = 11;
             dielectricMatArr[1].youngs = 3675;
             dielectricMatArr[1].materialName = "FR-4(25% fiber)";
             dielectricMatArr[2].index = 6;
-            dielectricMatArr[2].massDensity = Double.Parse("1.40E-10");
+            dielectricMatArr[2].massDensity = Double.Parse("1.40E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[2].yieldFactor = 12;
             dielectricMatArr[2].youngs = 320;
             dielectricMatArr[2].materialName = "Polyimide";
             dielectricMatArr[3].index = 7;
-            dielectricMatArr[3].massDensity = Double.Parse("1.90E-10");
+            dielectricMatArr[3].massDensity = Double.Parse("1.90E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[3].yieldFactor = 10;
             dielectricMatArr[3].youngs = 1549;
             dielectricMatArr[3].materialName = "RO4350B";
             dielectricMatArr[4].index = 8;
-            dielectricMatArr[4].massDensity = Double.Parse("1.83E-10");
+            dielectricMatArr[4].massDensity = Double.Parse("1.83E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[4].yieldFactor = 10;
             dielectricMatArr[4].youngs = 1993;
             dielectricMatArr[4].materialName = "RO4003C";
-            dielectricMatArr[4].index = 9;
-            dielectricMatArr[4].massDensity = Double.Parse("2.14E-10");
-            dielectricMatArr[4].yieldFactor = 10;
-            dielectricMatArr[4].youngs = 85;
-            dielectricMatArr[4].materialName = "RT6002";
-            dielectricMatArr[5].index = 10;
-            dielectricMatArr[5].massDensity = Double.Parse("2.14E-10");
+            dielectricMatArr[5].index = 9;
+            dielectricMatArr[5].massDensity = Double.Parse("2.14E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[5].yieldFactor = 10;
-            dielectricMatArr[5].youngs = 91;
-            dielectricMatArr[5].materialName = "RO3003";
-            dielectricMatArr[6].index = 11;
-            dielectricMatArr[6].massDensity = Double.Parse("2.60E-10");
+            dielectricMatArr[5].youngs = 85;
+            dielectricMatArr[5].materialName = "RT6002";
+            dielectricMatArr[6].index = 10;
+            dielectricMatArr[6].massDensity = Double.Parse("2.14E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[6].yieldFactor = 10;
-            dielectricMatArr[6].youngs = 210;
-            dielectricMatArr[6].materialName = "RO3006";
-            dielectricMatArr[7].index = 12;
-            dielectricMatArr[7].massDensity = Double.Parse("2.80E-10");
+            dielectricMatArr[6].youngs = 91;
+            dielectricMatArr[6].materialName = "RO3003";
+            dielectricMatArr[7].index = 11;
+            dielectricMatArr[7].massDensity = Double.Parse("2.60E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[7].yieldFactor = 10;
-            dielectricMatArr[7].youngs = 153;
-            dielectricMatArr[7].materialName = "RO3010";
-            dielectricMatArr[8].index = 13;
-            dielectricMatArr[8].massDensity = Double.Parse("2.00E-10");
+            dielectricMatArr[7].youngs = 210;
+            dielectricMatArr[7].materialName = "RO3006";
+            dielectricMatArr[8].index = 12;
+            dielectricMatArr[8].massDensity = Double.Parse("2.80E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[8].yieldFactor = 10;
-            dielectricMatArr[8].youngs = 170;
-            dielectricMatArr[8].materialName = "CLTE-XT";
-            dielectricMatArr[9].index = 14;
-            dielectricMatArr[9].massDensity = Double.Parse("1.73E-10");
+            dielectricMatArr[8].youngs = 153;
+            dielectricMatArr[8].materialName = "RO3010";
+            dielectricMatArr[9].index = 13;
+            dielectricMatArr[9].massDensity = Double.Parse("2.00E-10", CultureInfo.InvariantCulture);
             dielectricMatArr[9].yieldFactor = 10;
-            dielectricMatArr[9].youngs = 306;
-            dielectricMatArr[9].materialName = "MULTICLAD_HF";
+            dielectricMatArr[9].youngs = 170;
+            dielectricMatArr[9].materialName = "CLTE-XT";
+            dielectricMatArr[10].index = 14;
+            dielectricMatArr[10].massDensity = Double.Parse("1.73E-10", CultureInfo.InvariantCulture);
+            dielectricMatArr[10].yieldFactor = 10;
+            dielectricMatArr[10].youngs = 306;
+            dielectricMatArr[10].materialName = "MULTICLAD_HF";
 
             // Names are built from the tables, so name i always belongs to element i of the
             // matching table.

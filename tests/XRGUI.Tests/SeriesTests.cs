@@ -71,7 +71,10 @@ namespace XRGUI.Tests
                 // the first expand after the switch fills the gallery, and the last row only once
                 Gui.Node(tree, "Manufacturers", "Vishay");
                 Assert.Equal(new[] { "CRCW060310K0FKEA", "CRCW06031K00FKEA" }, Gui.Gallery(tab));
+                System.Drawing.Image shown = Gui.All<Panel>(((XRJpgScene)tab.Scene).FlowPanel).First(p => p.BackgroundImage != null).BackgroundImage;
                 Gui.Node(tree, "Manufacturers", "TI");
+                // the pictures shown before are released when the gallery is filled again
+                Assert.Throws<ArgumentException>(() => shown.Width);
                 string[] gallery = Gui.Gallery(tab);
                 Assert.Contains("LM358DR", gallery);
                 Assert.Equal(gallery.Distinct().ToArray(), gallery);
