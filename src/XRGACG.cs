@@ -176,10 +176,11 @@ namespace XRGUI
                         EXD_DB_GuiNode son = new EXD_DB_GuiNode();
                         XRGTreeNode Mfr_pn = (XRGTreeNode)mFather.DTabs.FactoryTab.TreeView.SelectedNode;
                         fAddMapping.FactorytextBox.Text = mFather.DTabs.FactoryTab.TreeView.SelectedNode.Text;
-                        // The first child pointer is dereferenced without a check, so the selected
-                        // node must have at least one mapping child. IntPtr.Zero from
+                        // A node with no mapping child leaves the list empty. IntPtr.Zero from
                         // XRDB_GetNextSon ends the list.
                         pSon = XRDB_GetFirstSon(EXRDB_TreeView.EXRDB_TV_Mapping, Mfr_pn.ID, IntPtr.Zero);
+                        if (pSon == IntPtr.Zero)
+                            return;
                         son = (EXD_DB_GuiNode)System.Runtime.InteropServices.Marshal.PtrToStructure(pSon, typeof(EXD_DB_GuiNode));
                         fAddMapping.LibraryListBox.Text = son.mName + "\n";
                         pSon = XRDB_GetNextSon(EXRDB_TreeView.EXRDB_TV_Mapping, Mfr_pn.ID, IntPtr.Zero);

@@ -343,6 +343,8 @@ namespace XRGUI
 			//Check if the library part already exists 
 			if (VendorNameBox != null && IsLPExist(LibraryPartNumber, VendorNameBox.Text) == 1)
 			{
+				// The part is mapped under the manufacturer it was found with.
+				VendorName = VendorNameBox.Text;
 				OkB.Enabled = true;	
 				FactorytextBox.Enabled= false;
 

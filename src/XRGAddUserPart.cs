@@ -630,10 +630,8 @@ namespace XRGUI
 
     private void XRGAddUserPart_FormClosing( object sender, FormClosingEventArgs e )
     {
-      if( Father.Father.AppType == EXR_ApplicationFlow.EXRG_EE )
-        Father.Father.DoTransition( EXRG_Trigger.EXRG_t1Exit );
       // Closing is cancelled and routed through the cancel handler, so the window closes through
-      // the same state transitions as Cancel.
+      // the same state transitions as Cancel, the exit of the EE flow included.
       e.Cancel = true;
       EventArgs p3 = new EventArgs();
       OnCancelB_Click( sender, p3 );

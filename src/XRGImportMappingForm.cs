@@ -144,6 +144,7 @@ namespace XRGUI
                     lCaption = "Mapping cleared";
                     MessageBox.Show(lMessage, lCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     this.mMapWasCleared = true;
+                    this.mMapWasRead = false;
                     this.mCallback();
                 }
             }
@@ -259,7 +260,7 @@ namespace XRGUI
             base.MaximizeBox = false;
             base.MaximumSize = new Size(0x240, 0xd6);
             base.Name = "XRGImportMappingForm";
-            base.StartPosition = FormStartPosition.CenterScreen;
+            base.StartPosition = FormStartPosition.Manual;
             base.TopMost = true;
             base.Load += new EventHandler(this.XRGImportMappingForm_Load);
             base.FormClosing += new FormClosingEventHandler(this.XRGImportMappingForm_FormClosing);

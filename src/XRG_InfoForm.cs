@@ -548,6 +548,7 @@ namespace XRGUI
         /// </summary>
         private void SetBackgroundPicture(string aJpgPath)
         {
+            System.Drawing.Image lwShown = pictureBox1.BackgroundImage;
             if (null == aJpgPath)
             {
                 System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(XRG_InfoForm));
@@ -557,13 +558,16 @@ namespace XRGUI
             {
                 pictureBox1.BackgroundImage = System.Drawing.Image.FromFile(aJpgPath);
             }
+            // The picture shown before is released once the new one is in place.
+            if (null != lwShown)
+                lwShown.Dispose();
             this.Refresh();
         }
 
         /// <summary>
         /// Both files are derived from one base path. For "abc", these are "abc.hsf" and
         /// "abc_D.jpg". A null or empty path falls back to the built-in picture and the dummy
-        /// model.
+        /// model, as a missing picture or model file does.
         /// </summary>
         public void SetHsfAndJpg(string aPath)
         {
@@ -575,7 +579,7 @@ namespace XRGUI
             else
             {
                 SetHsf(aPath + ".hsf");
-                SetBackgroundPicture(aPath + "_D.jpg");
+                SetBackgroundPicture(File.Exists(aPath + "_D.jpg") ? aPath + "_D.jpg" : null);
             }
         }
         /// <summary>

@@ -66,6 +66,7 @@ namespace XRGUI.XRGForms
 
             mImportPartUtil = new XRGImportPartUtil();
             TopMost = true;
+            StartPosition = FormStartPosition.Manual;
             // Places the dialog at 35% of the parent's width and 43% of its height from the
             // parent's top-left corner. A parent at (100,50) sized 1000x800 puts it at (450,394).
             Change_location(0.35, 0.43); // activate the function to place the form on the center
@@ -225,6 +226,7 @@ namespace XRGUI.XRGForms
                 // Cleared so a variant found for an earlier model does not carry over if none
                 // exists for this one.
                 textFieldNTBR.Clear();
+                mNTBRFullPath = null;
                 SetNTBRFile();
             }
         }
@@ -232,7 +234,7 @@ namespace XRGUI.XRGForms
         /// <summary>
         /// Looks for a variant beside the model named &lt;name&gt;_NTBR&lt;ext&gt;, e.g.
         /// C:\parts\R1.stp gives C:\parts\R1_NTBR.stp. The field is filled only if that file
-        /// exists.
+        /// exists and the variant is asked for.
         /// </summary>
         private void SetNTBRFile()
         {
@@ -244,10 +246,11 @@ namespace XRGUI.XRGForms
                 _NTBRFile += mModelName;
                 _NTBRFile += NTBR_EXTENTION;
                 _NTBRFile += Path.GetExtension(mModelFullPath);
-                buttonImportNTBR.Enabled = true;
+                buttonImportNTBR.Enabled = checkBoxImportNTBR.Checked;
                 if (File.Exists(_NTBRFile))
                 {
-                    textFieldNTBR.Text = _NTBRFile;
+                    if (checkBoxImportNTBR.Checked)
+                        textFieldNTBR.Text = _NTBRFile;
                     mNTBRFullPath = _NTBRFile;
                 }
             }

@@ -62,8 +62,9 @@ namespace XRGUI.XRGForms
         }
 
         /// <summary>
-        /// Returns true only after the native call has been made. It returns false for invalid
-        /// input, after showing the reason, or when the confirmation is cancelled. withoutSim both
+        /// Returns true only after the native call has succeeded. It returns false for invalid
+        /// input, after showing the reason, when the confirmation is cancelled, or when the
+        /// native call fails. withoutSim both
         /// drops FEA folders from the estimate and goes to the native call.
         /// </summary>
         public static bool SaveAs(string mPath, string mNewName, string mCurrProjPath, bool withoutSim)
@@ -109,11 +110,11 @@ namespace XRGUI.XRGForms
 
                 // The call runs on the UI thread, so the dialog is unresponsive until it returns.
                 // Both buffers must stay allocated until then.
-                XRM_SaveAsProject(outputPtr, outputPtr1, withoutSim);
-                MessageBox.Show("Operation Completed!");
+                bool saved = XRM_SaveAsProject(outputPtr, outputPtr1, withoutSim) == EXR_Retval.EXR_Ok;
+                MessageBox.Show(saved ? "Operation Completed!" : "Operation Failed!");
                 Marshal.FreeHGlobal(outputPtr); // free memory
                 Marshal.FreeHGlobal(outputPtr1);
-                return true; // means no error occurred
+                return saved; // true means no error occurred
             }
             return false;
         }

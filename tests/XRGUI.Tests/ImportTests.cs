@@ -81,6 +81,31 @@ namespace XRGUI.Tests
         }
 
         [Fact]
+        public void TheVariantFollowsTheBoxAndTheModelLastChosen()
+        {
+            using (Gui gui = new Gui())
+            {
+                string work = Path.Combine(gui.Root, "WorkArea"), imported = gui.Root + "/PartDB/Packages/Imported/";
+                foreach (string name in new[] { "DIODE-8", "DIODE-8_NTBR", "DIODE-9" })
+                    File.Copy(gui.Root + "/PartDB/Packages/Imported/SENSOR-1/SENSOR-1.stp", Path.Combine(work, name + ".stp"));
+                Func<bool, Action<Form>> box = aChecked => f => Gui.Find<CheckBox>(f, c => c.Name == "checkBoxImportNTBR").Checked = aChecked;
+
+                // the variant is left out when the box is unchecked before the model is chosen
+                Gui.Answer(() => Gui.Click(gui.Menu("Import Library")),
+                           box(false) + Browse(), Path.Combine(work, "DIODE-8.stp"), Import(2), "OK");
+                Assert.True(File.Exists(imported + "DIODE-8/DIODE-8.stp"));
+                Assert.False(File.Exists(imported + "DIODE-8/DIODE-8_NTBR.stp"));
+
+                // a model without a variant does not take the one found for the model chosen before it
+                Gui.Answer(() => Gui.Click(gui.Menu("Import Library")),
+                           Browse(), Path.Combine(work, "DIODE-8.stp"), Browse(), Path.Combine(work, "DIODE-9.stp"),
+                           box(false) + box(true) + Import(2), "OK");
+                Assert.True(File.Exists(imported + "DIODE-9/DIODE-9.stp"));
+                Assert.False(File.Exists(imported + "DIODE-9/DIODE-9_NTBR.stp"));
+            }
+        }
+
+        [Fact]
         public void NoModelZeroMassAndAnExistingPartAreRefused()
         {
             using (Gui gui = new Gui())

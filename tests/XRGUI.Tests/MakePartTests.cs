@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -107,6 +108,23 @@ namespace XRGUI.Tests
                 Assert.True(dialog.ParametersB.Enabled);
                 Assert.False(dialog.SearchB.Enabled);
             }
+        }
+
+        [Fact]
+        public void ClosingMakePartInTheEEFlowEndsTheProgramOnce()
+        {
+            Gui.OnOwnThread(() =>
+            {
+                Gui gui = new Gui(null, EXR_ApplicationFlow.EXRG_EE);
+                gui.Main.Acg.ManufacturerPartNumber = "EE-PART-1";
+                XRGAddUserPart dialog = OpenBehindTheCheck(gui);
+                Assert.Equal("EE-PART-1", dialog.UPNametextBox.Text);
+                dialog.Close();
+                Gui.Pump();
+                Assert.False(gui.Form.Visible);
+                string log = File.ReadAllText(gui.Root + "/WorkArea/XRGUI.log");
+                Assert.Equal(log.IndexOf("Main : f1Exit() was called"), log.LastIndexOf("Main : f1Exit() was called"));
+            });
         }
 
         [Fact]

@@ -67,6 +67,26 @@ namespace XRGUI.Tests
         }
 
         [Fact]
+        public void ThePartIsMappedUnderTheManufacturerItWasFoundWith()
+        {
+            string root = Gui.CopyData();
+            System.IO.File.AppendAllText(root + "/PartDB/Library.dat", "LM358DR\tUser\tAmplifiers\tSOIC8\t-\tUser copy\tPIN_NUMBER=8\n");
+            using (Gui gui = new Gui(root))
+            {
+                Gui.Click(gui.Menu("Add Mapping"));
+                XRGAddMapping map = gui.Main.Acg.fAddMapping;
+                map.FactorytextBox.Text = "CP-NEW-1";
+                map.NewLibTexBox.Text = "LM358DR";
+                Gui.Find<CheckBox>(map).Checked = true;
+                map.VendorNameBox.Text = "User";
+                map.SearchB.PerformClick();
+                map.OkB.PerformClick();
+                Gui.Pump();
+                Assert.Contains("CP-NEW-1\tLM358DR\tUser", System.IO.File.ReadAllText(root + "/PartDB/Mapping/Mapping.dat"));
+            }
+        }
+
+        [Fact]
         public void AnExistingMappingOrCustomerPartIsReported()
         {
             using (Gui gui = new Gui())

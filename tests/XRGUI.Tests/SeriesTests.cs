@@ -102,6 +102,12 @@ namespace XRGUI.Tests
                 Assert.Equal("10.20", grid.Rows[0].Cells[2].Value);
                 Assert.Equal("qty", grid.Rows[3].Cells[1].Value);
 
+                // a part with no dimension drawing shows the built-in picture
+                System.IO.File.Delete(gui.Root + "/PartDB/Pictures/LM358DR_D.jpg");
+                tab.TreeView.SelectedNode = Gui.Node(tab.TreeView, "3D Library", "Amplifiers", "TI", "LM358DR");
+                Gui.Click(Gui.Item(tab, "Show Details"));
+                Assert.Contains("Package: SOIC8", Gui.Find<RichTextBox>(info, r => r.Name == "dTextBox").Text);
+
                 tab.TreeView.SelectedNode = Gui.Node(tab.TreeView, "3D Library", "Regulators");
                 Gui.Click(Gui.Item(tab, "Show Details"));
                 Assert.Contains("Details option for this type is not supported", gui.Messages);
