@@ -427,7 +427,8 @@ namespace XRGUI
 
         protected void DisplayBox(int index, LinkedListNode<NodeItem> node, Func<string, string> getPackageJpgPath)
         {
-            // The picture this slot showed before is released; the slot gets a new one below.
+            // The picture this slot showed before is released; a slot that is shown gets a new one
+            // below.
             if (dJpgPanel[index].BackgroundImage != null)
                 dJpgPanel[index].BackgroundImage.Dispose();
             StringBuilder str = new StringBuilder(XRDB_PathLen);
