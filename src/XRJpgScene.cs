@@ -373,6 +373,10 @@ namespace XRGUI
             }
             //cleanup
             flowLayoutPanel.Controls.Clear();
+            // The slot after the last one keeps no merged state from an earlier, longer display;
+            // DisplayRest fills it again when a rest follows.
+            if (aList.Count < MaxJpg)
+                textIndex.dIArray[aList.Count] = -1;
             var node = aList.First;
             for (int i = 0; i < aList.Count; i++)
 

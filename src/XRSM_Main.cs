@@ -307,7 +307,7 @@ namespace XRGUI {
 				int numofUnknown = 0, numofNoMapping = 0;
 				// Unknown and unmapped counts come back through the refs and are copied to the
 				// model child.
-				XRM_OpenProject(ptr, HelpShowMessage, ref numofUnknown, ref numofNoMapping);
+				EXR_Retval isOpened = XRM_OpenProject(ptr, HelpShowMessage, ref numofUnknown, ref numofNoMapping);
 				Marshal.FreeHGlobal(ptr);
 				mModel.NumOfUnknown = numofUnknown;
 				mModel.NumOfNoMapping = numofNoMapping;
@@ -315,7 +315,8 @@ namespace XRGUI {
 				mXRGUI.Father.Text = mXRGUI.NameProject.Substring(mXRGUI.NameProject.LastIndexOf('\\') + 1) + " - " + mMessage.GetTitle();
 				EXR_Retval isIDF = XRM_IsIDFSource();
 				_selectForm.Dispose();
-				return EXRG_RetVal.EXRG_Ok;
+				// A project the engine fails to open is reported as a failure.
+				return (isOpened == EXR_Retval.EXR_Ok) ? EXRG_RetVal.EXRG_Ok : EXRG_RetVal.EXRG_Failed;
 			} else {
 				_selectForm.Dispose();
 				return EXRG_RetVal.EXRG_Canceled;

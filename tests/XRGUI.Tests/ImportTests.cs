@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using XRGUI.XRGMaterial;
 using Xunit;
 
 namespace XRGUI.Tests
@@ -102,6 +106,35 @@ namespace XRGUI.Tests
                            box(false) + box(true) + Import(2), "OK");
                 Assert.True(File.Exists(imported + "DIODE-9/DIODE-9.stp"));
                 Assert.False(File.Exists(imported + "DIODE-9/DIODE-9_NTBR.stp"));
+            }
+        }
+
+        [Fact]
+        public void AMaterialFileThatFailsGivesEveryDefaultMaterial()
+        {
+            string root = Gui.CopyData();
+            File.WriteAllText(root + "/PartDB/Material/PCBMaterial.dat", "Package\nPlastic\t0\nend\n");
+            // a new start, under a culture whose group separator is the dot
+            FieldInfo instance = typeof(MaterialManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Gui gui = null;
+            try
+            {
+                instance.SetValue(null, null);
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                var seen = Gui.Answer(() => gui = new Gui(root), "OK");
+                Assert.Equal(new[] { "Failed to read PCBMaterial.dat, create default Materials properties" }, seen);
+                Assert.Equal(new[] { "RO4350B", "RO4003C", "RT6002" }, MaterialManager.Instance.DielectricMatNames.Skip(3).Take(3).ToArray());
+                Assert.Equal("MULTICLAD_HF", MaterialManager.Instance.DielectricMatNames.Last());
+                // Plastic, 1.85E-10, shown divided by 1.02E-10
+                Assert.Equal(1.81373, (double)Gui.Find<NumericUpDown>(gui.Main.ImportLibrary, n => n.Name == "massDensityNumericUpDown").Value, 5);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                instance.SetValue(null, null);
+                if (gui != null)
+                    gui.Dispose();
             }
         }
 
