@@ -209,6 +209,9 @@ namespace XRGUI.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             Assert.True(thread.Join(TimeSpan.FromSeconds(120)), "still running");
+            // Mono posts the quit that Application.Exit asks for to the queue of the first thread
+            // that drew a window, where the next modal loop would take it and end at once
+            Pump();
             if (error != null)
                 throw new Exception("on its own thread", error);
         }
