@@ -759,7 +759,7 @@ namespace XRGUI
                                                 TreeViewCancelEventArgs e)
 		{                                                                     
 			// In case of a root we're going to collapse its sons.
-			ToExpend = false;
+			ToExpand = false;
 			XRGTreeNode lwNode = (XRGTreeNode)e.Node;
 
             // While CopyTreeView is running, the expand and collapse events raised by cloned nodes
@@ -772,7 +772,7 @@ namespace XRGUI
 			{
 				foreach (XRGTreeNode lwSon in lwNode.Nodes)		
 					lwSon.Collapse();
-				ToExpend = true;
+				ToExpand = true;
 				return;
 			}
 
@@ -791,7 +791,7 @@ namespace XRGUI
 			// "Dummy".
 			lwNode.Nodes.Clear();
 			lwNode.Nodes.Add("Dummy","");
-			ToExpend = true ;
+			ToExpand = true ;
 		}
 
 		private void PackageTree_BeforeExpand(object sender,

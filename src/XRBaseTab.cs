@@ -11,9 +11,9 @@ namespace XRGUI
 {
     public partial class XRBaseTab : System.Windows.Forms.UserControl
     {
-        public bool ToExpend = true;
+        public bool ToExpand = true;
 
-        private int _si = 0;
+        private int mScrollPos = 0;
 
         public const int XRDB_PathLen = 512;
         public const int XRDB_IDLen = 100;
@@ -222,7 +222,7 @@ namespace XRGUI
             this.dTView.SelectedImageKey = "empty.bmp";
             this.dTView.Size = new System.Drawing.Size(357, 340);
             this.dTView.TabIndex = 2;
-            this.dTView.AfterCollapse += new System.Windows.Forms.TreeViewEventHandler(this.Tree_AfterColapse);
+            this.dTView.AfterCollapse += new System.Windows.Forms.TreeViewEventHandler(this.Tree_AfterCollapse);
             this.dTView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.dTView_AfterSelect);
             this.dTView.AfterExpand += new System.Windows.Forms.TreeViewEventHandler(this.Tree_AfterExpand);
             this.dTView.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.Tree_MouseDoubleClick);
@@ -282,14 +282,14 @@ namespace XRGUI
             // Iter until helper node found or not.
             if (NodeData.mType == XRDB_CLS_LibLeaf)
             {
-                EXD_UnicodeString test = new EXD_UnicodeString();
+                EXD_UnicodeString vendorName = new EXD_UnicodeString();
                 // The buffer is Marshal.SizeOf of a 512-character ByValTStr struct, so the native
                 // call must write no more than that. It is freed on both return paths below.
-                IntPtr intptr = Marshal.AllocHGlobal(Marshal.SizeOf(test));
+                IntPtr ptrVendorName = Marshal.AllocHGlobal(Marshal.SizeOf(vendorName));
 
-                XRDB_GetLeafVendorName(NodeData.mID, intptr);
-                test = (EXD_UnicodeString)Marshal.PtrToStructure(intptr, typeof(EXD_UnicodeString));
-                string NameForHelper = test.mData;
+                XRDB_GetLeafVendorName(NodeData.mID, ptrVendorName);
+                vendorName = (EXD_UnicodeString)Marshal.PtrToStructure(ptrVendorName, typeof(EXD_UnicodeString));
+                string NameForHelper = vendorName.mData;
                 // The helper has ID -1 and type XRDB_CLS_Helper because it has no record in the
                 // native database.
                 XRGTreeNode helper = new XRGTreeNode(NameForHelper, XRDB_CLS_Helper, -1, 1);
@@ -308,7 +308,7 @@ namespace XRGUI
                         {
                             node.SelectedImageKey = node.ImageKey = "User.bmp";
                         }
-                        Marshal.FreeHGlobal(intptr);
+                        Marshal.FreeHGlobal(ptrVendorName);
                         return node;
                     }
                 }
@@ -324,7 +324,7 @@ namespace XRGUI
                 {
                     node.SelectedImageKey = node.ImageKey = "User.bmp";
                 }
-                Marshal.FreeHGlobal(intptr);
+                Marshal.FreeHGlobal(ptrVendorName);
             }
             else
             {
@@ -339,12 +339,12 @@ namespace XRGUI
         {
             if (dTView.SelectedNode == null)
                 return;
-            // ToExpend is cleared so that each Expand call in the recursion skips the rebuild in
+            // ToExpand is cleared so that each Expand call in the recursion skips the rebuild in
             // Tree_AfterExpand. The tree is then rebuilt once after the whole subtree is open.
-            ToExpend = false;
+            ToExpand = false;
             ExpandSubTree(dTView.SelectedNode);
-            ToExpend = true;
-            Build(ToExpend, dTView);
+            ToExpand = true;
+            Build(ToExpand, dTView);
         }
         /// <summary>
         /// Recursive and depth-first. Nodes without children are not expanded.
@@ -427,9 +427,7 @@ namespace XRGUI
                 return;
             }
             LinkedListNode<NodeItem> found = SearchTreeNode(tNode);
-            NodeItem Nodec = new NodeItem(aNode);
-            LinkedListNode<NodeItem> test = new LinkedListNode<NodeItem>(Nodec);
-            mTreeList.AddAfter(found, test);
+            mTreeList.AddAfter(found, new NodeItem(aNode));
             
         }
         protected void Insert(XRGTreeNode aNode,LinkedList<NodeItem> aList)
@@ -438,9 +436,7 @@ namespace XRGUI
             {
                 return;
             }
-            NodeItem Nodec = new NodeItem(aNode);
-            LinkedListNode<NodeItem> test = new LinkedListNode<NodeItem>(Nodec);
-            aList.AddLast(test);
+            aList.AddLast(new NodeItem(aNode));
         }
 
         /// <summary>
@@ -543,8 +539,8 @@ namespace XRGUI
         {
             // False while ExpandSubTree is expanding many nodes, so those expansions trigger no
             // rebuild.
-            if (!ToExpend) return;
-            bool flag = false;
+            if (!ToExpand) return;
+            bool rebuild = false;
 
 
             // Children are checked only up to the first one with empty text, and only while the
@@ -560,22 +556,22 @@ namespace XRGUI
                         xrnode.Type == XRBaseTab.XRDB_CLS_Helper ||
                         xrnode.Type == XRBaseTab.XRDB_CLS_MapFPart)))
             {
-                flag = true;
+                rebuild = true;
             }
-            if (!flag)
+            if (!rebuild)
             {
                 return;  //if all visible sons are with NODE type nothing should be done
             }
 
-            Build(ToExpend, dTView);
+            Build(ToExpand, dTView);
             // The expanded node is passed as if it were selected, so the picture view follows it.
             dTView_AfterSelect(sender, e);
         }
 
-        public void Tree_AfterColapse(object sender, TreeViewEventArgs e)
+        public void Tree_AfterCollapse(object sender, TreeViewEventArgs e)
         {
             // Unlike expansion, a collapse always rebuilds.
-            Build(ToExpend, dTView);
+            Build(ToExpand, dTView);
             dTView_AfterSelect(sender, e);
 
         }
@@ -591,9 +587,9 @@ namespace XRGUI
             // re-enter it. Every path re-attaches it exactly once.
             this.dTView.Scroll -= new ScrollEventHandler(this.treeView_Scroll);
             // A rebuild happens only when the position has moved by more than 1 since the last
-            // rebuild. For example, with _si = 10, nPos 11 does nothing, while nPos 12 rebuilds
-            // and sets _si to 12.
-            if (Math.Abs(e.SINFO.nPos - _si) > 1)
+            // rebuild. For example, with mScrollPos = 10, nPos 11 does nothing, while nPos 12
+            // rebuilds and sets mScrollPos to 12.
+            if (Math.Abs(e.SINFO.nPos - mScrollPos) > 1)
             {
                 // Clears the scene selection for every index from 0 to TreeList.Count - 1 before
                 // the tree is rebuilt.
@@ -603,11 +599,11 @@ namespace XRGUI
                 }
                 dTView.SelectedNode = null;
                 Build(true, dTView);
-                _si = e.SINFO.nPos;
+                mScrollPos = e.SINFO.nPos;
             }
             // After the block above, the difference is always 0 or 1 here, so this branch
             // re-attaches and returns.
-            if (Math.Abs(e.SINFO.nPos - _si) <= 1)
+            if (Math.Abs(e.SINFO.nPos - mScrollPos) <= 1)
             {
                 this.dTView.Scroll += new ScrollEventHandler(this.treeView_Scroll);
                 return;

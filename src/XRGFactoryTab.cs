@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using XRGUI;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -531,11 +530,11 @@ namespace XRGUI
         {                                  
             switch (aType)
             {
-                case 212:
-                case 215:
-                case 217:
-                case 219:
-                case 221:
+                case XRDB_CLS_MapLibPart:
+                case XRDB_CLS_MapMissingLibPart:
+                case XRDB_CLS_MapUserLibPart:
+                case XRDB_CLS_MapObsoliteLibPart:
+                case XRDB_CLS_MapUserObsLibPart:
                     return true;
             }
 
@@ -686,7 +685,7 @@ namespace XRGUI
             }
             // These handlers are detached while the target node is collapsed and expanded below.
             // They are attached again at the end of the method.
-            dTView.AfterCollapse    -= new TreeViewEventHandler(Tree_AfterColapse);
+            dTView.AfterCollapse    -= new TreeViewEventHandler(Tree_AfterCollapse);
             dTView.AfterExpand      -= new TreeViewEventHandler(Tree_AfterExpand);
 
             //expanding and unexpanding the node to refresh the tree
@@ -717,7 +716,7 @@ namespace XRGUI
             dTView.SelectedNode = lTempNodeToGoTrough;
             dTView.Select();
 
-            dTView.AfterCollapse    += new TreeViewEventHandler(Tree_AfterColapse);
+            dTView.AfterCollapse    += new TreeViewEventHandler(Tree_AfterCollapse);
             dTView.AfterExpand      += new TreeViewEventHandler(Tree_AfterExpand);
         }
 
@@ -757,7 +756,7 @@ namespace XRGUI
                     newData.mID             = -1;
                     newData.mName           = FPartName;
                     newData.mNumOfSons      = 0;
-                    newData.mType           = (int)XRDB_CLS_FactoryNoMap;
+                    newData.mType           = XRDB_CLS_FactoryNoMap;
 
                     AddNode(ref newData, mLastShownNoMap.Nodes[0].Nodes, false);
                 }
@@ -904,8 +903,8 @@ namespace XRGUI
 
             int parentType  = ((XRGTreeNode)dTView.SelectedNode).Type;
 
-            // Only nodes of types 212, 215, 217, 219 and 221 can be chosen. Selecting any other
-            // node does nothing.
+            // Only the unselected manufacturer parts accepted by IsValidForSelect can be chosen.
+            // Selecting any other node does nothing.
             if (!IsValidForSelect(parentType))
             {
                 return;
@@ -967,7 +966,7 @@ namespace XRGUI
         /// <param name="e"></param>
         protected void DisplayDetails(Object sender, EventArgs e)
         {
-            if ((XRGTreeNode)dTView.SelectedNode == null)
+            if (dTView.SelectedNode == null)
             {
                 return;
             }
@@ -977,7 +976,7 @@ namespace XRGUI
             int selectedNodeType    = clickedNode.Type;
 
             // Check if detailing method is supported before actually doing it
-            if (selectedNodeType == 204)
+            if (selectedNodeType == XRDB_CLS_GenNode)
             {
                 Father.Father.DMsgArea.PutMessage(XRGUI_MsgType.Report, mMessage.MsgGet(XRG_Messages.EXRM_Message.EXRM_DetailsNotSup));
                 return;
@@ -985,7 +984,7 @@ namespace XRGUI
 
             //displaying details of the factory part or library part
             System.Text.StringBuilder details = new System.Text.StringBuilder(mMessage.MsgGet(XRG_Messages.EXRM_Message.EXRM_DetailsOf) + 
-                                 ((XRGTreeNode)dTView.SelectedNode).Name + " \n");
+                                 clickedNode.Name + " \n");
             // The header is underlined with as many '=' as it has characters, including the
             // trailing " \n". A 20-character header gets 20 '='.
             int lLineLen = details.ToString().Length;
@@ -996,8 +995,8 @@ namespace XRGUI
             details.Append("\n");
 
             //if the node is a manufacturer or a unmapped/partiallmapped custumer part
-            if (selectedNodeType == 211 ||
-                selectedNodeType == 1001 ||
+            if (selectedNodeType == XRDB_CLS_MapFPart ||
+                selectedNodeType == XRDB_CLS_FactoryNoMap ||
                 selectedNodeType == XRDB_CLS_FactoryPartialMap)
             {
             EXD_UnicodeString   io1 = new EXD_UnicodeString();
@@ -1083,7 +1082,7 @@ namespace XRGUI
         {
             if (mFather.Father.Acg.fAddMapping.FactorytextBox.Text!="" && !mFather.Father.Acg.fAddMapping.SearchB.Enabled)
             {
-                DialogResult dialogRes =MessageBox.Show(mFather.Father.Acg.fAddMapping, "You going to change selection of the Customer Part", "", MessageBoxButtons.OKCancel);
+                MessageBox.Show(mFather.Father.Acg.fAddMapping, "You going to change selection of the Customer Part", "", MessageBoxButtons.OKCancel);
             }
         }
 
@@ -1102,11 +1101,11 @@ namespace XRGUI
             {
                 //set the goal custom part info
                 XRGTreeNode nodeData =   (XRGTreeNode)e.Node;
-                int type =((XRGTreeNode)e.Node).Type;
+                int type = nodeData.Type;
                     
                 if (mCurrentState==EXRTab_State.EXRSMI_sTreeView)
                 {
-                    if (type == 211 || type == XRDB_CLS_FactoryPartialMap)
+                    if (type == XRDB_CLS_MapFPart || type == XRDB_CLS_FactoryPartialMap)
                     {
                         // If the form already holds a customer part and a library part and its
                         // search is off, the user must confirm before the customer part is
@@ -1119,7 +1118,7 @@ namespace XRGUI
                                 return;
                             }
                         }
-                        mFather.Father.Acg.fAddMapping.FactorytextBox.Text = ((XRGTreeNode)e.Node).Name;
+                        mFather.Father.Acg.fAddMapping.FactorytextBox.Text = nodeData.Name;
                         // The tree selection is cleared so that clicking the same part again
                         // raises AfterSelect again.
                         dTView.SelectedNode = null;
@@ -1186,7 +1185,7 @@ namespace XRGUI
                             }
                             mFather.Father.Acg.fAddMapping.OkB.Enabled =false;
                             mFather.Father.Acg.fAddMapping.AddUserB.Enabled=false;
-                        }mFather.Father.Acg.fAddMapping.FactorytextBox.Text = ((XRGTreeNode)e.Node).Name; 
+                        }mFather.Father.Acg.fAddMapping.FactorytextBox.Text = nodeData.Name; 
                     }
                 }
                 if (mCurrentState == EXRTab_State.EXRSMI_sPartialMap )
@@ -1209,7 +1208,7 @@ namespace XRGUI
                             mFather.Father.Acg.fAddMapping.OkB.Enabled = false;
                             mFather.Father.Acg.fAddMapping.AddUserB.Enabled = false;
                         }
-                        mFather.Father.Acg.fAddMapping.FactorytextBox.Text = ((XRGTreeNode)e.Node).Name; 
+                        mFather.Father.Acg.fAddMapping.FactorytextBox.Text = nodeData.Name; 
                     }
                 }
             }
@@ -1222,8 +1221,8 @@ namespace XRGUI
         /// <param name="e"></param>
         private void FactoryTree_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
         {
-            // ToExpend is false only while the children are being replaced here.
-            ToExpend = false;
+            // ToExpand is false only while the children are being replaced here.
+            ToExpand = false;
             XRGTreeNode lEventNode = (XRGTreeNode)e.Node;
             
             // Each child is removed in the adapter before its node is cleared, so the next expand
@@ -1237,7 +1236,7 @@ namespace XRGUI
             // The placeholder keeps the plus sign, so expanding the node again runs
             // FactoryTree_BeforeExpand and reloads it.
             lEventNode.Nodes.Add("Dummy", "");
-            ToExpend = true;
+            ToExpand = true;
         }
 
         /// <summary>
@@ -1398,9 +1397,9 @@ namespace XRGUI
                     return;
                 }
 
-                TreeNode lOldNode   = null;
-                TreeNode lTemp      = null;
-                System.Drawing.Point lFirst = new System.Drawing.Point();
+                TreeNode lRowNode   = null;
+                TreeNode lLastRow   = null;
+                System.Drawing.Point lHitPoint = new System.Drawing.Point();
 
                 int line            = 0;
 
@@ -1415,29 +1414,29 @@ namespace XRGUI
             Marshal.StructureToPtr(io1, ptr1, true);
 
             // The visible rows are found by hit-testing at x = 0, moving down one row height at a
-            // time, until a point has no node or the control height is passed. lTemp ends as the
-            // last row found.
+            // time, until a point has no node or the control height is passed. lLastRow ends as
+            // the last row found.
             while (line < aTView.Size.Height)
             {
-                lFirst.X                = 0;
-                lFirst.Y                = line;
-                lOldNode                = aTView.GetNodeAt(lFirst);
-                if (lOldNode == null)
+                lHitPoint.X             = 0;
+                lHitPoint.Y             = line;
+                lRowNode                = aTView.GetNodeAt(lHitPoint);
+                if (lRowNode == null)
                 {
                     break;
                 }
-                lTemp                   = lOldNode;
+                lLastRow                = lRowNode;
 
-                if (lOldNode.Text != "")
+                if (lRowNode.Text != "")
                 {
                     // A collapsed customer part is shown by its selected library part, as a new
-                    // node of type 212 with ID -2. An expanded one is skipped, because its
+                    // manufacturer part node with ID -2. An expanded one is skipped, because its
                     // children are rows of their own.
-                    if ((((XRGTreeNode)lOldNode).Type == 211 ||
-                         ((XRGTreeNode)lOldNode).Type == XRDB_CLS_FactoryPartialMap) &&
-                        !((XRGTreeNode)lOldNode).IsExpanded)
+                    if ((((XRGTreeNode)lRowNode).Type == XRDB_CLS_MapFPart ||
+                         ((XRGTreeNode)lRowNode).Type == XRDB_CLS_FactoryPartialMap) &&
+                        !((XRGTreeNode)lRowNode).IsExpanded)
                     {
-                        io1.mData               = ((XRGTreeNode)lOldNode).Name;
+                        io1.mData               = ((XRGTreeNode)lRowNode).Name;
                         Marshal.StructureToPtr(io1, ptr1, true);
 
                         bool lGotData           = true;
@@ -1452,23 +1451,23 @@ namespace XRGUI
                             io2                     = (EXD_UnicodeString)Marshal.PtrToStructure(ptr2, typeof(EXD_UnicodeString));
                             io3                     = (EXD_UnicodeString)Marshal.PtrToStructure(ptr3, typeof(EXD_UnicodeString));
 
-                            XRGTreeNode tempNode    = new XRGTreeNode(io2.mData, 212, -2, 0);
+                            XRGTreeNode tempNode    = new XRGTreeNode(io2.mData, XRDB_CLS_MapLibPart, -2, 0);
                             tempNode.VendorName     = io3.mData;
                             Insert(tempNode, TreeList);
                         }
                     }
 
-                    // Nodes of types 211 and 204 and partial customer parts are never drawn
+                    // Customer parts, grouping nodes and partial customer parts are never drawn
                     // themselves.
-                    if (((XRGTreeNode)lOldNode).Type != 211 &&
-                        ((XRGTreeNode)lOldNode).Type != 204 &&
-                        ((XRGTreeNode)lOldNode).Type != XRDB_CLS_FactoryPartialMap)
+                    if (((XRGTreeNode)lRowNode).Type != XRDB_CLS_MapFPart &&
+                        ((XRGTreeNode)lRowNode).Type != XRDB_CLS_GenNode &&
+                        ((XRGTreeNode)lRowNode).Type != XRDB_CLS_FactoryPartialMap)
                     {
-                        Insert((XRGTreeNode)lOldNode, TreeList);
+                        Insert((XRGTreeNode)lRowNode, TreeList);
                     }
                 }
 
-                    line                += lOldNode.Bounds.Height;
+                    line                += lRowNode.Bounds.Height;
 
                 }
 
@@ -1492,7 +1491,7 @@ namespace XRGUI
                     {
                         // The rest starts after the last visible row, so rows already drawn are
                         // not drawn twice.
-                        BuildRest((XRGTreeNode)lTemp);
+                        BuildRest((XRGTreeNode)lLastRow);
                     }
                     catch
                     {
@@ -1551,7 +1550,7 @@ namespace XRGUI
                     return;
                 }
 
-            if (currNode.Type == 211 ||
+            if (currNode.Type == XRDB_CLS_MapFPart ||
                 currNode.Type == XRDB_CLS_FactoryPartialMap)
             {
                 // Visible or expanded customer parts are skipped, because Build already covered
@@ -1573,14 +1572,14 @@ namespace XRGUI
             io2             = (EXD_UnicodeString)Marshal.PtrToStructure(ptr2, typeof(EXD_UnicodeString));
             io3             = (EXD_UnicodeString)Marshal.PtrToStructure(ptr3, typeof(EXD_UnicodeString));
 
-            XRGTreeNode tempNode = new XRGTreeNode(io2.mData, 212, -2, 0);
+            XRGTreeNode tempNode = new XRGTreeNode(io2.mData, XRDB_CLS_MapLibPart, -2, 0);
             tempNode.VendorName     = io3.mData;
             Insert(tempNode, RestTreeList);
             }
 
             // The same node types as in Build are kept off the scene.
-            if (currNode.Type != 211
-                && currNode.Type != 204
+            if (currNode.Type != XRDB_CLS_MapFPart
+                && currNode.Type != XRDB_CLS_GenNode
                 && currNode.Type != XRDB_CLS_FactoryPartialMap)
             {
                     Insert(currNode, RestTreeList);

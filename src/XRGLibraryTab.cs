@@ -641,7 +641,7 @@ namespace XRGUI
             CopyTreeView(aView, dTView);
             mCurrentState = aState;
             dTView.AfterExpand -= new TreeViewEventHandler(Tree_AfterExpand);
-            dTView.AfterCollapse -= new TreeViewEventHandler(Tree_AfterColapse);
+            dTView.AfterCollapse -= new TreeViewEventHandler(Tree_AfterCollapse);
         }
 
         private void EndBackUpdate(TreeView aView, EXRTab_State aRestoreState, TreeView aRestoreView)
@@ -653,7 +653,7 @@ namespace XRGUI
             CopyTreeView(aRestoreView, dTView);
             dTView.EndUpdate();
             dTView.AfterExpand += new TreeViewEventHandler(Tree_AfterExpand);
-            dTView.AfterCollapse += new TreeViewEventHandler(Tree_AfterColapse);
+            dTView.AfterCollapse += new TreeViewEventHandler(Tree_AfterCollapse);
         }
 
         /// <summary>
@@ -866,7 +866,7 @@ namespace XRGUI
         }
 
         /// <summary>
-        /// ToExpend is false until the collapse is handled; gFromCopy skips all of this during tree
+        /// ToExpand is false until the collapse is handled; gFromCopy skips all of this during tree
         /// copies.
         /// </summary>
         private void LibTree_BeforeCollapse(object sender, TreeViewCancelEventArgs e)
@@ -876,7 +876,7 @@ namespace XRGUI
             {
                 return;
             }
-            ToExpend = false;
+            ToExpand = false;
             // Helper nodes keep their children; only the children are collapsed.
             if (tmpNode.Type == XRDB_CLS_Helper)
             {
@@ -884,7 +884,7 @@ namespace XRGUI
                 {
                     t1.Collapse();
                 }
-                ToExpend = true;
+                ToExpand = true;
                 return;
             }
             // Other nodes release their loaded sons in the database and get back the single
@@ -896,7 +896,7 @@ namespace XRGUI
             }
             tmpNode.Nodes.Clear();
             tmpNode.Nodes.Add("Dummy", "");
-            ToExpend = true;
+            ToExpand = true;
         }
 
         /// <summary>

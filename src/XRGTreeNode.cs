@@ -71,67 +71,68 @@ namespace XRGUI
                 Nodes.Add("Dummy", "");
             }
 
-            // The cases are the literal values of the XRDB_CLS_ constants above and must stay in
-            // step with them. Codes without a case, such as 221 and 222, get empty.bmp.
+            // Codes without a case, such as XRDB_CLS_MapUserObsLibPart and
+            // XRDB_CLS_MapSelUserObsLibPart, get empty.bmp.
             switch (aType)
             {
-                case 206:
+                case XRDB_CLS_PkgLeaf:
                     ImageKey = "PkgLeaf.bmp";
                     break;
-                case 203:
+                case XRDB_CLS_LibLeaf:
                     ImageKey = "Series.bmp";
                     break;
-                case 211:
+                case XRDB_CLS_MapFPart:
                     ImageKey = "FactoryPart.bmp";
                     break;
-                case 212:
+                case XRDB_CLS_MapLibPart:
                     ImageKey = "LibPart.bmp";
                     break;
-                case 214:
+                case XRDB_CLS_MapSelectedLibPart:
                     ImageKey = "SelectedLibPart.bmp";
                     break;
-                case 215:
-                // Missing (215) and obsolete (219) parts share one icon. Their selected forms, 216
-                // and 220, share the next one.
-                case 219:
+                case XRDB_CLS_MapMissingLibPart:
+                // Missing and obsolete parts share one icon. Their selected forms share the next
+                // one.
+                case XRDB_CLS_MapObsoliteLibPart:
                     ImageKey = "UnknownLibPart.bmp";
                     break;
-                case 216:
-                case 220:
+                case XRDB_CLS_MapSelMissLibPart:
+                case XRDB_CLS_MapSelObsLibPart:
                     ImageKey = "SelectedUnknownLibPart.bmp";
                     break;
-                case 217:
+                case XRDB_CLS_MapUserLibPart:
                     ImageKey = "UserLibPart.bmp";
                     break;
-                case 218:
+                case XRDB_CLS_MapSelUserLibPart:
                     ImageKey = "SelectedUserLibPart.bmp";
                     break;
-                case 1001:
+                case XRDB_CLS_FactoryNoMap:
                     ImageKey = "MissingFactoryPart.bmp";
                     break;
-                case 1002:
+                case XRDB_CLS_FactoryPartialMap:
                     ImageKey = "PartialFactoryPart.bmp";
                     break;
-                case 1003:
+                case XRDB_CLS_FactoryUnknownMap:
                     ImageKey = "UnknownFactoryPart.bmp";
                     break;
-                case 230:
+                case XRDB_CLS_FactoryRefDes:
                     ImageKey = "Refdes.bmp";
                     break;
-                // The failure codes map in reverse: 231 gets Refdes4.bmp and 234 gets Refdes1.bmp.
-                case 231:
+                // The failure codes map in reverse: Failed1 gets Refdes4.bmp and Failed4 gets
+                // Refdes1.bmp.
+                case XRDB_CLS_Failed1RefDes:
                     ImageKey = "Refdes4.bmp";
                     break;
-                case 232:
+                case XRDB_CLS_Failed2RefDes:
                     ImageKey = "Refdes3.bmp";
                     break;
-                case 233:
+                case XRDB_CLS_Failed3RefDes:
                     ImageKey = "Refdes2.bmp";
                     break;
-                case 234:
+                case XRDB_CLS_Failed4RefDes:
                     ImageKey = "Refdes1.bmp";
                     break;
-                case 300:
+                case XRDB_CLS_Helper:
                     // Helper nodes named "User" or "User Parts" get the user icon. Any other name
                     // is treated as a vendor.
                     if ((mName != "User") && (mName != "User Parts"))
@@ -158,15 +159,15 @@ namespace XRGUI
         /// </summary>
         public override object Clone()
         {
-            var newImage = new XRGTreeNode(mName, mType, mID, mNumOfSons);
+            var copy = new XRGTreeNode(mName, mType, mID, mNumOfSons);
             if (IsExpanded)
             {
-                newImage.Expand();
+                copy.Expand();
             }
 
-            newImage.mVendorName = mVendorName;
-            newImage.ImageKey = newImage.SelectedImageKey = this.ImageKey;
-            return newImage;
+            copy.mVendorName = mVendorName;
+            copy.ImageKey = copy.SelectedImageKey = this.ImageKey;
+            return copy;
         }
 
         public string VendorName
@@ -184,7 +185,7 @@ namespace XRGUI
                 }
                 else
                 {
-                    // Walks up to the nearest ancestor with class code 300 (Helper). Every
+                    // Walks up to the nearest ancestor of class XRDB_CLS_Helper. Every
                     // ancestor must be an XRGTreeNode and such an ancestor must exist, or the cast
                     // or the null parent throws.
                     XRGTreeNode tmpNode = (XRGTreeNode)Parent;

@@ -118,21 +118,24 @@ namespace XRGUI {
 
 
     /// <summary>
-    /// Every tree node must be an XRGTreeNode, or the cast throws. Type 204 gets no scene highlight
-    /// and no repaint, and it leaves mSelectedNode unchanged.
+    /// Every tree node must be an XRGTreeNode, or the cast throws. A grouping node
+    /// (XRDB_CLS_GenNode) gets no scene highlight and no repaint, and it leaves mSelectedNode
+    /// unchanged.
     /// </summary>
     public void After_Select(Object sender, TreeViewEventArgs e) {
       int nodeType = ((XRGTreeNode)e.Node).Type;
 
-      if (nodeType == 204)
+      if (nodeType == XRDB_CLS_GenNode)
         return;
 
-      // Types 230–234 highlight with the flag set. Types 214–222 highlight by the parent's name,
-      // so their parent must also be an XRGTreeNode. All other types highlight by their own name.
-      if (nodeType >= 230 && nodeType <= 234) {
+      // Reference designators highlight with the flag set. Manufacturer parts from
+      // XRDB_CLS_MapSelectedLibPart to XRDB_CLS_MapSelUserObsLibPart highlight by the parent's
+      // name, so their parent must also be an XRGTreeNode. All other types highlight by their own
+      // name.
+      if (nodeType >= XRDB_CLS_FactoryRefDes && nodeType <= XRDB_CLS_Failed4RefDes) {
 
         ((XRHoopsSceneGUI)mScene).Highlight(((XRGTreeNode)e.Node).Name, true);
-      } else if (nodeType >= 214 && nodeType <= 222) {
+      } else if (nodeType >= XRDB_CLS_MapSelectedLibPart && nodeType <= XRDB_CLS_MapSelUserObsLibPart) {
 
         ((XRHoopsSceneGUI)mScene).Highlight(((XRGTreeNode)e.Node.Parent).Name, false);
       } else {
