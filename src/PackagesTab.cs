@@ -287,10 +287,10 @@ namespace XRGUI
             DirectoryInfo dir = new DirectoryInfo(directoryPath);
             // GetDirectories runs before the try, so a missing folder throws to the caller. Errors
             // inside the loop end the walk of this folder silently.
-            DirectoryInfo[] directorys = dir.GetDirectories();
+            DirectoryInfo[] directories = dir.GetDirectories();
             try
             {
-                foreach (DirectoryInfo item in directorys)
+                foreach (DirectoryInfo item in directories)
                 {
                     // "SAT" folders hold data files and are never shown as tree nodes.
                     if (item.Name.Equals("SAT"))
@@ -320,7 +320,7 @@ namespace XRGUI
         private void AddSubTreeSons(TreeNode son, string directoryPath)
         {
             DirectoryInfo dir = new DirectoryInfo(directoryPath);
-            DirectoryInfo[] directorys = dir.GetDirectories();
+            DirectoryInfo[] directories = dir.GetDirectories();
             // Unlike AddDirectorySons, the leaf for the folder itself is added first, and only the
             // folder passed in gets a leaf.
             string[] strs = Directory.GetFiles(directoryPath, "*.jpg");
@@ -332,7 +332,7 @@ namespace XRGUI
             }
             try
             {
-                foreach (DirectoryInfo item in directorys)
+                foreach (DirectoryInfo item in directories)
                 {
                     if (item.Name.Equals("SAT"))
                         continue;
@@ -731,13 +731,13 @@ namespace XRGUI
             if (mFather.Father.Acg.AddUserExists == false)
                 return;
             XRGTreeNode lwNode = (XRGTreeNode)e.Node;
-            if ((((XRGTreeNode)e.Node).Type == ClassGeometricLeaf) ||
-                (((XRGTreeNode)e.Node).Type == ClassPackageLeaf))
+            if ((lwNode.Type == ClassGeometricLeaf) ||
+                (lwNode.Type == ClassPackageLeaf))
             {
-                string pkgName = ((XRGTreeNode)e.Node).Name;
+                string pkgName = lwNode.Name;
                 mFather.Father.Acg.fAddUser.SelPacktextBox.Text = pkgName;
                 mFather.Father.Acg.fAddUser.PackageNumber = pkgName;
-                mFather.Father.Acg.fAddUser.mNodeID = ((XRGTreeNode)e.Node).ID;
+                mFather.Father.Acg.fAddUser.mNodeID = lwNode.ID;
                 if (mFather.Father.Acg.fAddUser.UPNametextBox.Enabled == false)
                 {
                     mFather.Father.Acg.fAddUser.UPNametextBox.Enabled = true;
@@ -750,7 +750,6 @@ namespace XRGUI
                     mFather.Father.Acg.fAddUser.ParametersB.Enabled = true;
                     mFather.Father.Acg.fAddUser.OkB.Enabled = false;
                 }
-                string fileName = FindPackageLocation(pkgName);
             }
 
         }
@@ -965,7 +964,7 @@ namespace XRGUI
 		}
 
 
-  } // XRPackageTab
+  } // XRGPackageTab
 
     /// <summary>
     /// Stand for a wrapper to the XRGTreeNode.

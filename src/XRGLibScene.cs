@@ -22,19 +22,19 @@ namespace XRGUI
 		/// </summary>
 		protected override void ExtractJpg(int ID, StringBuilder str)
 		{
-			EXD_UnicodeString LibCmp = new EXD_UnicodeString();
-			IntPtr mLibCmp = Marshal.AllocHGlobal(Marshal.SizeOf(LibCmp));
+			EXD_UnicodeString JpgPath = new EXD_UnicodeString();
+			IntPtr ptrJpgPath = Marshal.AllocHGlobal(Marshal.SizeOf(JpgPath));
 			if (Tab.CurrentState == EXRTab_State.EXRSMI_sTreeView)
 			{
-				XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_LibElectric, ID, mLibCmp);
+				XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_LibElectric, ID, ptrJpgPath);
 			}
 			else
 			{
-				XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_LibVendor, ID, mLibCmp);
+				XRGBaseScene.XRDB_GetJpg(EXRDB_TreeView.EXRDB_TV_LibVendor, ID, ptrJpgPath);
 			}
-			LibCmp = (EXD_UnicodeString)Marshal.PtrToStructure(mLibCmp, typeof(EXD_UnicodeString));
-			str.Append(LibCmp.mData);
-			Marshal.FreeHGlobal(mLibCmp);
+			JpgPath = (EXD_UnicodeString)Marshal.PtrToStructure(ptrJpgPath, typeof(EXD_UnicodeString));
+			str.Append(JpgPath.mData);
+			Marshal.FreeHGlobal(ptrJpgPath);
 		}
 		#endregion
 	}

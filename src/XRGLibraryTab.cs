@@ -267,26 +267,26 @@ namespace XRGUI
             IntPtr PVendorName = Marshal.AllocHGlobal(Marshal.SizeOf(TempName));
             XRDB_GetFirstVendorName(root.ID, PVendorName);
             TempName = (EXD_UnicodeString)Marshal.PtrToStructure(PVendorName, typeof(EXD_UnicodeString));
-            string s = TempName.mData;
-            int num = XRDB_GetVendorNumOfSons(root.ID, PVendorName);
-            XRGTreeNode xrgRoot = new XRGTreeNode(s, XRDB_CLS_Helper, -1, num);
+            string vendorName = TempName.mData;
+            int numOfSons = XRDB_GetVendorNumOfSons(root.ID, PVendorName);
+            XRGTreeNode xrgRoot = new XRGTreeNode(vendorName, XRDB_CLS_Helper, -1, numOfSons);
             // The root's first child is replaced by the first vendor node, so the root's children
             // end up being vendor nodes only.
             root.Nodes.RemoveAt(0);
             root.Nodes.Add(xrgRoot);
             XRDB_GetNextVendorName(root.ID, PVendorName);
             TempName = (EXD_UnicodeString)Marshal.PtrToStructure(PVendorName, typeof(EXD_UnicodeString));
-            s = TempName.mData;            
+            vendorName = TempName.mData;            
             // Vendor enumeration ends when the returned name is null or empty; PVendorName is
             // reused for every name and freed only after the whole tree is built.
-            while (s != null && s != "")
+            while (vendorName != null && vendorName != "")
             {                
-                num = XRDB_GetVendorNumOfSons(root.ID, PVendorName);
-                xrgRoot = new XRGTreeNode(s, XRDB_CLS_Helper, -1, num);
+                numOfSons = XRDB_GetVendorNumOfSons(root.ID, PVendorName);
+                xrgRoot = new XRGTreeNode(vendorName, XRDB_CLS_Helper, -1, numOfSons);
                 root.Nodes.Add(xrgRoot);
                 XRDB_GetNextVendorName(root.ID, PVendorName);
                 TempName = (EXD_UnicodeString)Marshal.PtrToStructure(PVendorName, typeof(EXD_UnicodeString));
-                s = TempName.mData;
+                vendorName = TempName.mData;
             }
 
             // Each vendor's sons are requested by the vendor's name; a vendor with no first son
@@ -414,7 +414,7 @@ namespace XRGUI
         }
 
         /// <summary>
-        /// Walks the subtree and gives every node of type 203 the user icon; placeholder nodes and
+        /// Walks the subtree and gives every library leaf the user icon; placeholder nodes and
         /// their children are skipped.
         /// </summary>
         protected void UpdateIcons(TreeNode node)
@@ -423,7 +423,7 @@ namespace XRGUI
             {
                 return;
             }
-            if ((node as XRGTreeNode).Type == 203)
+            if ((node as XRGTreeNode).Type == XRDB_CLS_LibLeaf)
             {
                 node.SelectedImageKey = node.ImageKey = "User.bmp";
             }
@@ -688,17 +688,17 @@ namespace XRGUI
         protected override void dTView_AfterSelect(object sender, TreeViewEventArgs e)
         {
             base.dTView_AfterSelect(sender, e);
-            // Only while a mapping form is open, and only for nodes of type 203, is the chosen
-            // part's name and ID passed to that form.
+            // Only while a mapping form is open, and only for library leaves, is the chosen part's
+            // name and ID passed to that form.
             if (mFather.Father.Acg.AddMappingExists)
             {
                 XRGTreeNode tNode = (XRGTreeNode)e.Node;
-                if ((e.Node as XRGTreeNode).Type == 203)
+                if (tNode.Type == XRDB_CLS_LibLeaf)
                 {
-                    string LibraryPartNumber = (e.Node as XRGTreeNode).Name;
+                    string LibraryPartNumber = tNode.Name;
                     mFather.Father.Acg.fAddMapping.NewLibTexBox.Text = LibraryPartNumber;
                     mFather.Father.Acg.fAddMapping.LibraryPartNumber = LibraryPartNumber;
-                    mFather.Father.Acg.fAddMapping.mNodeID = (e.Node as XRGTreeNode).ID;
+                    mFather.Father.Acg.fAddMapping.mNodeID = tNode.ID;
                 }
             }
         }
@@ -785,8 +785,8 @@ namespace XRGUI
         }
 
         /// <summary>
-        /// Nothing happens with no selection; nodes of type 204 and helper nodes only get a "not
-        /// supported" report.
+        /// Nothing happens with no selection; grouping and helper nodes only get a "not supported"
+        /// report.
         /// </summary>
         protected void DisplayDetails(object sender, EventArgs e)
         {
@@ -794,23 +794,23 @@ namespace XRGUI
             {
                 return;
             }
-            StringBuilder grebStr;
+            StringBuilder detailsStr;
             XRGTreeNode inNode = (XRGTreeNode)dTView.SelectedNode;
             int iType = inNode.Type;
-            if (iType == 204 || iType == XRDB_CLS_Helper)
+            if (iType == XRDB_CLS_GenNode || iType == XRDB_CLS_Helper)
             {
                 Father.Father.DMsgArea.PutMessage(XRGUI_MsgType.Report, mMessage.MsgGet(XRG_Messages.EXRM_Message.EXRM_DetailsNotSup));
                 return;
             }
             // The header is underlined with one '=' per header character; a header of 15
             // characters, including the trailing space and newline, gets 15 '='.
-            grebStr = new StringBuilder(mMessage.MsgGet(XRG_Messages.EXRM_Message.EXRM_DetailsOf) + inNode.Name + " \n");
-            int len = grebStr.ToString().Length;
+            detailsStr = new StringBuilder(mMessage.MsgGet(XRG_Messages.EXRM_Message.EXRM_DetailsOf) + inNode.Name + " \n");
+            int len = detailsStr.ToString().Length;
             while (len-- > 0)
             {
-                grebStr.Append("=");
+                detailsStr.Append("=");
             }
-            grebStr.Append("\n");
+            detailsStr.Append("\n");
             // Details and picture name come from the electric view in the tree-view state and from
             // the vendor view in the vendor and user states; both native buffers are freed at the
             // end.
@@ -840,7 +840,7 @@ namespace XRGUI
             Image JPGimage;
             if (NameJpg.mData.Length > 0)
             {
-                JPGimage = Image.FromFile(NameJpg.mData.ToString());
+                JPGimage = Image.FromFile(NameJpg.mData);
             }
             else
             {
@@ -856,8 +856,8 @@ namespace XRGUI
             {
                 Father.Father.InfoForm.SetHsfAndJpg(null);
             }
-            grebStr.Append(Details.mData);
-            Father.Father.InfoForm.ShowText(grebStr, inNode.Name, inNode.Type);
+            detailsStr.Append(Details.mData);
+            Father.Father.InfoForm.ShowText(detailsStr, inNode.Name, inNode.Type);
             Father.Father.InfoForm.DimmedDimensions(true);
             GetDimensionsDetails(inNode);
             JPGimage.Dispose();
@@ -1009,8 +1009,8 @@ namespace XRGUI
         }
 
         /// <summary>
-        /// Fills TreeList with the type 203 nodes visible in aTView, read top to bottom by pixel
-        /// row, shows them in the scene, then adds the following type 203 nodes as the rest list.
+        /// Fills TreeList with the library leaves visible in aTView, read top to bottom by pixel
+        /// row, shows them in the scene, then adds the following library leaves as the rest list.
         /// </summary>
         protected override void Build(bool toShow, TreeView aTView)
         {
@@ -1045,7 +1045,7 @@ namespace XRGUI
                     {
                         continue;
                     }
-                    if ((currNode as XRGTreeNode).Type == 203)
+                    if ((currNode as XRGTreeNode).Type == XRDB_CLS_LibLeaf)
                     {
                         Insert((XRGTreeNode)currNode, TreeList);
                     }
@@ -1065,7 +1065,7 @@ namespace XRGUI
         }
 
         /// <summary>
-        /// Goes on from aNode through the iterator and collects every later node of type 203 into
+        /// Goes on from aNode through the iterator and collects every later library leaf into
         /// RestTreeList.
         /// </summary>
         protected override void BuildRest(XRGTreeNode aNode)
@@ -1076,7 +1076,7 @@ namespace XRGUI
             XRGTreeNode tempNode = GetNode();
             while (tempNode != null)
             {
-                if (tempNode.Type == 203)
+                if (tempNode.Type == XRDB_CLS_LibLeaf)
                 {
                     Insert(tempNode, RestTreeList);
                 }
