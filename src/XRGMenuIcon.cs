@@ -346,7 +346,6 @@ namespace XRGUI
 			mFather.saveFileDialog.Title	= "ScreenCapture";
 			mFather.saveFileDialog.FileName = "ScreenCapture";
 			mFather.saveFileDialog.Filter = "Jpeg files (*.jpg)|*.jpg";
-			String ScreenName = mFather.saveFileDialog.FileName; 
 			ScreenMap.Save (screenShotPath, System.Drawing.Imaging.ImageFormat.Jpeg);
 			ScreenMap.Dispose();
 		}
@@ -497,31 +496,30 @@ namespace XRGUI
 		
 		/// <summary>
 		/// Reads up to three lines. Tokens are split on spaces and tabs, empty ones are dropped,
-		/// and all go into one seven-slot array without resetting the index. So hh[3] and hh[5]
-		/// depend on how many tokens the earlier lines held, and more than seven tokens in total
-		/// throws. result needs at least three slots and is filled only when the first token is
+		/// and all go into one seven-slot array without resetting the index. So tokens[3] and
+		/// tokens[5] depend on how many tokens the earlier lines held, and more than seven tokens in
+		/// total throws. result needs at least three slots and is filled only when the first token is
 		/// "1:".
 		/// </summary>
 		private void Read_Intf_Results(System.IO.StreamReader aReader, ref string[] result)
 		{
 			string str;
 			string[] strArray;
-			string[] hh = new string[7];
-			int hhIndex=0;
+			string[] tokens = new string[7];
+			int tokenIndex=0;
 			str=aReader.ReadLine();
 			strArray = str.Split(" \t".ToCharArray());
 			for (int index=0; index < strArray.Length;index++)
 			{
 				if (strArray[index]!="")
 				{
-					hh[hhIndex]=strArray[index];
-					hhIndex++;
+					tokens[tokenIndex]=strArray[index];
+					tokenIndex++;
 				}
 			}
-			string smalltemp = hh[0];
-			if (smalltemp == "1:")
+			if (tokens[0] == "1:")
 			{
-				result[0]=Get_RevDesUtil(hh[1]);
+				result[0]=Get_RefDesUtil(tokens[1]);
 				
 				str=aReader.ReadLine();
 				strArray = str.Split(" \t".ToCharArray());
@@ -529,11 +527,11 @@ namespace XRGUI
 					{
 						if (strArray[index]!="")
 						{
-							hh[hhIndex]=strArray[index];
-							hhIndex++;
+							tokens[tokenIndex]=strArray[index];
+							tokenIndex++;
 						}
 					}
-					result[1]=Get_RevDesUtil(hh[3]);
+					result[1]=Get_RefDesUtil(tokens[3]);
 				
 				str=aReader.ReadLine();
 				strArray = str.Split(" \t".ToCharArray());
@@ -541,21 +539,21 @@ namespace XRGUI
 				{
 					if (strArray[index]!="")
 					{
-						hh[hhIndex]=strArray[index];
-						hhIndex++;
+						tokens[tokenIndex]=strArray[index];
+						tokenIndex++;
 					}
 				}
-				result[2]=hh[5];
+				result[2]=tokens[5];
 			}
 		}
 		
-		private string Get_RevDesUtil(string aName)
+		private string Get_RefDesUtil(string aName)
 		{
 			// The last "_" suffix is cut off: "BOARD_U12_3" gives "BOARD_U12" and returns "U12",
 			// "A_R1_1" returns "R1". A name without "_" makes Substring throw.
 			string ret = aName.Substring(0, aName.LastIndexOf('_'));
-			string revdes = ret.Substring(ret.LastIndexOf('_') + 1);
-			return revdes;
+			string refdes = ret.Substring(ret.LastIndexOf('_') + 1);
+			return refdes;
 		}
 
 		public void AddFactoryPart()

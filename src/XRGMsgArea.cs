@@ -8,7 +8,7 @@ namespace XRGUI
 {
     public class XRGMsgArea : UserControl
     {
-		public bool		  is_true;
+		public bool		  mProgressRunning;
 		private update_time time;
 
 		public    struct EXD_UnicodeString
@@ -288,11 +288,11 @@ namespace XRGUI
 			// Milliseconds slept per 1% step. For example, init_time 120, no refdeses: 10 * 120 *
 			// 1.2 = 1440 ms.
 			time.curr_time = (int)(10 * (modifier * number_of_refdeses + init_time) * 1.2);
-			is_true = true;
+			mProgressRunning = true;
 			// Value starts at 1 and steps by 1, so at most 96 steps run, ending at 97. Each pass
 			// rereads curr_time, so UpdateProgressBar changes the pace mid-run. The loop blocks
-			// the calling thread and stops early once CancelProgressBar clears is_true.
-			while (is_true && dProgressBar.Value <= 96)
+			// the calling thread and stops early once CancelProgressBar clears mProgressRunning.
+			while (mProgressRunning && dProgressBar.Value <= 96)
 			{
 				System.Threading.Thread.Sleep(time.curr_time);
 				dProgressBar.PerformStep();
@@ -331,7 +331,7 @@ namespace XRGUI
 		{
 			lock(dProgressBar)
 			{
-				is_true = false;
+				mProgressRunning = false;
 			}
 		}
 

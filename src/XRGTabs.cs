@@ -61,7 +61,7 @@ namespace XRGUI
         private EXRTab CurrentHighTab;
         private EXRTab CurrentACGTab;
         private EXRTab CurrentModelTab;
-        private Boolean iSFromCode = false;
+        private Boolean mIsFromCode = false;
 
         public Boolean IsModelExists = false;        
         #endregion
@@ -214,7 +214,7 @@ namespace XRGUI
         //============================================================
         private void Tabs_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (iSFromCode) return;
+            if (mIsFromCode) return;
             StopZooming();
 
             if (this.SelectedTab == mModelT)
@@ -237,14 +237,14 @@ namespace XRGUI
         //============================================================
         private void mModelTabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (iSFromCode) return;
+            if (mIsFromCode) return;
             StopZooming();
         }
 
         //============================================================
         private void mACGTabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (iSFromCode) return;
+            if (mIsFromCode) return;
 
             StopZooming();
 
@@ -276,7 +276,7 @@ namespace XRGUI
             }
         }
         #endregion
-        #region Ham
+        #region Zoom, Jigs and Tab Selection
         public void StartZooming()
         {
             // From the library tab, zoom is stopped and no further check is made.
@@ -310,7 +310,7 @@ namespace XRGUI
             // Raised before any SelectTab call so the SelectedIndexChanged handlers return early.
             // Switches made from code then run no state transition, no zoom stop and no mapping
             // save. Only user clicks do.
-            iSFromCode = true;
+            mIsFromCode = true;
             
             switch (aTab)
             {
@@ -392,7 +392,7 @@ namespace XRGUI
 
             // Cleared only after Refresh, so a repaint that re-raises selection events is still
             // ignored.
-            iSFromCode = false;
+            mIsFromCode = false;
         }
 
         public void SetModelState(EXRP_State aState)

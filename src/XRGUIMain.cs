@@ -379,7 +379,7 @@ namespace XRGUI
             PutToStatus("", "", "", "");
 
             // The starting machine is kept so that every failing path can put it back.
-            XRG_StateMachine mOldActiveSm = _mActiveSm;
+            XRG_StateMachine lOldActiveSm = _mActiveSm;
 
             EXRSM_RetVal sm_ret = _mActiveSm.DoTransition(aThisTrigger);
             // The same trigger is re-sent after each hop up or down the hierarchy. The loop ends
@@ -400,7 +400,7 @@ namespace XRGUI
                 // machine is restored.
                 if(_mActiveSm == null)
                 {
-                    _mActiveSm = mOldActiveSm;
+                    _mActiveSm = lOldActiveSm;
                     return EXRG_RetVal.EXRG_Failed;
                 }
 
@@ -409,12 +409,12 @@ namespace XRGUI
 
             if(sm_ret == EXRSM_RetVal.EXRSM_NotFound)
             {
-                _mActiveSm = mOldActiveSm;
+                _mActiveSm = lOldActiveSm;
                 return EXRG_RetVal.EXRG_NotFound;
             }
             if(sm_ret == EXRSM_RetVal.EXRSM_Failure)
             {
-                _mActiveSm = mOldActiveSm;
+                _mActiveSm = lOldActiveSm;
                 return EXRG_RetVal.EXRG_Failed;
             }
             // On TheEnd the active machine is not restored. CloseGUI sends EXRG_t1Exit, so this

@@ -186,8 +186,7 @@ namespace XRGUI {
 			//Work_area name
 			EXD_UnicodeString workArea = new EXD_UnicodeString();
 			// Native code fills a buffer of exactly XRDB_PathLen chars with the work-area path.
-			int iii = Marshal.SizeOf(workArea);
-			IntPtr ptr1 = Marshal.AllocHGlobal(iii);
+			IntPtr ptr1 = Marshal.AllocHGlobal(Marshal.SizeOf(workArea));
 			XRG_GetXRWorkArea(ptr1);
 			workArea = (EXD_UnicodeString)Marshal.PtrToStructure(ptr1, typeof(EXD_UnicodeString));
 			mXRGUI.saveFileDialog.InitialDirectory = workArea.mData;
@@ -282,8 +281,7 @@ namespace XRGUI {
 
 		public EXRG_RetVal ImportProject_helper() {
 			EXD_UnicodeString workArea = new EXD_UnicodeString();
-			int iii = Marshal.SizeOf(workArea);
-			IntPtr ptr1 = Marshal.AllocHGlobal(iii);
+			IntPtr ptr1 = Marshal.AllocHGlobal(Marshal.SizeOf(workArea));
 			XRG_GetXRWorkArea(ptr1);
 			workArea = (EXD_UnicodeString)Marshal.PtrToStructure(ptr1, typeof(EXD_UnicodeString));
 			Marshal.FreeHGlobal(ptr1);
@@ -313,7 +311,7 @@ namespace XRGUI {
 				mModel.NumOfNoMapping = numofNoMapping;
 				//Set Message
 				mXRGUI.Father.Text = mXRGUI.NameProject.Substring(mXRGUI.NameProject.LastIndexOf('\\') + 1) + " - " + mMessage.GetTitle();
-				EXR_Retval isIDF = XRM_IsIDFSource();
+				XRM_IsIDFSource();
 				_selectForm.Dispose();
 				// A project the engine fails to open is reported as a failure.
 				return (isOpened == EXR_Retval.EXR_Ok) ? EXRG_RetVal.EXRG_Ok : EXRG_RetVal.EXRG_Failed;
@@ -360,9 +358,6 @@ namespace XRGUI {
 			if (state == EXRP_State.EXRM_MakeModel || state == EXRP_State.EXRM_Simulate) {
 				mXRGUI.DMenuIcon.DeactivateMenus(XRGMenuIcon.EXRSM_Dimmed.EXRSM_Dimmed16);
 			}
-			EXRTab num;
-			num = mXRGUI.DTabs.CurrACGTab;
-			num = mXRGUI.DTabs.CurrACGTab;
 		}
 
 		private void f1Exit() {

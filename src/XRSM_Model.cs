@@ -583,8 +583,8 @@ namespace XRGUI
 
             // Compacting is done only after the user confirms. Cancel leaves the project
             // untouched.
-            DialogResult result1 = MessageBox.Show("Are you sure you want to compact the project?", "", MessageBoxButtons.OKCancel);
-            if (result1 == DialogResult.Cancel)
+            DialogResult result = MessageBox.Show("Are you sure you want to compact the project?", "", MessageBoxButtons.OKCancel);
+            if (result == DialogResult.Cancel)
                 return;
 
             EXD_UnicodeString tmp = new EXD_UnicodeString();
@@ -732,34 +732,34 @@ namespace XRGUI
         /// </summary>
         private unsafe void StartMakeModelProgressBarThread()
         {
-            int tmp = XRM_GetNumberOfRefdeses();
+            int numOfRefdeses = XRM_GetNumberOfRefdeses();
             // This is a global setting: it turns off cross-thread checks for every control, so the
             // progress bar can be driven from this thread.
             Control.CheckForIllegalCrossThreadCalls = false;
-            double tid = 0;
+            double initTime = 0;
             EXD_UnicodeString tmp2 = new EXD_UnicodeString();
             IntPtr ptmp2 = Marshal.AllocHGlobal(Marshal.SizeOf(tmp2));
             XRG_GetXRWorkArea(ptmp2);
             tmp2 = (EXD_UnicodeString)Marshal.PtrToStructure(ptmp2, typeof(EXD_UnicodeString));
-            string letsCheck = tmp2.mData;
-            letsCheck = letsCheck.Replace("WorkArea", "Data/DontDelete.txt");
-            FileInfo fi = new FileInfo(letsCheck);
+            string markerFile = tmp2.mData;
+            markerFile = markerFile.Replace("WorkArea", "Data/DontDelete.txt");
+            FileInfo fi = new FileInfo(markerFile);
             // The marker file gives a start value of 0.68 instead of 0. Deleting it means only the
             // next build after the file appears uses that value.
             if (fi.Exists)
             {
-                tid = 0.68;
+                initTime = 0.68;
                 fi.Delete();
             }
 
             // The count is raised to at least MinimalNumOfRefdeses. For example, a board with 2
             // reference designators is treated as 4.
-            if (tmp < MinimalNumOfRefdeses)
+            if (numOfRefdeses < MinimalNumOfRefdeses)
             {
-                tmp = MinimalNumOfRefdeses;
+                numOfRefdeses = MinimalNumOfRefdeses;
             }
 
-            mXRGUI.DMsgArea.StartProgressBar(tid, tmp, 0.04);
+            mXRGUI.DMsgArea.StartProgressBar(initTime, numOfRefdeses, 0.04);
             Marshal.FreeHGlobal(ptmp2);
         }
 
@@ -882,9 +882,9 @@ namespace XRGUI
         /// </summary>
         private void StartProgressBarThread()
         {
-            int tmp = XRM_GetNumberOfRefdeses();
+            int numOfRefdeses = XRM_GetNumberOfRefdeses();
             Control.CheckForIllegalCrossThreadCalls = false;
-            mXRGUI.DMsgArea.StartProgressBar(0, tmp, 3);
+            mXRGUI.DMsgArea.StartProgressBar(0, numOfRefdeses, 3);
         }
 
 
