@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.CodeDom.Compiler;
 using System.Runtime.InteropServices;
-using XRGUI;
 
 namespace XRGUI {
 	/// <summary>
@@ -143,7 +142,7 @@ namespace XRGUI {
 
 		public SaveAsForm(String str, CallBackDelegate callback) {
 			InitializeComponent();
-			mPath.Text = mPath.Text = XRGUI.XRGForms.SaveAsUtil.GetWorkArea();
+			mPath.Text = XRGUI.XRGForms.SaveAsUtil.GetWorkArea();
 			mCurrProjPath = str;
 			callbackfunction = callback;
 			// str must contain a backslash, or Substring(-1) throws.

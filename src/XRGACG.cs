@@ -165,8 +165,8 @@ namespace XRGUI
             {
                 Int32 nodeType = ((XRGTreeNode)mFather.DTabs.FactoryTab.TreeView.SelectedNode).Type;
 
-                // In mapping state, the text box gets the selected manufacturer part number and
-                // the list gets the names of its children in the mapping tree.
+                // In mapping state, the text box gets the selected customer part number and the
+                // list gets the names of its children in the mapping tree.
                 if (mFather.DTabs.FactoryTab.mCurrentState == EXRTab_State.EXRSMI_sTreeView)
                 {
                     if ((nodeType == XRBaseTab.XRDB_CLS_MapFPart) ||
@@ -174,20 +174,20 @@ namespace XRGUI
                     {
                         IntPtr pSon = new IntPtr();
                         EXD_DB_GuiNode son = new EXD_DB_GuiNode();
-                        XRGTreeNode Mfr_pn = (XRGTreeNode)mFather.DTabs.FactoryTab.TreeView.SelectedNode;
+                        XRGTreeNode customerPart = (XRGTreeNode)mFather.DTabs.FactoryTab.TreeView.SelectedNode;
                         fAddMapping.FactorytextBox.Text = mFather.DTabs.FactoryTab.TreeView.SelectedNode.Text;
                         // A node with no mapping child leaves the list empty. IntPtr.Zero from
                         // XRDB_GetNextSon ends the list.
-                        pSon = XRDB_GetFirstSon(EXRDB_TreeView.EXRDB_TV_Mapping, Mfr_pn.ID, IntPtr.Zero);
+                        pSon = XRDB_GetFirstSon(EXRDB_TreeView.EXRDB_TV_Mapping, customerPart.ID, IntPtr.Zero);
                         if (pSon == IntPtr.Zero)
                             return;
                         son = (EXD_DB_GuiNode)System.Runtime.InteropServices.Marshal.PtrToStructure(pSon, typeof(EXD_DB_GuiNode));
                         fAddMapping.LibraryListBox.Text = son.mName + "\n";
-                        pSon = XRDB_GetNextSon(EXRDB_TreeView.EXRDB_TV_Mapping, Mfr_pn.ID, IntPtr.Zero);
+                        pSon = XRDB_GetNextSon(EXRDB_TreeView.EXRDB_TV_Mapping, customerPart.ID, IntPtr.Zero);
                         while (pSon != IntPtr.Zero)
                         {
                             son = (EXD_DB_GuiNode)System.Runtime.InteropServices.Marshal.PtrToStructure(pSon, typeof(EXD_DB_GuiNode));
-                            pSon = XRDB_GetNextSon(EXRDB_TreeView.EXRDB_TV_Mapping, Mfr_pn.ID, IntPtr.Zero);
+                            pSon = XRDB_GetNextSon(EXRDB_TreeView.EXRDB_TV_Mapping, customerPart.ID, IntPtr.Zero);
                             fAddMapping.LibraryListBox.AppendText(son.mName + "\n");
                         }
                     }

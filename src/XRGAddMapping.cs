@@ -4,9 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using EXRP_Retval = XRGUI.EXRP_State;
-using EXRP_State = XRGUI.EXRP_State;
-
 namespace XRGUI
 {
 	public class XRGAddMapping : System.Windows.Forms.Form
@@ -54,7 +51,7 @@ namespace XRGUI
 		#region Adapter Functions
 		//Function to get the state
 		[DllImport("XRobustAdapter.dll")]
-		private static extern EXRP_Retval XRM_GetState();
+		private static extern EXRP_State XRM_GetState();
 
 		[DllImport("XRobustAdapter.dll")]
 		private static extern void XRM_UnMapPart(IntPtr partName);
@@ -182,9 +179,9 @@ namespace XRGUI
 
 			EXD_UnicodeString bufLibraryPartNumber;
 			bufLibraryPartNumber.mData = null;
-			IntPtr prtBufLibraryPartNumber = Marshal.AllocHGlobal( Marshal.SizeOf( bufLibraryPartNumber ));
+			IntPtr ptrBufLibraryPartNumber = Marshal.AllocHGlobal( Marshal.SizeOf( bufLibraryPartNumber ));
 			bufLibraryPartNumber.mData = LibraryPartNumber;
-			Marshal.StructureToPtr(bufLibraryPartNumber, prtBufLibraryPartNumber, true);
+			Marshal.StructureToPtr(bufLibraryPartNumber, ptrBufLibraryPartNumber, true);
 
 			EXD_UnicodeString bufVendorName;
 			bufVendorName.mData = null;
@@ -192,11 +189,11 @@ namespace XRGUI
 			bufVendorName.mData = VendorName;
 			Marshal.StructureToPtr(bufVendorName, ptrBufVendorName, true);
 
-			EXRDB_RetVal rtVal =  XRDB_AddMapping(ptrBufCustomerPartNumber, prtBufLibraryPartNumber, ptrBufVendorName);
+			EXRDB_RetVal rtVal =  XRDB_AddMapping(ptrBufCustomerPartNumber, ptrBufLibraryPartNumber, ptrBufVendorName);
 
 			// Free the allocated memory
 			Marshal.FreeHGlobal( ptrBufCustomerPartNumber);
-			Marshal.FreeHGlobal( prtBufLibraryPartNumber);
+			Marshal.FreeHGlobal( ptrBufLibraryPartNumber);
 			Marshal.FreeHGlobal( ptrBufVendorName);
 
 			return rtVal;
@@ -207,10 +204,10 @@ namespace XRGUI
 			EXD_UnicodeString buf;
 			buf.mData = null;
 			// The adapter writes the path into this block, and PtrToStructure copies it out. That
-			// is why tst is freed only at the end of the method.
-			IntPtr tst = Marshal.AllocHGlobal( Marshal.SizeOf( buf));
-			XRDB_GetFPElectricalPath(tst);
-			buf = (EXD_UnicodeString)Marshal.PtrToStructure( tst , typeof(EXD_UnicodeString ) );
+			// is why ptrBuf is freed only at the end of the method.
+			IntPtr ptrBuf = Marshal.AllocHGlobal( Marshal.SizeOf( buf));
+			XRDB_GetFPElectricalPath(ptrBuf);
+			buf = (EXD_UnicodeString)Marshal.PtrToStructure( ptrBuf , typeof(EXD_UnicodeString ) );
 			mFather.Father.DTabs.Show(EXRTab.EXRTab_Factory);
 			mFather.Father.DTabs.FactoryTab.DisplayTree(sender, e);
 
@@ -220,7 +217,7 @@ namespace XRGUI
 			XRMstateVal=XRM_GetState();
 			// The part's collection is changed only in these two adapter states. In other states
 			// the tree is refreshed but the part is left where it is.
-			if (XRMstateVal==EXRP_Retval.EXRM_ReadIDF || XRMstateVal==EXRP_Retval.EXRM_MakeModel) // were in readIDF or makeModel, if there are units in both collections, and your current part is an UMPart ...
+			if (XRMstateVal==EXRP_State.EXRM_ReadIDF || XRMstateVal==EXRP_State.EXRM_MakeModel) // were in readIDF or makeModel, if there are units in both collections, and your current part is an UMPart ...
 			{
 
 				EXD_UnicodeString buf2;
@@ -243,7 +240,7 @@ namespace XRGUI
 				Marshal.FreeHGlobal(ptrD);
 			}
 
-			Marshal.FreeHGlobal(tst);
+			Marshal.FreeHGlobal(ptrBuf);
 		}
 
 		private EXRDB_RetVal AddMapping(System.Object sender, System.EventArgs e)
@@ -288,7 +285,7 @@ namespace XRGUI
 			// Disabled first so a second click cannot submit the same mapping while the add is in
 			// progress.
 			OkB.Enabled = false;
-			if( AddMapping(sender, e) == 0)
+			if( AddMapping(sender, e) == EXRDB_RetVal.EXRDB_Ok)
 			{
 				mFather.Father.DoTransition( EXRG_Trigger.EXRG_tA3MappingAdded );
 
@@ -329,7 +326,6 @@ namespace XRGUI
 			//Do not search the database if no entry
 			if ( FactorytextBox.Text.Trim().Length == 0 )
 			{
-				String strMessage = mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_Empty );
 				MessageL.ForeColor = Color.Red;
 				InformUser( MessageL, mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_FPTextBoxError ), XRGUI_MsgType.Warning );
 				return;
@@ -349,7 +345,7 @@ namespace XRGUI
 				FactorytextBox.Enabled= false;
 
 				//Display messages to AddMappingTab.MessageL and XRGUI Status-Bar MessageArea TextBox
-				MessageL1.Text = mLibraryPartNumber.ToString();
+				MessageL1.Text = mLibraryPartNumber;
 				MessageL.ForeColor = Color.Blue;
 				InformUser( MessageL1, mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_WasFound ), XRGUI_MsgType.Report );
 				InformUser( MessageL, mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_FoundMapping ), XRGUI_MsgType.Instruct );
@@ -359,7 +355,7 @@ namespace XRGUI
 				AddUserB.Enabled = true;
 
 				//Display messages to AddMappingTab.MessageL and XRGUI Status-Bar MessageArea TextBox
-				MessageL1.Text = mLibraryPartNumber.ToString();
+				MessageL1.Text = mLibraryPartNumber;
 				MessageL.ForeColor = Color.Blue;
 				InformUser( MessageL1, mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_WasNotFound ), XRGUI_MsgType.Report );
 				InformUser( MessageL, mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_NotFoundMapping ), XRGUI_MsgType.Instruct );
@@ -386,8 +382,7 @@ namespace XRGUI
 			// The default close is cancelled so that closing the window goes through the same path
 			// as Cancel: the trigger, undimming and dispose.
 			e.Cancel = true;
-			System.EventArgs EventArgs = new System.EventArgs();
-			OnCancelB_Click(sender, EventArgs);
+			OnCancelB_Click(sender, new System.EventArgs());
 		}
 
         private void checkBox1_CheckedChanged(object sender, EventArgs e)

@@ -419,8 +419,8 @@ namespace XRGUI
       Marshal.StructureToPtr( sstr2, ustr_out3, true );
 
       string strInstruct;
-      // A return value of 0 means the part was added; any other value is reported as a failure.
-      if( ( int )XRDB_AddUserPart( ustr_out3, EXRDB_Import.ImportInternal ) == 0 )
+      // EXRDB_Ok means the part was added; any other value is reported as a failure.
+      if( XRDB_AddUserPart( ustr_out3, EXRDB_Import.ImportInternal ) == EXRDB_RetVal.EXRDB_Ok )
       {
         strInstruct = " was successfully added to the library";
       }
@@ -495,11 +495,9 @@ namespace XRGUI
 
     private void OnParametersB_Click( object sender, EventArgs e )
     {
-      string p;
       // Parameters need a package to describe, so an empty package stops here.
       if( SelPacktextBox.Text == "" )
       {
-        p = mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_Empty );
         messageL.ForeColor = System.Drawing.Color.Red;
         InformUser( messageL, mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_ErrorSelectPackage ), XRGUI_MsgType.Warning );
         return;
@@ -522,7 +520,6 @@ namespace XRGUI
     {
       if( UPNametextBox.Text == "" )
       {
-        string p = mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_Empty );
         messageL.ForeColor = System.Drawing.Color.Red;
         InformUser( messageL, mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_ErrorUPTBEmpty ), XRGUI_MsgType.Warning );
         return;
@@ -536,7 +533,7 @@ namespace XRGUI
       // When the vendor box is hidden its text is empty, so the lookup is by part name alone.
       if( (VendorNameBox != null) && 1 == IsLPExist( LibraryPartNumber, VendorNameBox.Text ) )
       {
-        messageL2.Text = mLibraryPartNumber.ToString();
+        messageL2.Text = mLibraryPartNumber;
         if( SelPacktextBox.Text == "" )
         {
           InformUser( messageL2, mMessage.ACG_MessageGet( XRG_Messages.EXRM_ACG_Messages.EXRG_WasFound ), XRGUI_MsgType.Report );
@@ -552,7 +549,7 @@ namespace XRGUI
       }
       else
       {
-        messageL2.Text = mLibraryPartNumber.ToString();
+        messageL2.Text = mLibraryPartNumber;
         // Parameters are offered only when the part is not found and a package is already chosen.
         if( SelPacktextBox.Text != "" )
         {
@@ -633,8 +630,7 @@ namespace XRGUI
       // Closing is cancelled and routed through the cancel handler, so the window closes through
       // the same state transitions as Cancel, the exit of the EE flow included.
       e.Cancel = true;
-      EventArgs p3 = new EventArgs();
-      OnCancelB_Click( sender, p3 );
+      OnCancelB_Click( sender, new EventArgs() );
     }
 
     private void XRGAddUserPart_SystemColorsChanged( object sender, EventArgs e )

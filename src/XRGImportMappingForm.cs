@@ -15,7 +15,7 @@ namespace XRGUI
         private Label label2;
         private Button button1;
         private Label label3;
-        public const int XRDB_PathLen = 0x200;
+        public const int XRDB_PathLen = 512;
         private XRGUIMain mFather;
         private XRG_Messages mMessage;
         private CallbackFunc mCallback;
@@ -46,7 +46,7 @@ namespace XRGUI
             this.mExitRequestFromGui = false;
             this.mMapWasRead = false;
             this.mMapWasCleared = false;
-            base.TopMost = true;
+            this.TopMost = true;
             // Placement is computed once, so a later move of the main window is not followed.
             this.Change_location(0.35, 0.43);
         }
@@ -63,13 +63,13 @@ namespace XRGUI
 
         private void CancelB_Click(object sender, EventArgs e)
         {
-            base.Hide();
+            this.Hide();
             this.mCallback();
         }
 
         public void LoadForm()
         {
-            base.Show();
+            this.Show();
             // Flags are reset on every showing, so they describe only the latest session.
             this.mMapWasRead = false;
             this.mMapWasCleared = false;
@@ -119,7 +119,7 @@ namespace XRGUI
                         MessageBox.Show(lMessage, lCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         this.mMapWasRead = true;
                         this.mMapWasCleared = false;
-                        base.Hide();
+                        this.Hide();
                         this.mCallback();
                         Marshal.FreeHGlobal(PFile);
                     }
@@ -157,7 +157,7 @@ namespace XRGUI
             if (!this.mExitRequestFromGui)
             {
                 e.Cancel = true;
-                base.Hide();
+                this.Hide();
                 this.mCallback();
             }
         }
@@ -211,18 +211,18 @@ namespace XRGUI
             this.label2 = new Label();
             this.button1 = new Button();
             this.label3 = new Label();
-            base.SuspendLayout();
-            this.ImportB.Location = new Point(0x10, 0x79);
+            this.SuspendLayout();
+            this.ImportB.Location = new Point(16, 121);
             this.ImportB.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
             this.ImportB.Name = "ImportB";
-            this.ImportB.Size = new Size(0x93, 0x27);
+            this.ImportB.Size = new Size(147, 39);
             this.ImportB.TabIndex = 2;
             this.ImportB.UseVisualStyleBackColor = true;
             this.ImportB.Click += new EventHandler(this.ImportB_Click);
-            this.CancelB.Location = new Point(0x18b, 0x79);
+            this.CancelB.Location = new Point(395, 121);
             this.CancelB.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
             this.CancelB.Name = "CancelB";
-            this.CancelB.Size = new Size(0x93, 0x27);
+            this.CancelB.Size = new Size(147, 39);
             this.CancelB.TabIndex = 3;
             this.CancelB.UseVisualStyleBackColor = true;
             this.CancelB.Click += new EventHandler(this.CancelB_Click);
@@ -230,47 +230,48 @@ namespace XRGUI
             this.openFileDialog1.Filter = "Mapping Files (*.xdm, *.edm)|*.xdm;*.edm";
             this.openFileDialog1.Title = "Choose Mapping File";
             this.label2.AutoSize = true;
-            this.label2.Location = new Point(0x4b, 0x17);
+            this.label2.Location = new Point(75, 23);
             this.label2.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
             this.label2.Name = "label2";
-            this.label2.Size = new Size(0, 0x11);
+            this.label2.Size = new Size(0, 17);
             this.label2.TabIndex = 4;
-            this.button1.Location = new Point(0xd1, 0x79);
+            this.button1.Location = new Point(209, 121);
             this.button1.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
             this.button1.Name = "button1";
-            this.button1.Size = new Size(0x93, 0x27);
+            this.button1.Size = new Size(147, 39);
             this.button1.TabIndex = 5;
             this.button1.UseVisualStyleBackColor = true;
             this.button1.Click += new EventHandler(this.button1_Click);
             this.label3.AutoSize = true;
-            this.label3.Location = new Point(0x4b, 0x35);
+            this.label3.Location = new Point(75, 53);
             this.label3.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
             this.label3.Name = "label3";
-            this.label3.Size = new Size(0, 0x11);
+            this.label3.Size = new Size(0, 17);
             this.label3.TabIndex = 6;
-            base.AutoScaleDimensions = new SizeF(8f, 16f);
-            base.AutoScaleMode = AutoScaleMode.Font;
-            base.ClientSize = new Size(0x22d, 0xaf);
-            base.Controls.Add(this.label3);
-            base.Controls.Add(this.button1);
-            base.Controls.Add(this.label2);
-            base.Controls.Add(this.CancelB);
-            base.Controls.Add(this.ImportB);
-            base.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
-            base.MaximizeBox = false;
-            base.MaximumSize = new Size(0x240, 0xd6);
-            base.Name = "XRGImportMappingForm";
-            base.StartPosition = FormStartPosition.Manual;
-            base.TopMost = true;
-            base.Load += new EventHandler(this.XRGImportMappingForm_Load);
-            base.FormClosing += new FormClosingEventHandler(this.XRGImportMappingForm_FormClosing);
-            base.ResumeLayout(false);
-            base.PerformLayout();
+            this.AutoScaleDimensions = new SizeF(8f, 16f);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new Size(557, 175);
+            this.Controls.Add(this.label3);
+            this.Controls.Add(this.button1);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.CancelB);
+            this.Controls.Add(this.ImportB);
+            this.Margin = new System.Windows.Forms.Padding(4, 4, 4, 4);
+            this.MaximizeBox = false;
+            this.MaximumSize = new Size(576, 214);
+            this.Name = "XRGImportMappingForm";
+            this.StartPosition = FormStartPosition.Manual;
+            this.TopMost = true;
+            this.Load += new EventHandler(this.XRGImportMappingForm_Load);
+            this.FormClosing += new FormClosingEventHandler(this.XRGImportMappingForm_FormClosing);
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         /// <summary>
         /// Fixed inline layout for passing a path to and from the native libraries. CharSet.Auto
-        /// means UTF-16 on Windows NT, so the buffer is 0x200 (512) chars, which is 1024 bytes.
+        /// means UTF-16 on Windows NT, so the buffer is XRDB_PathLen (512) chars, which is 1024
+        /// bytes.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto)]
         public struct EXD_UnicodeString
@@ -279,7 +280,7 @@ namespace XRGUI
             /// ByValTStr stores the string inline with a terminator, so at most 511 characters
             /// survive; longer paths are truncated.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst=0x200)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst=XRDB_PathLen)]
             public string mData;
         }
     }

@@ -76,11 +76,11 @@ namespace XRGUI
 
       XRDB_FillDetailsParameters( lPathP, lNameP );
 
-      int num = XRDB_GetNumOfParameters();
+      int numOfParams = XRDB_GetNumOfParameters();
       IntPtr ptrName = Marshal.AllocHGlobal( Marshal.SizeOf( wStr ) );
       IntPtr ptrValue = Marshal.AllocHGlobal( Marshal.SizeOf( wStr ) );
       dataGridView1.Rows.Clear();
-      for( int i = 0; i < num; i++ )
+      for( int i = 0; i < numOfParams; i++ )
       {
         XRDB_GetNextParameter( ptrName, ptrValue );
         string name = ( ( EXD_UnicodeString )Marshal.PtrToStructure( ptrName, typeof( EXD_UnicodeString ) ) ).mData;

@@ -373,15 +373,13 @@ namespace XRGUI
         /// </summary>
         public void GetDimensionsDetails(XRGTreeNode aNode)
         {
-            string str;
             EXD_UnicodeString wStr = new EXD_UnicodeString();
             IntPtr ptrU = Marshal.AllocHGlobal(Marshal.SizeOf(wStr));
             XRDB_GetPTDPath(ptrU);
             wStr = (EXD_UnicodeString)Marshal.PtrToStructure(ptrU, typeof(EXD_UnicodeString));
-            str = wStr.mData;
 
             EXD_UnicodeString lPath = new EXD_UnicodeString();
-            lPath.mData = str;
+            lPath.mData = wStr.mData;
             IntPtr lPathP = Marshal.AllocHGlobal(Marshal.SizeOf(lPath));
             Marshal.StructureToPtr(lPath, lPathP, true);
 
@@ -392,26 +390,26 @@ namespace XRGUI
 
             XRDB_FillDetailsParameters(lPathP, lNameP);
 
-            int num = XRDB_GetNumOfParameters();
-            int dgv_num = 0;
+            int numOfParams = XRDB_GetNumOfParameters();
+            int numOfRows = 0;
             EXD_UnicodeString wParam = new EXD_UnicodeString();
-            TXRG_Param[] param = new TXRG_Param[num];
-            IntPtr ptr2 = Marshal.AllocHGlobal(Marshal.SizeOf(wParam));
+            TXRG_Param[] param = new TXRG_Param[numOfParams];
+            IntPtr ptrParam = Marshal.AllocHGlobal(Marshal.SizeOf(wParam));
             EXD_UnicodeString wValue = new EXD_UnicodeString();
-            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(wValue));
+            IntPtr ptrValue = Marshal.AllocHGlobal(Marshal.SizeOf(wValue));
             dataGridView1.Rows.Clear();
             // The native side hands back parameters one at a time, in order, after
             // XRDB_FillDetailsParameters has been called for this part. The count read above
             // bounds the loop.
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < numOfParams; i++)
             {
                 double value;
-                XRDB_GetNextParameter(ptr2, ptr);
+                XRDB_GetNextParameter(ptrParam, ptrValue);
                 // Ends the loop early, leaving the rest of the param entries at their defaults.
-                if ((ptr2 == System.IntPtr.Zero) || (ptr == System.IntPtr.Zero))
+                if ((ptrParam == System.IntPtr.Zero) || (ptrValue == System.IntPtr.Zero))
                     break;
-                wParam = (EXD_UnicodeString)Marshal.PtrToStructure(ptr2, typeof(EXD_UnicodeString));
-                wValue = (EXD_UnicodeString)Marshal.PtrToStructure(ptr, typeof(EXD_UnicodeString));
+                wParam = (EXD_UnicodeString)Marshal.PtrToStructure(ptrParam, typeof(EXD_UnicodeString));
+                wValue = (EXD_UnicodeString)Marshal.PtrToStructure(ptrValue, typeof(EXD_UnicodeString));
                 param[i].Name = wParam.mData;
 
                 // A value that does not parse as a double is shown as 9999.0 rather than skipping
@@ -421,7 +419,7 @@ namespace XRGUI
                 else
                     param[i].Value = 9999.0;
 
-                // These rows are skipped after parsing and do not count toward dgv_num. A part
+                // These rows are skipped after parsing and do not count toward numOfRows. A part
                 // with only MASS and NP therefore gets no padding.
                 if ((param[i].Name == "MASS") || (param[i].Name == "NP"))	// exclude these rows
                     continue;
@@ -434,7 +432,7 @@ namespace XRGUI
                     param[i].Unit = "mm";
 
                 FillData(wParam.mData, param[i].Unit, param[i].Value);
-                dgv_num++;
+                numOfRows++;
 
             }
 
@@ -443,15 +441,15 @@ namespace XRGUI
             // inclusive, so the grid ends with 10 rows. For example, 3 real rows get 7 blank rows
             // at indexes 3..9. An empty result (0 rows) and a table of 9 or more rows are left as
             // they are.
-            if (dgv_num < 9 && dgv_num>0)
+            if (numOfRows < 9 && numOfRows>0)
             {
-                for (int i = dgv_num; i <= 9; i++)
+                for (int i = numOfRows; i <= 9; i++)
                 {
-                    string[] column1 = { "", "", "" };
-                    DataGridViewRow dgvq = new DataGridViewRow();
-                    dgvq.SetValues(column1);
-                    dgvq.ReadOnly = true;
-                    dataGridView1.Rows.Add(dgvq);
+                    string[] blankValues = { "", "", "" };
+                    DataGridViewRow blankRow = new DataGridViewRow();
+                    blankRow.SetValues(blankValues);
+                    blankRow.ReadOnly = true;
+                    dataGridView1.Rows.Add(blankRow);
                     // Each blank row is added at index i, so this addresses that row. It resets
                     // the Value column's yellow-green back color so that only real values are
                     // highlighted.
@@ -464,8 +462,8 @@ namespace XRGUI
             Marshal.FreeHGlobal(ptrU);
             Marshal.FreeHGlobal(lPathP);
             Marshal.FreeHGlobal(lNameP);
-            Marshal.FreeHGlobal(ptr2);
-            Marshal.FreeHGlobal(ptr);
+            Marshal.FreeHGlobal(ptrParam);
+            Marshal.FreeHGlobal(ptrValue);
         }
 
         public void ClearDimensionsDetails()
@@ -603,7 +601,7 @@ namespace XRGUI
             {
                 AddHoopsPanel();
             }
-            string lDummyHsfFilePath;
+            string lHsfFilePath;
             EXD_UnicodeString wStr = new EXD_UnicodeString();
             IntPtr ptrU = Marshal.AllocHGlobal(Marshal.SizeOf(wStr));
 
@@ -613,22 +611,22 @@ namespace XRGUI
             // templates directory. The scene always receives a file to read.
             if (null == aHsfPath)
             {
-                lDummyHsfFilePath = wStr.mData + "/xd_dummy_prt.hsf";
+                lHsfFilePath = wStr.mData + "/xd_dummy_prt.hsf";
             }
             else
             {
                 FileInfo lhsfFile = new FileInfo(aHsfPath);
                 if (!lhsfFile.Exists)
                 {
-                    lDummyHsfFilePath = wStr.mData + "/xd_dummy_prt.hsf";
+                    lHsfFilePath = wStr.mData + "/xd_dummy_prt.hsf";
                 }
                 else
                 {
-                    lDummyHsfFilePath = lhsfFile.FullName;
+                    lHsfFilePath = lhsfFile.FullName;
                 }
             }
             Marshal.FreeHGlobal(ptrU);
-            mInfoPanel.ReadHSF(lDummyHsfFilePath);
+            mInfoPanel.ReadHSF(lHsfFilePath);
             // Puts the form back on top after the model has been loaded.
             this.TopMost = true;
         }

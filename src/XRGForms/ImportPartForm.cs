@@ -209,17 +209,17 @@ namespace XRGUI.XRGForms
 
         private void ModelOpenFileDialog_Click(object sender, EventArgs e)
         {
-            OpenFileDialog saveFileDialog = new OpenFileDialog();
-            saveFileDialog.Filter = "Step Files (*.stp, *.step)|*.stp;*.step";  // limit the input format of input file
-            saveFileDialog.FilterIndex = 1;
-            saveFileDialog.Multiselect = true;
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "Step Files (*.stp, *.step)|*.stp;*.step";  // limit the input format of input file
+            openFileDialog.FilterIndex = 1;
+            openFileDialog.Multiselect = true;
 
-            DialogResult userClickedOK = saveFileDialog.ShowDialog();
+            DialogResult userClickedOK = openFileDialog.ShowDialog();
 
             if (userClickedOK == DialogResult.OK)
             {
                 // Multiselect is on, but only the first selected file is used.
-                mModelFullPath = saveFileDialog.FileName;    //user specified file
+                mModelFullPath = openFileDialog.FileName;    //user specified file
                 mModelName = Path.GetFileNameWithoutExtension(mModelFullPath);  // remove the extension name end with"."
 
                 textFieldModel.Text = mModelFullPath;
@@ -258,17 +258,17 @@ namespace XRGUI.XRGForms
 
         private void NTBROpenFileDialog_Click(object sender, EventArgs e)
         {
-            OpenFileDialog saveFileDialog = new OpenFileDialog();
-            saveFileDialog.Filter = "Step Files (*.stp, *.step)|*.stp;*.step";
-            saveFileDialog.FilterIndex = 1;
-            saveFileDialog.Multiselect = true;
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "Step Files (*.stp, *.step)|*.stp;*.step";
+            openFileDialog.FilterIndex = 1;
+            openFileDialog.Multiselect = true;
 
-            DialogResult userClickedOK = saveFileDialog.ShowDialog();
+            DialogResult userClickedOK = openFileDialog.ShowDialog();
 
             if (userClickedOK == DialogResult.OK)
             {
                 // Only the field is set. SetUserNTBR reads it at import time.
-                textFieldNTBR.Text = saveFileDialog.FileName;
+                textFieldNTBR.Text = openFileDialog.FileName;
             }
         }
 

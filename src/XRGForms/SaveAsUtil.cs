@@ -64,13 +64,13 @@ namespace XRGUI.XRGForms
         /// <summary>
         /// Returns true only after the native call has succeeded. It returns false for invalid
         /// input, after showing the reason, when the confirmation is cancelled, or when the
-        /// native call fails. withoutSim both
-        /// drops FEA folders from the estimate and goes to the native call.
+        /// native call fails. withoutSim both drops FEA folders from the estimate and goes to the
+        /// native call.
         /// </summary>
-        public static bool SaveAs(string mPath, string mNewName, string mCurrProjPath, bool withoutSim)
+        public static bool SaveAs(string aPath, string aNewName, string aCurrProjPath, bool withoutSim)
         {
             // An empty string means every check passed.
-            string s = CheckInput(mPath, mNewName);
+            string s = CheckInput(aPath, aNewName);
             if (s.Length > 0)
             {
                 // error occurred, display options
@@ -78,7 +78,7 @@ namespace XRGUI.XRGForms
                 return false;
             }
 
-            DirectoryInfo d = new DirectoryInfo(mCurrProjPath);
+            DirectoryInfo d = new DirectoryInfo(aCurrProjPath);
             long size = DirSize(d, withoutSim);
             // The estimate is 400 seconds per GiB. 3 GiB gives 1200 s, which is 20 min. 2.9 min
             // truncates to 2, and 0.1 GiB (40 s) gives 0, which takes the branch below.
@@ -100,11 +100,11 @@ namespace XRGUI.XRGForms
             if (resultMessageBox == DialogResult.OK) // invoke save as operation
             {
                 EXD_UnicodeString data = new EXD_UnicodeString();
-                data.mData = mPath;
+                data.mData = aPath;
                 IntPtr outputPtr = Marshal.AllocHGlobal(Marshal.SizeOf(data));
                 Marshal.StructureToPtr(data, outputPtr, true);
                 EXD_UnicodeString data1 = new EXD_UnicodeString();
-                data1.mData = mNewName;
+                data1.mData = aNewName;
                 IntPtr outputPtr1 = Marshal.AllocHGlobal(Marshal.SizeOf(data1));
                 Marshal.StructureToPtr(data1, outputPtr1, true);
 
@@ -122,25 +122,25 @@ namespace XRGUI.XRGForms
         /// <summary>
         /// simple input check on the given filename and path
         /// </summary>
-        private static string CheckInput(string mPath, string mNewName)
+        private static string CheckInput(string aPath, string aNewName)
         { 
             // check name
-            if (mNewName.Length == 0)
+            if (aNewName.Length == 0)
                 return "Please add a valid new name to project!";
            
             //check name 
-            if (!VerifyName(mNewName))
+            if (!VerifyName(aNewName))
                 return "Please recheck the name";
 
             //check path 
-            if (!Directory.Exists(mPath))
+            if (!Directory.Exists(aPath))
                 return "Please verify location directory, path is not valid!";
            
             // The existence check covers both a folder and a file with the target name, so the
             // copy never lands on an existing entry.
-            string fullPath = mPath;
+            string fullPath = aPath;
             fullPath += "\\";
-            fullPath += mNewName;
+            fullPath += aNewName;
            
             if (Directory.Exists(fullPath) || File.Exists(fullPath))
                 return "The given name already exists in the given location, please select a new one";
