@@ -100,17 +100,17 @@ namespace XRGUI
 		/// </summary>
 		public void CreatePDF()
 		{
-			EXD_UnicodeString mProjectPath = new EXD_UnicodeString();
+			EXD_UnicodeString projectPath = new EXD_UnicodeString();
 			
-			IntPtr					mProjectFolderFull = Marshal.AllocHGlobal(Marshal.SizeOf(mProjectPath));
-			XRM_GetProjectFullPath(mProjectFolderFull);
+			IntPtr					ptrProjectPath = Marshal.AllocHGlobal(Marshal.SizeOf(projectPath));
+			XRM_GetProjectFullPath(ptrProjectPath);
 			// The adapter fills the unmanaged buffer. It is then copied back into a managed
 			// string.
-			mProjectPath = (EXD_UnicodeString)Marshal.PtrToStructure(mProjectFolderFull, typeof(EXD_UnicodeString));
-			Marshal.FreeHGlobal(mProjectFolderFull);
+			projectPath = (EXD_UnicodeString)Marshal.PtrToStructure(ptrProjectPath, typeof(EXD_UnicodeString));
+			Marshal.FreeHGlobal(ptrProjectPath);
 
 			//create a folder called "Results"
-			string				  ResultsFolder = mProjectPath.mData + @"\" + "Results";
+			string				  ResultsFolder = projectPath.mData + @"\" + "Results";
 			bool					isExists = System.IO.Directory.Exists(ResultsFolder);
 			if (!isExists)
 			{
@@ -125,21 +125,21 @@ namespace XRGUI
 			//convert HSFName from string to unicode string
 			EXD_UnicodeString HSFNameU = new EXD_UnicodeString();
 			HSFNameU.mData    = HSFName;
-			IntPtr mHSFName = Marshal.AllocHGlobal(Marshal.SizeOf(HSFNameU));
-			Marshal.StructureToPtr(HSFNameU, mHSFName, true);
+			IntPtr ptrHSFName = Marshal.AllocHGlobal(Marshal.SizeOf(HSFNameU));
+			Marshal.StructureToPtr(HSFNameU, ptrHSFName, true);
 
 			//create a PDF document
-			EXD_UnicodeString mPDFNameU = new EXD_UnicodeString();
+			EXD_UnicodeString PDFNameU = new EXD_UnicodeString();
 			// Both names are marshalled into fixed 512-char buffers, so longer paths are cut to
 			// fit.
-			mPDFNameU.mData						  = ResultsFolder + @"\" + "model.pdf";
-			IntPtr mPDFName							= Marshal.AllocHGlobal(Marshal.SizeOf(mPDFNameU));
-			Marshal.StructureToPtr(mPDFNameU, mPDFName, true);
-			XRM_GeneratePdfFromFile(mHSFName, mPDFName);
+			PDFNameU.mData						  = ResultsFolder + @"\" + "model.pdf";
+			IntPtr ptrPDFName							= Marshal.AllocHGlobal(Marshal.SizeOf(PDFNameU));
+			Marshal.StructureToPtr(PDFNameU, ptrPDFName, true);
+			XRM_GeneratePdfFromFile(ptrHSFName, ptrPDFName);
 			// The buffers are freed only after the native call returns, so the adapter must not
 			// keep these pointers.
-			Marshal.FreeHGlobal(mPDFName);
-			Marshal.FreeHGlobal(mHSFName);
+			Marshal.FreeHGlobal(ptrPDFName);
+			Marshal.FreeHGlobal(ptrHSFName);
 		}
 
 		public void createJPGfromscene(string JPGPath)
@@ -383,8 +383,8 @@ namespace XRGUI
 		#region property section
 		public override XRBaseTab Tab
 		{
-			get { return (XRBaseTab)mTab; }
-			set { mTab = (XRBaseTab)value; }
+			get { return mTab; }
+			set { mTab = value; }
 		}
 		#endregion
 	#endregion

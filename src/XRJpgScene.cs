@@ -74,13 +74,13 @@ namespace XRGUI
         private FlowLayoutPanel flowLayoutPanel;
 
         /// <summary>
-        /// Fixed inline buffer of 512 characters, terminator included, exchanged with the adapter.
-        /// No CharSet is set, so it marshals as ANSI. XRDB_PathLen uses the same size.
+        /// Fixed inline buffer of XRDB_PathLen characters, terminator included, exchanged with the
+        /// adapter. No CharSet is set, so it marshals as ANSI.
         /// </summary>
         [StructLayout(LayoutKind.Sequential)]
         public struct EXD_UnicodeString
         {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 512)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = XRDB_PathLen)]
             public string mData;
         };
 
@@ -124,17 +124,17 @@ namespace XRGUI
             textIndex.dIArray = new int[MaxJpg];
             textIndex.dItext = new string[MaxJpg];
 
-            Point P1, P2, P3;
+            Point jpgLocation, frameLocation, captionLocation;
             // Geometry inside the 140x140 gray tile. The orange frame spans 10..125 and the image
             // 15..120, leaving a 5-pixel highlight border. The caption starts at (20, 125), just
             // under the frame.
             int x = 15, y = 15;
-            P1 = new Point(x, y);
+            jpgLocation = new Point(x, y);
             x = y = 10;
-            P2 = new Point(x, y);
+            frameLocation = new Point(x, y);
             x = 23;
             y = 128;
-            P3 = new Point(x - 3, y - 3);
+            captionLocation = new Point(x - 3, y - 3);
 
             flowLayoutPanel.AutoScroll = true;
             for (int i = 0; i < MaxJpg; i++)
@@ -149,7 +149,7 @@ namespace XRGUI
 
                 dJpgPanel[i] = new Panel();
                 dJpgPanel[i].BackColor = Color.Gray;
-                dJpgPanel[i].Location = P1;
+                dJpgPanel[i].Location = jpgLocation;
                 dJpgPanel[i].Size = new Size(105, 105);
                 dJpgPanel[i].BackgroundImageLayout = ImageLayout.Zoom;
 
@@ -157,12 +157,12 @@ namespace XRGUI
                 // Stays gray until Selected paints it: white for a direct match, black for a match
                 // through a parent or an expanded factory part's child.
                 dOrangePanel[i].BackColor = Color.Gray;
-                dOrangePanel[i].Location = P2;
+                dOrangePanel[i].Location = frameLocation;
                 dOrangePanel[i].Size = new Size(115, 115);
 
                 dTextBox[i] = new TextBox();
                 dTextBox[i].BackColor = Color.Gray;
-                dTextBox[i].Location = P3;
+                dTextBox[i].Location = captionLocation;
                 dTextBox[i].Size = new Size(93, 93);
                 dTextBox[i].BorderStyle = BorderStyle.None;
                 dTextBox[i].ForeColor = Color.Black;
@@ -258,26 +258,26 @@ namespace XRGUI
         {
 
             // A collapsed factory part is matched by asking the adapter for its data by name. The
-            // caption is compared with the second output buffer.
+            // caption is compared with the selected library part it returns.
             if ((aNode.Type == XRDB_CLS_MapFPart) && (!aNode.IsExpanded))
             {
-                EXD_UnicodeString PackageName = new EXD_UnicodeString();
-                PackageName.mData = (aNode.Name);
-                EXD_UnicodeString FactoryPart = new EXD_UnicodeString();
+                EXD_UnicodeString FactPartName = new EXD_UnicodeString();
+                FactPartName.mData = (aNode.Name);
+                EXD_UnicodeString SelectedLibPart = new EXD_UnicodeString();
                 EXD_UnicodeString JpgPath = new EXD_UnicodeString();
-                IntPtr ptrPackageName = Marshal.AllocHGlobal(Marshal.SizeOf(FactoryPart));
-                IntPtr ptrFactoryPart = Marshal.AllocHGlobal(Marshal.SizeOf(FactoryPart));
-                IntPtr ptrLibPart = Marshal.AllocHGlobal(Marshal.SizeOf(JpgPath));
-                Marshal.StructureToPtr(PackageName, ptrPackageName, true);
-                XRDB_GetSelectedData(ptrPackageName, ptrFactoryPart, ptrLibPart);
-                FactoryPart = (EXD_UnicodeString)Marshal.PtrToStructure(ptrFactoryPart, typeof(EXD_UnicodeString));
-                JpgPath = (EXD_UnicodeString)Marshal.PtrToStructure(ptrLibPart, typeof(EXD_UnicodeString));
-                Marshal.FreeHGlobal(ptrPackageName);
-                Marshal.FreeHGlobal(ptrFactoryPart);
-                Marshal.FreeHGlobal(ptrLibPart);
+                IntPtr ptrFactPartName = Marshal.AllocHGlobal(Marshal.SizeOf(SelectedLibPart));
+                IntPtr ptrSelectedLibPart = Marshal.AllocHGlobal(Marshal.SizeOf(SelectedLibPart));
+                IntPtr ptrJpgPath = Marshal.AllocHGlobal(Marshal.SizeOf(JpgPath));
+                Marshal.StructureToPtr(FactPartName, ptrFactPartName, true);
+                XRDB_GetSelectedData(ptrFactPartName, ptrSelectedLibPart, ptrJpgPath);
+                SelectedLibPart = (EXD_UnicodeString)Marshal.PtrToStructure(ptrSelectedLibPart, typeof(EXD_UnicodeString));
+                JpgPath = (EXD_UnicodeString)Marshal.PtrToStructure(ptrJpgPath, typeof(EXD_UnicodeString));
+                Marshal.FreeHGlobal(ptrFactPartName);
+                Marshal.FreeHGlobal(ptrSelectedLibPart);
+                Marshal.FreeHGlobal(ptrJpgPath);
                 // A match returns here. Otherwise control falls through to the plain caption
                 // comparison below.
-                if (textIndex.dItext[i] == FactoryPart.mData)
+                if (textIndex.dItext[i] == SelectedLibPart.mData)
                 {
                     // lastVisible -1 means slot i is its own tile. Otherwise the highlight goes on
                     // the tile that holds slot i.
@@ -409,9 +409,9 @@ namespace XRGUI
                 return;
             }
             var node = aRestList.First;
-            // Upper bound is XRDB_CLS_BaseNode (200), one below MaxJpg. This keeps the slot that
-            // IsSelected looks ahead to in range.
-            for (int i = count; i < XRDB_CLS_BaseNode; ++i)
+            // Upper bound is one below MaxJpg. This keeps the slot that IsSelected looks ahead to in
+            // range.
+            for (int i = count; i < MaxJpg - 1; ++i)
             {
                 try
                 {
@@ -436,7 +436,7 @@ namespace XRGUI
             if (dJpgPanel[index].BackgroundImage != null)
                 dJpgPanel[index].BackgroundImage.Dispose();
             StringBuilder str = new StringBuilder(XRDB_PathLen);
-            string tempstring = node.Value.GetNode().Text;
+            string nodeText = node.Value.GetNode().Text;
             int ID = node.Value.GetNode().ID;
             // ID -2 marks a user image entry whose path is the vendor name itself. An empty vendor
             // name falls back to Default_Jpg.
@@ -459,7 +459,7 @@ namespace XRGUI
                 if (node.Previous != null && node.Previous.Value.FileName.ToLower() == str.ToString().ToLower())
                 {
                     textIndex.dIArray[index] = 1;
-                    textIndex.dItext[index] = tempstring;
+                    textIndex.dItext[index] = nodeText;
                     node.Value.FileName = str.ToString();
                     dTextBox[index - 1].Visible = false;
                     return;
@@ -475,20 +475,20 @@ namespace XRGUI
                     }
                     catch  //when file is missing
                     {
-                        dJpgPanel[index].BackgroundImage = (Bitmap)(Image)resources.GetObject("default_jpg");
+                        dJpgPanel[index].BackgroundImage = (Bitmap)resources.GetObject("default_jpg");
                     }
                 }
                 else
                 {
                     dJpgPanel[index].Controls.Clear();
-                    dJpgPanel[index].BackgroundImage = (Bitmap)(Image)resources.GetObject("default_jpg");
+                    dJpgPanel[index].BackgroundImage = (Bitmap)resources.GetObject("default_jpg");
                 }
             }
             else
             {
                 if (getPackageJpgPath != null)
                 {
-                    str.Append(getPackageJpgPath.Invoke(tempstring));
+                    str.Append(getPackageJpgPath.Invoke(nodeText));
                 }
                 else
                 {
@@ -497,7 +497,7 @@ namespace XRGUI
                 if (node.Previous != null && node.Previous.Value.FileName.ToLower() == str.ToString().ToLower())
                 {
                     textIndex.dIArray[index] = 1;
-                    textIndex.dItext[index] = tempstring;
+                    textIndex.dItext[index] = nodeText;
                     node.Value.FileName = str.ToString();
                     dTextBox[index - 1].Visible = false;
                     return;
@@ -511,13 +511,13 @@ namespace XRGUI
                     }
                     catch  //when file is missing
                     {
-                        dJpgPanel[index].BackgroundImage = (Bitmap)(Image)resources.GetObject("default_jpg");
+                        dJpgPanel[index].BackgroundImage = (Bitmap)resources.GetObject("default_jpg");
                     }
                 }
                 else
                 {
                     dJpgPanel[index].Controls.Clear();
-                    dJpgPanel[index].BackgroundImage = (Bitmap)(Image)resources.GetObject("default_jpg");
+                    dJpgPanel[index].BackgroundImage = (Bitmap)resources.GetObject("default_jpg");
                 }
             }
 
@@ -526,8 +526,8 @@ namespace XRGUI
             textIndex.dIArray[index] = 0;
             // Recorded for the next item's repeat check.
             node.Value.FileName = str.ToString();
-            textIndex.dItext[index] = tempstring;
-            dTextBox[index].Text = tempstring;
+            textIndex.dItext[index] = nodeText;
+            dTextBox[index].Text = nodeText;
             dTextBox[index].Visible = true;
             flowLayoutPanel.Controls.Add(dGrayPanel[index]);
         }
@@ -548,7 +548,7 @@ namespace XRGUI
             if (dJpgPanel[index].BackgroundImage != null)
                 dJpgPanel[index].BackgroundImage.Dispose();
             StringBuilder str = new StringBuilder(XRDB_PathLen);
-            string tempstring = node.Value.GetNode().Text;
+            string nodeText = node.Value.GetNode().Text;
             int ID = node.Value.GetNode().ID;
             int jpgLabelDummyID = -2;
             if (ID == jpgLabelDummyID)   //user Jpg - jpg defined by each VendorName
@@ -565,7 +565,7 @@ namespace XRGUI
                 if (node.Previous != null && node.Previous.Value.FileName.ToLower() == str.ToString().ToLower())
                 {
                     textIndex.dIArray[index] = 1;
-                    textIndex.dItext[index] = tempstring;
+                    textIndex.dItext[index] = nodeText;
                     node.Value.FileName = str.ToString();
                     dTextBox[index - 1].Visible = false;
                     return;
@@ -579,13 +579,13 @@ namespace XRGUI
                     }
                     catch   //when file is missing
                     {
-                        dJpgPanel[index].BackgroundImage = (Bitmap)(Image)resources.GetObject("default_jpg");
+                        dJpgPanel[index].BackgroundImage = (Bitmap)resources.GetObject("default_jpg");
                     }
                 }
                 else
                 {
                     dJpgPanel[index].Controls.Clear();
-                    dJpgPanel[index].BackgroundImage = (Bitmap)(Image)resources.GetObject("default_jpg");
+                    dJpgPanel[index].BackgroundImage = (Bitmap)resources.GetObject("default_jpg");
                 }
             }
             else
@@ -594,7 +594,7 @@ namespace XRGUI
                 if (node.Previous != null && node.Previous.Value.FileName.ToLower() == str.ToString().ToLower())
                 {
                     textIndex.dIArray[index] = 1;
-                    textIndex.dItext[index] = tempstring;
+                    textIndex.dItext[index] = nodeText;
                     node.Value.FileName = str.ToString();
                     dTextBox[index - 1].Visible = false;
                     return;
@@ -608,13 +608,13 @@ namespace XRGUI
                     }
                     catch  //when file is missing
                     {
-                        dJpgPanel[index].BackgroundImage = (Bitmap)(Image)resources.GetObject("default_jpg");
+                        dJpgPanel[index].BackgroundImage = (Bitmap)resources.GetObject("default_jpg");
                     }
                 }
                 else
                 {
                     dJpgPanel[index].Controls.Clear();
-                    dJpgPanel[index].BackgroundImage = (Bitmap)(Image)resources.GetObject("default_jpg");
+                    dJpgPanel[index].BackgroundImage = (Bitmap)resources.GetObject("default_jpg");
                 }
             }
 
@@ -622,8 +622,8 @@ namespace XRGUI
 
             textIndex.dIArray[index] = 0;
             node.Value.FileName = str.ToString();
-            textIndex.dItext[index] = tempstring;
-            dTextBox[index].Text = tempstring;
+            textIndex.dItext[index] = nodeText;
+            dTextBox[index].Text = nodeText;
             dTextBox[index].Visible = true;
             flowLayoutPanel.Controls.Add(dGrayPanel[index]);
         }

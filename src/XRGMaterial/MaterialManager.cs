@@ -121,11 +121,11 @@ namespace XRGUI.XRGMaterial
         /// </summary>
         private void setMaterialFilePath()
         {
-            EXD_UnicodeString mMatDir = new EXD_UnicodeString();
-            IntPtr ptrMatDir = Marshal.AllocHGlobal(Marshal.SizeOf(mMatDir));
+            EXD_UnicodeString matDir = new EXD_UnicodeString();
+            IntPtr ptrMatDir = Marshal.AllocHGlobal(Marshal.SizeOf(matDir));
             XRG_GetXRMaterialDB(ptrMatDir);
-            mMatDir = (EXD_UnicodeString)Marshal.PtrToStructure(ptrMatDir, typeof(EXD_UnicodeString));
-            mMaterialDir = mMatDir.mData;
+            matDir = (EXD_UnicodeString)Marshal.PtrToStructure(ptrMatDir, typeof(EXD_UnicodeString));
+            mMaterialDir = matDir.mData;
             PCBMaterialFileName = mMaterialDir + XD_PCBMaterialFile;
             // Freed only after the string has been copied into managed memory.
             Marshal.FreeHGlobal(ptrMatDir);
@@ -138,7 +138,7 @@ namespace XRGUI.XRGMaterial
         /// </summary>
         private EXD_MaterialStruct[] readMaterialStructList(StreamReader s)
         {
-            List<EXD_MaterialStruct> TXRG_MaterialArr = new List<EXD_MaterialStruct>();            
+            List<EXD_MaterialStruct> materialList = new List<EXD_MaterialStruct>();            
             string inputLine = null;
             while ((inputLine = s.ReadLine()) != null && inputLine.Trim(new char[] { '\t', ' ' }) != END) //not end of list
             {
@@ -164,10 +164,10 @@ namespace XRGUI.XRGMaterial
                     matObj.youngs = youngs;
                     matObj.materialName = name;
 
-                    TXRG_MaterialArr.Add(matObj);
+                    materialList.Add(matObj);
                 }
             }
-            return TXRG_MaterialArr.ToArray();
+            return materialList.ToArray();
         }
 
         private string[] readMaterialNames(EXD_MaterialStruct[] materialStructList)
