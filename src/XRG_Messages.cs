@@ -379,7 +379,7 @@ namespace XRGUI
 	//**********************************************
 	    {
 		    // XRobust and Both share _msg; PE and EE fall through to _msg1.
-		    if ((int)_mFather.AppType == (int)EXR_ApplicationFlow.EXRG_XRobust || _mFather.AppType == EXR_ApplicationFlow.EXRG_Both)
+		    if (_mFather.AppType == EXR_ApplicationFlow.EXRG_XRobust || _mFather.AppType == EXR_ApplicationFlow.EXRG_Both)
 			    return _msg[(int)msg];
 		    else
 			    return _msg1[(int)msg];
