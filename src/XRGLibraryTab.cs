@@ -1045,9 +1045,9 @@ namespace XRGUI
                     {
                         continue;
                     }
-                    if ((currNode as XRGTreeNode).Type == XRDB_CLS_LibLeaf)
+                    if (iterNode.Type == XRDB_CLS_LibLeaf)
                     {
-                        Insert((XRGTreeNode)currNode, TreeList);
+                        Insert(iterNode, TreeList);
                     }
                 }
                 ClearScene();
